@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.Linq;
+using PRIDALIN;
+using UnityEngine;
+
+public class CharacterAnimationV3 : MonoBehaviour
+{
+	public Transform character;
+
+	TransformState data1;
+
+	public AnimationCurve animationCurve;
+
+	public AnimationCurve animationAngleCurve;
+
+	public AnimationCurve animationScaleCurve;
+
+	PRIDALINAnimationCurve pridalinAnimCurve;
+
+	PRIDALINAnimationCurve pridalinAngleAnimCurve;
+
+	PRIDALINAnimationCurve pridalinAnimationScaleCurve;
+
+	Transform[] CharacterParts;
+
+	public List<LocalPositionEulersScale> CharaterPartsCoordinates;
+
+	public Renderer[] EyesLeftRight = new Renderer[2];
+
+	public Renderer Mouth;
+
+	public Texture2D[] EyesTexForFrustated_Left = new Texture2D[1];
+
+	public Texture2D[] EyesTexForFrustated_Right = new Texture2D[1];
+
+	int indexOfFrustatedTex;
+
+	int maxIndexOfFrustratedTex = 15;
+
+	float delayOfSpriteAnimForFrustratedExpression;
+
+	bool lastNormal = false;
+
+	int Lastindex = 0;
+
+	public Texture2D[] mouthTexByExpression = new Texture2D[3];
+
+	int IndexOfEyeTextureToGo;
+
+	public Texture2D[] smileTextureArray = new Texture2D[3];
+
+	Texture2D[] lipsTexArray;
+
+	int indexOfLipsAnim;
+
+	public TransformState NormalState;
+
+	public List<TransformState> savedStates = new List<TransformState>();
+
+	public bool SaveState;
+
+	void Awake()
+	{
+		PRIDALIN.Animation2D.CacheAnimation2D(1);
+	}
+
+	void Start()
+	{
+		var tmpLocal = character.SaveState();
+		CharacterParts = tmpLocal.Keys.ToArray();
+		CharaterPartsCoordinates = tmpLocal._Value;
+		pridalinAnimCurve = new PRIDALINAnimationCurve(animationCurve);
+		pridalinAnimCurve.CorrectThePRIDALINCurve();
+		pridalinAngleAnimCurve = new PRIDALINAnimationCurve(animationAngleCurve);
+		pridalinAngleAnimCurve.CorrectThePRIDALINCurve();
+		pridalinAnimationScaleCurve = new PRIDALINAnimationCurve(animationScaleCurve);
+		pridalinAnimationScaleCurve.CorrectThePRIDALINCurve();
+		savedStates.Add(this.NormalState);
+		Emotion();
+	}
+
+	void Update()
+	{
+		if (InputX.GetKeyDown(KeyCode.A))
+		{
+			int index = Random.Range(0, savedStates.Count);
+			print(index);
+			Emotion(index);
+		}
+	}
+
+	void Emotion(int indexxx = 0)
+	{
+		lastNormal = !lastNormal;
+		CharaterPartsCoordinates = savedStates[indexxx]._Value;
+		int indexOfCharacterParts = 0;
+		float animationTime = .2f;
+		foreach (var ch in CharacterParts)
+		{
+			if (indexOfCharacterParts < CharaterPartsCoordinates.Count)
+			{
+				var cpc = CharaterPartsCoordinates[indexOfCharacterParts];
+				PRIDALIN.Animation2D.DoAnimate(ch, cpc.LocalPosition, Animation2D.AnimationMode.LocalPosition, false, 0, pridalinAnimCurve,animationTime, new Vector3(1, 1, 1));
+				PRIDALIN.Animation2D.DoAnimate(ch, cpc.LocalEulers, Animation2D.AnimationMode.LocalEulers, false, .1f, pridalinAngleAnimCurve, animationTime, new Vector3(1, 1, 0));
+				PRIDALIN.Animation2D.DoAnimate(ch, cpc.LocalScale, Animation2D.AnimationMode.LocalScale, false, .1f, pridalinAnimationScaleCurve, animationTime, new Vector3(1, 1, 1));
+				indexOfCharacterParts++;
+				indexOfFrustatedTex = 0;
+			}
+		}
+		bool mouthChange = true;
+		if (indexxx == 3)
+		{
+			IndexOfEyeTextureToGo = 13;
+			delayOfSpriteAnimForFrustratedExpression = animationTime / 13f;
+			Invoke("ProcessFrustruted", 0);
+		}
+		else if (indexxx == 2)
+		{
+			IndexOfEyeTextureToGo = maxIndexOfFrustratedTex;
+			delayOfSpriteAnimForFrustratedExpression = animationTime / maxIndexOfFrustratedTex;
+			Invoke("ProcessFrustruted", 0);
+		}
+		else if (indexxx == 4)
+		{
+			IndexOfEyeTextureToGo = 13;
+			delayOfSpriteAnimForFrustratedExpression = animationTime / IndexOfEyeTextureToGo;
+			Invoke("ProcessFrustruted", 0);
+		}
+		else
+		{
+			if (indexxx == 5)
+			{
+				lipsTexArray = smileTextureArray;
+				delayOfSpriteAnimForFrustratedExpression = animationTime / lipsTexArray.Length;
+				indexOfLipsAnim = 0;
+				Invoke("ProcessLipsAnim", 0);
+				mouthChange = false;
+			}
+			EyesLeftRight[0].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Left[0];
+			EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[1];
+		}
+		if (mouthChange)
+		{
+			Mouth.sharedMaterial.mainTexture = mouthTexByExpression[indexxx];
+		}
+	}
+
+	void ProcessFrustruted()
+	{
+		EyesLeftRight[0].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Left[indexOfFrustatedTex];
+		EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[indexOfFrustatedTex];
+		indexOfFrustatedTex++;
+		if (indexOfFrustatedTex == IndexOfEyeTextureToGo)
+		{
+			return;
+		}
+		Invoke("ProcessFrustruted", delayOfSpriteAnimForFrustratedExpression);
+	}
+
+	void ProcessLipsAnim()
+	{
+		Mouth.sharedMaterial.mainTexture = lipsTexArray[indexOfLipsAnim];
+		indexOfLipsAnim++;
+		if (indexOfLipsAnim == lipsTexArray.Length)
+		{
+			return;
+		}
+		Invoke("ProcessLipsAnim", delayOfSpriteAnimForFrustratedExpression);
+	}
+}

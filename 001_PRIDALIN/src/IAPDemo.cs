@@ -1,0 +1,6 @@
+using UnityEngine;
+using PRIDALIN;
+
+public class IAPDemo : MonoBehaviour {
+	
+}

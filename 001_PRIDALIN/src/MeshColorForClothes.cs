@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MeshColorForClothes : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		Mesh mesh = GetComponent<MeshFilter>().mesh;
+		if (mesh){
+			Vector3[] vertices = mesh.vertices;
+			Color[] colors = new Color[vertices.Length];
+			for (var i=0;i<vertices.Length;i++){
+				Vector3 vertice = vertices[i];
+				colors[i].r = vertice.y* -1 +0.5f;
+			}
+			mesh.colors = colors;
+		}
+	}
+}

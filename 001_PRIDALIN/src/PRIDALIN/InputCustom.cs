@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PRIDALIN
+{
+	public class InputCustom : MonoBehaviour {
+	 
+	}
+}

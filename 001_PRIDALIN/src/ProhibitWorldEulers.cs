@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ProhibitWorldEulers : MonoBehaviour
+{
+    Transform myTransform;
+    public float Speed = 4;
+
+    void Start()
+    {
+        myTransform = transform;
+    }
+    void LateUpdate()
+    {
+       
+Speed = Random.Range(4f,20f);
+
+ myTransform.eulerAngles = Vector3.Lerp(myTransform.eulerAngles,Vector3.zero, 
+        Time.deltaTime * Speed);
+    }
+}

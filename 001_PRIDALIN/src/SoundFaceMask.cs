@@ -1,0 +1,8 @@
+/*
+ * Empty component; attaching it changes nothing.
+ */
+using UnityEngine;
+
+public class SoundFaceMask : MonoBehaviour {
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TextureArray
+{
+    public Texture2D[] texArr;
+}
