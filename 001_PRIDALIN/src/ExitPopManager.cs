@@ -92,4 +92,5 @@ public class ExitPopManager : MonoBehaviour
 	{
         Invoke("SetSplashScreen", 0.3f);
 		}
+    void SetSplashScreen() { AndroidHardwareBack.CurrentGameStatus = "SplashScreen"; }
 }

@@ -33,6 +33,7 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
     
 	private void StartCall()
 	{
+		androidClass = new AndroidJavaClass("com.pridalin.PRIDALINAndroidNativeBridge");
 	}
     /// <summary>
     /// TEST notifications
@@ -366,8 +367,10 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 
     public void ShowInWebView(string url)
     {
+        androidClass.CallStatic("ShowWebView", url);
     }
     public void DestroyWebView()
     {
+        androidClass.CallStatic("DestroyWebView");
     }
 }

@@ -1,0 +1,33 @@
+/*
+ * Sharing through the phone: a screenshot of a camera, an e-mail opened through a mailto: link,
+ * and a PNG saved to the phone's photo folder (DCIM under persistentDataPath).
+ */
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace PRIDALIN
+{
+    public static class AISIOSSocial
+    {
+        public static Texture2D TakeScreenShot(Camera cam)
+        {
+            return UI.TakeScreenShot(cam);
+        }
+
+        /// <summary>
+        /// A mailto: link carries no attachment, so the image is not sent.
+        /// </summary>
+        public static void SendEmail(string subject, string body, Texture2D image)
+        {
+            Application.OpenURL("mailto:?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
+        }
+
+        public static void SaveToPhotoAlbum(Texture2D image)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, "DCIM");
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "Photo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".png"), image.EncodeToPNG());
+        }
+    }
+}
