@@ -69,7 +69,7 @@ namespace Player
                 if (s.z <= 0 || !c.pixelRect.Contains(new Vector2(s.x, s.y))) continue;
                 RaycastHit hit;
                 bool hits = Physics.Raycast(c.ScreenPointToRay(s), out hit, 10000f);
-                if (col != null ? hits && hit.collider == col : !seen)
+                if (col != null ? hits && Hits(hit.collider.transform, g) : !seen)
                 {
                     point = new Vector2(s.x, s.y);
                     if (col != null) return true;
@@ -78,6 +78,13 @@ namespace Player
             }
             if (seen && col == null) return true;
             Console.WriteLine("error: " + name + " is not under the pointer of any camera");
+            return false;
+        }
+
+        static bool Hits(Transform t, GameObject g)
+        {
+            if (t.name == g.name) return true;
+            for (; t != null; t = t.parent) if (t == g.transform) return true;
             return false;
         }
 
@@ -116,7 +123,7 @@ namespace Player
             {
                 float t = (float)i / MoveFrames;
                 float r = r0 * (1 + (scale - 1) * t), ang = degrees * t * Mathf.Deg2Rad;
-                Vector2 d = new Vector2(Mathf.Cos(ang), Mathf.Sin(ang)) * r;
+                Vector2 d = new Vector2((float)Math.Cos(ang), (float)Math.Sin(ang)) * r;
                 Host.SetTouches(c - d, c + d);
                 Host.Step();
             }
@@ -164,7 +171,7 @@ namespace Player
             Console.WriteLine(name + " scale: " + V(t.localScale));
             Console.WriteLine(name + " euler: " + V(t.eulerAngles));
             Texture tex = g.renderer != null && g.renderer.sharedMaterial != null ? g.renderer.sharedMaterial.mainTexture : null;
-            if (tex != null) Console.WriteLine(name + " texture: " + tex.name + " " + tex.width + "x" + tex.height);
+            if (tex != null) Console.WriteLine(name + " texture: " + (tex.name == "" ? "(unnamed)" : tex.name) + " " + tex.width + "x" + tex.height);
             else if (g.renderer != null) Console.WriteLine(name + " texture: none");
             TextMesh tm = g.GetComponent<TextMesh>();
             if (tm != null) Console.WriteLine(name + " text: " + tm.text);

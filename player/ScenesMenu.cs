@@ -23,7 +23,9 @@ namespace Player
         static void Promotion()
         {
             Cam("Main Camera", null, 0, 0, -10, 0, true);
-            Go("PRIDALINPromotion").AddComponent<PRIDALINPromotionV2>();
+            GameObject promo = Go("PRIDALINPromotion");
+            promo.AddComponent<PRIDALINPromotionV2>();
+            promo.AddComponent<TestPRIDALINPromotionv2>();
             Go("PRIDALINAdManager").AddComponent<PRIDALINAdManager>();
 
             GameObject root = Go("PRIDALINStartAlert", null, 1000, 0, 0);

@@ -34,6 +34,7 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 	private void StartCall()
 	{
 		androidClass = new AndroidJavaClass("com.pridalin.PRIDALINAndroidNativeBridge");
+		DontDestroyOnLoad(gameObject);
 	}
     /// <summary>
     /// TEST notifications

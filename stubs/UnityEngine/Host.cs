@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Host
     {
         public static void RegisterScene(string name, Action build) => Engine.scenes.Add((name, build));
-        public static void Reset() => Engine.Reset();
+        public static void Reset() { MemoryWarning = null; Engine.Reset(); }
         public static void LoadScene(string name) => Application.LoadLevel(name);
         public static void LoadScene(int index) => Application.LoadLevel(index);
         public static float FrameTime { get; set; } = 1 / 60f;

@@ -21,7 +21,8 @@ namespace PRIDALIN
         static readonly List<PRIDALINScrollView> active = new List<PRIDALINScrollView>();
 
         Camera cam;
-        float minPos, maxPos;
+        float minPos, maxPos, rest;
+        bool restKnown;
         Vector2 downPointer, lastPointer;
         bool scrolled;
 
@@ -88,13 +89,18 @@ namespace PRIDALIN
 
         /// <summary>
         /// Measures how far the content may move: from where the first element meets the view's
-        /// near edge to where the last one meets its far edge, always including where it is now.
+        /// near edge to where the last one meets its far edge, always including where it is now and
+        /// where it was first measured.
         /// It uses the camera of the last touch (the main camera before any); each touch measures.
         /// </summary>
         public void RecalulateBounds()
         {
             float current = Along(Content.localPosition);
-            minPos = maxPos = current;
+            if (!restKnown)
+                rest = current;
+            restKnown = true;
+            minPos = Mathf.Min(current, rest);
+            maxPos = Mathf.Max(current, rest);
             if (cam == null)
                 cam = Camera.main;
             if (cam == null)
@@ -112,12 +118,12 @@ namespace PRIDALIN
                 return;
             float viewA = Along(PointerToFrame(Vector2.zero));
             float viewB = Along(PointerToFrame(new Vector2(Screen.width, Screen.height)));
-            minPos = Mathf.Min(current, current + Mathf.Max(viewA, viewB) - hi);
-            maxPos = Mathf.Max(current, current + Mathf.Min(viewA, viewB) - lo);
+            minPos = Mathf.Min(minPos, current + Mathf.Max(viewA, viewB) - hi);
+            maxPos = Mathf.Max(maxPos, current + Mathf.Min(viewA, viewB) - lo);
         }
 
         /// <summary>
-        /// Runs the content once from one bound to the other over the given seconds.
+        /// Runs the content from where it is to the farther bound over the given seconds.
         /// </summary>
         public void FullScrollAnimation(float duration)
         {
@@ -128,9 +134,8 @@ namespace PRIDALIN
 
         IEnumerator Sweep(float duration)
         {
-            float current = Along(Content.localPosition);
-            bool towardMin = current - minPos > maxPos - current;
-            float from = towardMin ? maxPos : minPos, to = towardMin ? minPos : maxPos;
+            float from = Along(Content.localPosition);
+            float to = from - minPos > maxPos - from ? minPos : maxPos;
             for (float t = 0; t < duration; t += Time.deltaTime)
             {
                 SetPosition(Mathf.Lerp(from, to, t / duration));

@@ -1,6 +1,6 @@
 /*
- * TouchDragManager: drag listeners. A listener pressed by the pointer (raycast through the set
- * camera) follows the pointer at its own depth, eased, plus Offset, with the pointer kept inside
+ * TouchDragManager: drag listeners. A listener pressed by the pointer (raycast through the camera
+ * of SetCamera, else the main camera) follows the pointer at its own depth, eased, plus Offset, with the pointer kept inside
  * Drag2DRectNormalized, until release. Objects added as dragging by default follow at once; with
  * the pointer up they ease to TargetOfObjectIfAlwaysDrag. The Transform extensions add and remove.
  */
@@ -14,6 +14,7 @@ namespace PRIDALIN
         public Rect Drag2DRectNormalized = new Rect(0, 0, 1, 1);
         public Vector3 Offset;
         public Vector3 TargetOfObjectIfAlwaysDrag;
+        // world units per second that the dragged objects moved in the last frame
         public float SpeedOfLerp;
 
         static TouchDragManager instance;
@@ -150,6 +151,9 @@ public static class TouchDragExtension
         PRIDALIN.TouchDragManager.Instance.Add(t, true, true);
     }
 
+    /// <summary>
+    /// Dragged at once, until the next release, staying put while the pointer is up.
+    /// </summary>
     public static void AddToCurrentlyDraggingObject(this Transform t)
     {
         PRIDALIN.TouchDragManager.Instance.Add(t, true, false);

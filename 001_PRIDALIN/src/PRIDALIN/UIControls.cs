@@ -1,7 +1,8 @@
 /*
- * UIControls: two-finger gestures on the current listener. Two touches that begin inside InRect
- * (0..1 screen fractions) scale it by the change of their distance (a screen width of spread adds
- * ScaleFactor to its x scale, y kept in proportion) and turn it by the change of their angle.
+ * UIControls: two-finger gestures on the current listener. Two touches whose midpoint starts
+ * inside InRect (0..1 screen fractions) scale it by the change of their distance (a screen width
+ * of spread adds ScaleFactor to its x scale, y kept in proportion) and turn it by the change of
+ * their angle.
  */
 using UnityEngine;
 
@@ -58,7 +59,7 @@ namespace PRIDALIN
             float angle = Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg;
             if (!pinching)
             {
-                pinching = Inside(a) && Inside(b);
+                pinching = Inside((a + b) * 0.5f);
             }
             else
             {

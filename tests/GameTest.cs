@@ -1,0 +1,37 @@
+// Base of the tests: a fresh engine world, its own saved-data folder and the captured stdout lines.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter captured = new StringWriter();
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(DataPath);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
+        Host.Reset();
+        Console.SetOut(captured);
+    }
+
+    /// <summary>Everything printed since the test began.</summary>
+    protected string Output => captured.ToString();
+
+    /// <summary>The printed lines that start with the bracketed tag, e.g. "[scene]".</summary>
+    protected string[] Lines(string tag) =>
+        Output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(tag)).ToArray();
+
+    public virtual void Dispose()
+    {
+        Console.SetOut(console);
+        Host.Reset();
+        try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+}
