@@ -45,7 +45,8 @@ namespace Player
             Renderer right = ClothPart("RightSleeve", clothes, 1.5f, 0.2f, 0.9f, 1.6f, out bRight);
             Renderer pant = ClothPart("Pant", clothes, 0, -1.7f, 1.8f, 1.6f, out bPant);
             Transform realFace = Go("RealFacePosition", character, 0, 2, -0.5f).transform;
-            GameObject defFace = Quad("NewFaceAnimation_newnewnew", realFace, 0, 0, 0, 1.6f, 1.6f, false);
+            realFace.localScale = Vector3.one * 0.16f;
+            GameObject defFace = Quad("NewFaceAnimation_newnewnew", realFace, 0, 0, 0, 10, 10, false);
             Transform hatParent = Go("HatParent", defFace.transform, 0, 0.7f, -0.1f).transform;
             Transform gogglesParent = Go("GogglesParent", defFace.transform, 0, 0.1f, -0.1f).transform;
             GameObject hat = Quad("_hatReference", character, 0, 3.2f, -1, 1.8f, 1);

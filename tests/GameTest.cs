@@ -3,6 +3,8 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Player;
+using PromoService;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +21,26 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Host.Reset();
         Console.SetOut(captured);
+    }
+
+    static PromoServer promo;
+
+    /// <summary>Starts the game as the player does: promotion stand-in, the five scenes, then the scene named.</summary>
+    protected static void StartGame(string scene = "PRIDALIN_PromotionUpdated")
+    {
+        if (promo == null) promo = PromoServer.Start();
+        promo.PointHosts();
+        Scenes.RegisterAll();
+        Host.LoadScene(scene);
+    }
+
+    /// <summary>Loads the player's demo of one component.</summary>
+    protected static void StartDemo(string component) => ComponentDemo.Load(component);
+
+    /// <summary>Runs player commands, one a line.</summary>
+    protected static void Play(params string[] lines)
+    {
+        foreach (string line in lines) Commands.Run(line);
     }
 
     /// <summary>Everything printed since the test began.</summary>
