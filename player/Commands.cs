@@ -17,6 +17,13 @@ namespace Player
         {
             string[] a = (line ?? "").Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             if (a.Length == 0 || a[0].StartsWith("#")) return !Host.QuitRequested;
+            try { if (!Do(a)) return false; }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) { Console.WriteLine("error: " + line.Trim() + ": " + e.Message); }
+            return !Host.QuitRequested;
+        }
+
+        static bool Do(string[] a)
+        {
             switch (a[0].ToLowerInvariant())
             {
                 case "wait": Host.Run(F(a[1])); break;
@@ -44,7 +51,7 @@ namespace Player
                 case "quit": return false;
                 default: Console.WriteLine("error: unknown command " + a[0]); break;
             }
-            return !Host.QuitRequested;
+            return true;
         }
 
         static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
