@@ -20,6 +20,11 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Host.Reset();
+        // The framework's statics outlive scene loads, as in Unity: each test starts them as a fresh run does.
+        PRIDALIN.InputX.enabled = true;
+        PRIDALIN.InputX.simulationEnabled = false;
+        PRIDALIN.UIControls.InRect = new Rect(0, 0, 1, 1);
+        PRIDALIN.UIControls.ScaleFactor = 1f;
         Console.SetOut(captured);
     }
 

@@ -13,7 +13,9 @@ public abstract class Jobs08_13Base : GameTest
         InputX.enabled = true;
         InputX.simulationEnabled = false;
         MainScreenUI.isSoundOn = true;
+        MainScreenUI.toLoadLevelScreen = false;
         FullWizard.Source = -1;
+        PRIDALINAdManager.isAdCalled = false;
         foreach (string k in new[] { "showShowShirtDragScale", "doShowHatHelp", "doShowGogglesHelp", "showPatternHelp", "showClipArtHelp" })
             PlayerPrefs.SetInt(k, 999);
         PlayerPrefs.Save();
@@ -50,6 +52,7 @@ public abstract class Jobs08_13Base : GameTest
     public override void Dispose()
     {
         MainScreenUI.isSoundOn = true;
+        MainScreenUI.toLoadLevelScreen = false;
         base.Dispose();
     }
 }
@@ -191,11 +194,16 @@ public class Jobs08_13MainSettings : Jobs08_13Base
     [Fact]
     public void LevelScreenOpensTheMenuTurnedToItsLevelScreen()
     {
-        MainGame();
-        Play("tap Settings", "wait 1", "tap M3_LevelScreen", "wait 5");
+        StartGame();
+        Host.Run(2);
+        Assert.Equal("[scene] MenuScreen", Scene);
+        Host.LoadScene("MainGameScene");
+        Host.Run(2);
+        Play("tap Settings", "wait 1", "tap M3_LevelScreen", "wait 2.5");
         Assert.Equal("[scene] MenuScreen", Scene);
         Assert.False(MainScreenUI.toLoadLevelScreen);
         Assert.Equal(315, Camera.main.transform.localEulerAngles.y, 1);
+        Assert.Contains("Full Screen Ad Called", Output);
     }
 
     [Fact]

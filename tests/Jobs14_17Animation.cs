@@ -13,6 +13,12 @@ public abstract class Jobs14_17Test : GameTest
         InputX.simulationEnabled = false;
     }
 
+    public override void Dispose()
+    {
+        InputX.enabled = true;
+        base.Dispose();
+    }
+
     protected static Transform T(string path) => Host.Find(path).transform;
 
     protected static C Demo<C>() where C : Component
@@ -28,6 +34,10 @@ public abstract class Jobs14_17Test : GameTest
 
     protected static void Near(float expected, float actual, float tol = 0.5f) =>
         Assert.True(Mathf.Abs(expected - actual) < tol, "expected " + expected + " got " + actual);
+
+    protected static void Near(Color expected, Color actual) =>
+        Assert.True(Mathf.Abs(expected.r - actual.r) + Mathf.Abs(expected.g - actual.g) + Mathf.Abs(expected.b - actual.b)
+            + Mathf.Abs(expected.a - actual.a) < 0.01f, "expected " + expected + " got " + actual);
 
     // Runs the test with the working folder at DataPath, where the tools read and write their files.
     protected void InData(System.Action test)

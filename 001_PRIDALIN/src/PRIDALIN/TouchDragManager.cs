@@ -87,7 +87,11 @@ namespace PRIDALIN
             SpeedOfLerp = 0;
             Camera c = cam != null ? cam : Camera.main;
             if (c == null || InputX.touches.Length > 1)
+            {
+                if (InputX.GetMouseButtonUp(0))
+                    dragging.Clear();
                 return;
+            }
             Vector2 pointer = InputX.mousePosition;
             if (InputX.GetMouseButtonDown(0))
             {
