@@ -126,6 +126,12 @@ namespace Player
                     ev.l1 = new[] { 25, 26 }; ev.l2 = new[] { 19, 20 }; ev.r1 = new[] { 27, 28 }; ev.r2 = new[] { 21, 22 };
                     ev.doBlink = true;
                     break;
+                case "ParticleSystemBurst":
+                    quad.AddComponent<ParticleSystem>();
+                    Quad("Burst", q, 0, 0, -0.1f, 1, 1, false).renderer.enabled = false;
+                    break;
+                case "RotateContinuos": ((RotateContinuos)c).Direction = new Vector3(0, 0, 90); break;
+                case "RotateAnimationLoop": RotateAnimationLoop ral = (RotateAnimationLoop)c; ral.Angle = new Vector3(0, 0, 90); ral.duration = 1; break;
                 case "RotationPingPong": RotationPingPong r = (RotationPingPong)c; r.Speed = 20; r.Max = 30; r.Min = -30; break;
                 case "VerticesLerp": ((VerticesLerp)c).idealVertices = Grid().vertices; break;
                 case "MeshVerticesIndex": ((MeshVerticesIndex)c)._vertices = Grid().vertices; break;

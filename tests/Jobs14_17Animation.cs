@@ -289,7 +289,7 @@ public class Jobs14_17Animation : Jobs14_17Test
     [Fact]
     public void RotateContinuosTurnsByItsDirectionPerSecond()
     {
-        Demo<RotateContinuos>().Direction = new Vector3(0, 0, 90);
+        Demo<RotateContinuos>();
         Host.Run(1);
         Near(90, T("Quad").eulerAngles.z, 2);
     }
@@ -373,11 +373,7 @@ public class Jobs14_17Animation : Jobs14_17Test
     public void ParticleSystemBurstPlaysAndFlashesItsBurst()
     {
         var p = Demo<ParticleSystemBurst>();
-        p.gameObject.AddComponent<ParticleSystem>();
-        var burst = GameObject.CreatePrimitive(PrimitiveType.Quad);
-        burst.name = "Burst";
-        burst.transform.parent = p.transform;
-        burst.renderer.enabled = false;
+        var burst = T("Quad/Burst").gameObject;
         Play("wait 0.02", "menu Quad ParticleSystemBurst Play");
         Assert.True(p.particleSystem.isPlaying);
         Host.Run(0.1f);
