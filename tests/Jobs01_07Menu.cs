@@ -24,8 +24,6 @@ public abstract class Jobs01_07Game : GameTest
         FullWizard.Source = -1;
         AndroidHardwareBack.CurrentGameStatus = null;
         DownloadPopUpAtStart_New.shown = true;
-        InputX.enabled = true;
-        InputX.simulationEnabled = false;
     }
 
     protected static bool Active(string name)

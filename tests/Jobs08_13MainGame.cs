@@ -10,8 +10,6 @@ public abstract class Jobs08_13Base : GameTest
 {
     protected Jobs08_13Base()
     {
-        InputX.enabled = true;
-        InputX.simulationEnabled = false;
         MainScreenUI.isSoundOn = true;
         MainScreenUI.toLoadLevelScreen = false;
         FullWizard.Source = -1;

@@ -7,18 +7,6 @@ using Xunit;
 
 public abstract class Jobs14_17Test : GameTest
 {
-    protected Jobs14_17Test()
-    {
-        InputX.enabled = true;
-        InputX.simulationEnabled = false;
-    }
-
-    public override void Dispose()
-    {
-        InputX.enabled = true;
-        base.Dispose();
-    }
-
     protected static Transform T(string path) => Host.Find(path).transform;
 
     protected static C Demo<C>() where C : Component

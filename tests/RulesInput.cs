@@ -24,10 +24,6 @@ public class RulesInput : GameTest
 
     void Scene(Action build)
     {
-        InputX.enabled = true;
-        InputX.simulationEnabled = false;
-        UIControls.InRect = new Rect(0, 0, 1, 1);
-        UIControls.ScaleFactor = 1;
         Host.RegisterScene("T", () =>
         {
             var c = new GameObject("Camera") { tag = "MainCamera" };
