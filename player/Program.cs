@@ -19,6 +19,7 @@ namespace Player
                 string line;
                 while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
                     if (!Commands.Run(line)) break;
+                PlayerPrefs.Save();
             }
             return 0;
         }

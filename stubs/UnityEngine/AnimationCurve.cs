@@ -24,33 +24,8 @@ namespace UnityEngine
             set { k = new List<Keyframe>(value ?? new Keyframe[0]); k.Sort((a, b) => a.time.CompareTo(b.time)); }
         }
         public int length => k.Count;
-        public Keyframe this[int i] => k[i];
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-        }
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
             new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
-        public int AddKey(Keyframe key)
-        {
-            if (k.Exists(e => e.time == key.time)) return -1;
-            int i = k.FindIndex(e => e.time > key.time);
-            if (i < 0) i = k.Count;
-            k.Insert(i, key);
-            return i;
-        }
-        // A key added by time and value gets the slope between its neighbours as both tangents.
-        public int AddKey(float time, float value)
-        {
-            int i = AddKey(new Keyframe(time, value));
-            if (i < 0 || k.Count < 2) return i;
-            Keyframe p = k[Math.Max(i - 1, 0)], n = k[Math.Min(i + 1, k.Count - 1)];
-            float s = (n.value - p.value) / (n.time - p.time);
-            k[i] = new Keyframe(time, value, s, s);
-            return i;
-        }
 
         public float Evaluate(float t)
         {

@@ -70,8 +70,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => D[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static void SetFloat(string key, float value) => D[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static void SetString(string key, string value) => D[key] = "s" + value;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => D.ContainsKey(key);
@@ -85,7 +83,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-        public byte[] bytes => data;
     }
 
     public static class Resources
@@ -94,9 +91,8 @@ namespace UnityEngine
         internal static void Forget() => cache.Clear();
         static bool Image(string f) => new[] { ".png", ".jpg", ".jpeg" }.Contains(Path.GetExtension(f).ToLowerInvariant());
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path, Type systemTypeInstance)
+        static Object Load(string path, Type systemTypeInstance)
         {
             var key = systemTypeInstance.Name + ":" + path;
             if (cache.TryGetValue(key, out var o) && o) return o;
@@ -129,7 +125,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild => false;
         public static void Log(object message) => Console.WriteLine(message ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogError(object message) => Log(message);
     }
 
@@ -139,10 +134,9 @@ namespace UnityEngine
     }
 
     // The phone's Java side, as PRIDALINAndroidNativeBridge calls it.
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         public AndroidJavaClass(string className) { }
-        public void Dispose() { }
         public T CallStatic<T>(string methodName, params object[] args) => (T)Convert.ChangeType(CallStatic(methodName, args) ?? default(T), typeof(T));
         public object CallStatic(string methodName, params object[] args)
         {

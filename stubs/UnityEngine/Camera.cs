@@ -15,7 +15,6 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public int cullingMask = -1;
         public RenderTexture targetTexture;
 
         public bool isOrthoGraphic { get => orthographic; set => orthographic = value; }
@@ -28,8 +27,6 @@ namespace UnityEngine
                 return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
             }
         }
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
 
         // Enabled cameras of active objects, lowest depth first (stable).
         public static Camera[] allCameras

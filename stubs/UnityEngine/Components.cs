@@ -19,9 +19,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         bool playing; double started;
-        public bool isPlaying => playing && clip != null && (loop || Time.t < started + clip.length);
+        public bool isPlaying => playing && clip != null && Time.t < started + clip.length;
         public void Play()
         {
             if (!enabled || !gameObject.activeInHierarchy) return;
@@ -47,49 +46,30 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public bool loop = true;
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
-        public bool isStopped => !isPlaying && !isPaused;
-        public int particleCount { get; private set; }
-        public void Play(bool withChildren = true) { isPlaying = true; isPaused = false; }
-        public void Stop(bool withChildren = true) { isPlaying = isPaused = false; }
-        public void Pause(bool withChildren = true) { if (isPlaying) { isPlaying = false; isPaused = true; } }
-        public void Clear(bool withChildren = true) => particleCount = 0;
-        public void Emit(int count) => particleCount += count;
+        public void Play(bool withChildren = true) => isPlaying = true;
+        public void Stop(bool withChildren = true) => isPlaying = false;
     }
 
     public sealed class Rigidbody : Component
     {
         public float mass = 1f;
-        public bool useGravity = true, isKinematic, freezeRotation;
+        public bool freezeRotation;
     }
 
-    public class Joint : Component { public Rigidbody connectedBody; }
-    public sealed class SpringJoint : Joint { public float spring = 2f, damper = 0.2f, minDistance, maxDistance; }
+    public sealed class SpringJoint : Component { public Rigidbody connectedBody; public float spring = 2f, damper = 0.2f, minDistance, maxDistance; }
 
-    public sealed class PhysicMaterial : Object
-    {
-        public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f;
-        public PhysicMaterial() { }
-        public PhysicMaterial(string name) { this.name = name; }
-    }
+    public sealed class PhysicMaterial : Object { }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
 
     public sealed class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
-        public TextAnchor anchor;
-        public TextAlignment alignment;
-        public float characterSize = 1f;
-        public int fontSize;
     }
 
-    public sealed class GUIText : Behaviour { public string text = ""; public Color color = Color.white; }
-    public sealed class GUITexture : Behaviour { public Texture texture; }
+    public sealed class GUIText : Behaviour { public string text = ""; }
 
     public static class GUI
     {

@@ -10,10 +10,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> comps = new List<Component>();
         internal bool self = true, keep;
-        public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -23,7 +21,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)comps[0];
-        public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => self && (transform.p == null || transform.p.gameObject.activeInHierarchy);
         public void SetActive(bool value) { if (self == value) return; self = value; Engine.SyncTree(transform); }
@@ -41,11 +38,9 @@ namespace UnityEngine
         public Component GetComponent(Type type) => comps.FirstOrDefault(c => type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type || c.GetType().FullName == type);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => transform.GetComponentsInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Engine.Send(this, methodName, value, value != null, options == SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public static GameObject Find(string name) => Engine.FindPath(name, true);
 
@@ -56,7 +51,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
         public GUIText guiText => GetComponent<GUIText>();
-        public GUITexture guiTexture => GetComponent<GUITexture>();
     }
 
     public class Component : Object
@@ -66,7 +60,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(string type) => go.GetComponent(type);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
@@ -99,7 +92,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => go.rigidbody;
         public ParticleSystem particleSystem => go.particleSystem;
         public GUIText guiText => go.guiText;
-        public GUITexture guiTexture => go.guiTexture;
     }
 
     public class Behaviour : Component
@@ -140,8 +132,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Inv { b = this, m = methodName, at = Time.t + time, rep = repeatRate });
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.b == (object)this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName);
-        public bool IsInvoking() => Engine.invokes.Any(i => i.b == (object)this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.b == (object)this && i.m == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
         public Coroutine StartCoroutine(string methodName, object value = null) => Begin(Call(methodName, value, value != null) as IEnumerator, methodName);
@@ -154,9 +144,7 @@ namespace UnityEngine
             c.Next();
             return c;
         }
-        public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => { if (c.owner == (object)this && c.name == methodName) c.done = true; });
         public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => { if (c.e == routine) c.done = true; });
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() => Engine.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; });
 
         public static void print(object message) => Debug.Log(message);

@@ -22,8 +22,8 @@ namespace UnityEngine
         public static void PointerMove(Vector2 pos) => Engine.pointer = pos;
         public static void PointerUp() { Engine.held = false; Engine.pUp = true; }
         public static void SetTouches(params Vector2[] positions) => Engine.want = positions ?? new Vector2[0];
-        public static void KeyDown(KeyCode key) { Engine.keys.Add(key); Engine.pKeyDown.Add(key); }
-        public static void KeyUp(KeyCode key) { Engine.keys.Remove(key); Engine.pKeyUp.Add(key); }
+        public static void KeyDown(KeyCode key) => Engine.pKeyDown.Add(key);
+        public static void KeyUp(KeyCode key) => Engine.pKeyUp.Add(key);
 
         public static event Action MemoryWarning;
         public static void RaiseMemoryWarning() => MemoryWarning?.Invoke();
@@ -50,7 +50,7 @@ namespace UnityEngine
         // input state
         internal static Vector2 pointer;
         internal static bool held, pDown, pUp, mDown, mUp;
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), pKeyDown = new HashSet<KeyCode>(), pKeyUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> pKeyDown = new HashSet<KeyCode>(), pKeyUp = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> kDown = new HashSet<KeyCode>(), kUp = new HashSet<KeyCode>();
         internal static Vector2[] want = new Vector2[0];
         internal static Touch[] touches = new Touch[0];
@@ -61,11 +61,11 @@ namespace UnityEngine
             foreach (var g in all) { g.destroyed = true; g.comps.ForEach(c => c.destroyed = true); }
             all.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); later.Clear(); scenes.Clear();
             pending = null; building = loading = inFrame = endPhase = false;
-            Time.t = Time.rt = 0; Time.frameCount = 0; Time.timeScale = 1; Host.FrameTime = 1 / 60f; Time.deltaTime = Host.FrameTime;
+            Time.t = 0; Time.frameCount = 0; Host.FrameTime = 1 / 60f; Time.deltaTime = Host.FrameTime;
             pointer = default; held = pDown = pUp = mDown = mUp = false; pressed = null;
-            keys.Clear(); pKeyDown.Clear(); pKeyUp.Clear(); kDown.Clear(); kUp.Clear(); want = new Vector2[0]; touches = new Touch[0];
+            pKeyDown.Clear(); pKeyUp.Clear(); kDown.Clear(); kUp.Clear(); want = new Vector2[0]; touches = new Touch[0];
             Host.QuitRequested = false; Host.ResetPicker();
-            Application.loadedLevel = 0; Application.loadedLevelName = ""; AudioListener.volume = 1;
+            Application.loadedLevel = 0; Application.loadedLevelName = ""; AudioListener.volume = 1; RenderTexture.active = null;
             Resources.Forget(); PlayerPrefs.Forget();
         }
 
@@ -75,8 +75,8 @@ namespace UnityEngine
             try
             {
                 Time.frameCount++;
-                Time.deltaTime = Host.FrameTime * Time.timeScale;
-                Time.t += Time.deltaTime; Time.rt += Host.FrameTime;
+                Time.deltaTime = Host.FrameTime;
+                Time.t += Time.deltaTime;
                 BeginInput();
                 foreach (var b in behaviours.ToArray())
                     if (b.on && !b.started && !b.destroyed) { b.started = true; if (b.Call("Start") is IEnumerator e) b.StartCoroutine(e); }
@@ -107,14 +107,14 @@ namespace UnityEngine
             var next = new List<Touch>();
             foreach (var t in touches)
             {
-                if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
-                var n = t; n.deltaTime = Time.deltaTime;
-                if (t.fingerId < want.Length) { n.position = want[t.fingerId]; n.deltaPosition = n.position - t.position; n.phase = n.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved; }
-                else { n.deltaPosition = Vector2.zero; n.phase = TouchPhase.Ended; }
+                if (t.phase == TouchPhase.Ended) continue;
+                var n = t;
+                if (t.fingerId < want.Length) { n.position = want[t.fingerId]; n.phase = n.position == t.position ? TouchPhase.Stationary : TouchPhase.Moved; }
+                else n.phase = TouchPhase.Ended;
                 next.Add(n);
             }
             for (int i = next.Count(t => t.phase != TouchPhase.Ended); i < want.Length; i++)
-                next.Add(new Touch { fingerId = i, position = want[i], phase = TouchPhase.Began, tapCount = 1, deltaTime = Time.deltaTime });
+                next.Add(new Touch { fingerId = i, position = want[i], phase = TouchPhase.Began });
             touches = next.ToArray();
         }
 
@@ -326,14 +326,14 @@ namespace UnityEngine
         static readonly object Skip = new object();
         internal static Object Clone(Object o)
         {
-            if (o is Component c) return ((GameObject)Clone(c.gameObject)).comps[c.go.comps.IndexOf(c)];
             if (o is Material mat) return new Material(mat) { name = mat.name + "(Clone)" };
-            if (!(o is GameObject src)) { var x = o.Copy(); x.name = o.name + "(Clone)"; return x; }
+            var src = (GameObject)o;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copy = Tree(src.transform, null, map);
             foreach (var kv in map.ToList())
                 if (kv.Key is Component a && !(a is Transform)) CopyFields(a, (Component)kv.Value, map);
             copy.gameObject.name = src.name + "(Clone)";
+            copy.lp = src.transform.position; copy.lr = src.transform.rotation;
             SyncTree(copy);
             return copy.gameObject;
         }
@@ -341,7 +341,7 @@ namespace UnityEngine
         static Transform Tree(Transform s, Transform parent, Dictionary<object, object> map)
         {
             var sg = s.gameObject;
-            var g = new GameObject(sg.name) { layer = sg.layer, tag = sg.tag, hideFlags = sg.hideFlags, self = sg.self };
+            var g = new GameObject(sg.name) { tag = sg.tag, hideFlags = sg.hideFlags, self = sg.self };
             var t = g.transform;
             t.lp = s.lp; t.lr = s.lr; t.ls = s.ls;
             if (parent != null) { t.p = parent; parent.kids.Add(t); }
@@ -358,14 +358,14 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
-        static void CopyFields(object a, object b, Dictionary<object, object> map, int depth = 0)
+        static void CopyFields(Component a, Component b, Dictionary<object, object> map)
         {
             bool engine = a.GetType().Assembly == typeof(Object).Assembly;
-            for (var t = a.GetType(); t != null && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            for (var t = a.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsStatic || (!engine && !Serialized(f))) continue;
-                    var v = Value(f.GetValue(a), map, depth, !engine);
+                    if (!engine && !Serialized(f)) continue;
+                    var v = Value(f.GetValue(a), map, 0, !engine);
                     if (v != Skip) f.SetValue(b, v);
                 }
             if (a is Behaviour x) ((Behaviour)b).en = x.en;
@@ -407,12 +407,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double t, rt;
+        internal static double t;
         public static float time => (float)t;
         public static float deltaTime { get; internal set; } = 1 / 60f;
-        public static float realtimeSinceStartup => (float)rt;
+        public static float realtimeSinceStartup => (float)t;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
@@ -434,9 +433,8 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId, tapCount;
-        public Vector2 position, deltaPosition;
-        public float deltaTime;
+        public int fingerId;
+        public Vector2 position;
         public TouchPhase phase;
     }
 
@@ -446,12 +444,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && (Engine.held || Engine.mDown);
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.mDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.mUp;
-        public static bool GetKey(KeyCode key) => Engine.keys.Contains(key) || Engine.kDown.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Engine.kDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => Engine.kUp.Contains(key);
         public static Touch[] touches => (Touch[])Engine.touches.Clone();
-        public static int touchCount => Engine.touches.Length;
-        public static Touch GetTouch(int index) => Engine.touches[index];
     }
 
     public enum KeyCode

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mesh, MeshFilter, Renderer, MeshRenderer, SkinnedMeshRenderer and GameObject.CreatePrimitive (UnityEngine): geometry and materials are held, nothing is drawn.
+// Stand-in for Unity's Mesh, MeshFilter, Renderer, MeshRenderer and GameObject.CreatePrimitive (UnityEngine): geometry and materials are held, nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,7 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        Vector3[] v = new Vector3[0], n = new Vector3[0];
+        Vector3[] v = new Vector3[0];
         Vector2[] t = new Vector2[0];
         Color[] c = new Color[0];
         int[] tri = new int[0];
@@ -16,28 +16,15 @@ namespace UnityEngine
         public Bounds bounds;
         static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
         public Vector3[] vertices { get => Copy(v); set { v = Copy(value); RecalculateBounds(); } }
-        public Vector3[] normals { get => Copy(n); set => n = Copy(value); }
         public Vector2[] uv { get => Copy(t); set => t = Copy(value); }
         public Color[] colors { get => Copy(c); set => c = Copy(value); }
         public int[] triangles { get => Copy(tri); set => tri = Copy(value); }
-        public int vertexCount => v.Length;
-        public void Clear() { v = new Vector3[0]; n = v; t = new Vector2[0]; c = new Color[0]; tri = new int[0]; bounds = default; }
         public void RecalculateBounds()
         {
             bounds = v.Length == 0 ? default : new Bounds(v[0], Vector3.zero);
             foreach (Vector3 p in v) bounds.Encapsulate(p);
         }
-        public void RecalculateNormals()
-        {
-            n = new Vector3[v.Length];
-            for (int i = 0; i + 2 < tri.Length; i += 3)
-            {
-                Vector3 f = Vector3.Cross(v[tri[i + 1]] - v[tri[i]], v[tri[i + 2]] - v[tri[i]]);
-                for (int k = 0; k < 3; k++) n[tri[i + k]] += f;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-        }
-        internal Mesh Instance(Object by) => new Mesh { name = name + " Instance", owner = by, v = v, n = n, t = t, c = c, tri = tri, bounds = bounds };
+        internal Mesh Instance(Object by) => new Mesh { name = name + " Instance", owner = by, v = v, t = t, c = c, tri = tri, bounds = bounds };
 
         static Mesh quad, cube;
         internal static Mesh Quad => quad ??= new Mesh
@@ -45,7 +32,6 @@ namespace UnityEngine
             name = "Quad",
             vertices = new[] { new Vector3(-0.5f, -0.5f, 0), new Vector3(0.5f, 0.5f, 0), new Vector3(0.5f, -0.5f, 0), new Vector3(-0.5f, 0.5f, 0) },
             uv = new[] { new Vector2(0, 0), new Vector2(1, 1), new Vector2(1, 0), new Vector2(0, 1) },
-            normals = new[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back },
             triangles = new[] { 0, 1, 2, 1, 0, 3 }
         };
         internal static Mesh Cube
@@ -53,16 +39,16 @@ namespace UnityEngine
             get
             {
                 if (cube != null) return cube;
-                var pv = new List<Vector3>(); var pt = new List<Vector2>(); var pn = new List<Vector3>(); var ti = new List<int>();
+                var pv = new List<Vector3>(); var pt = new List<Vector2>(); var ti = new List<int>();
                 Vector3[] ax = { Vector3.right, Vector3.up, Vector3.forward };
                 for (int f = 0; f < 6; f++)
                 {
                     Vector3 d = ax[f % 3] * (f < 3 ? 1 : -1), a = ax[(f + 1) % 3], b = Vector3.Cross(d, a);
                     int s = pv.Count;
-                    for (int i = 0; i < 4; i++) { pv.Add((d + a * (i % 2 * 2 - 1) + b * (i / 2 * 2 - 1)) * 0.5f); pt.Add(new Vector2(i % 2, i / 2)); pn.Add(d); }
+                    for (int i = 0; i < 4; i++) { pv.Add((d + a * (i % 2 * 2 - 1) + b * (i / 2 * 2 - 1)) * 0.5f); pt.Add(new Vector2(i % 2, i / 2)); }
                     ti.AddRange(new[] { s, s + 2, s + 1, s + 1, s + 2, s + 3 });
                 }
-                return cube = new Mesh { name = "Cube", vertices = pv.ToArray(), uv = pt.ToArray(), normals = pn.ToArray(), triangles = ti.ToArray() };
+                return cube = new Mesh { name = "Cube", vertices = pv.ToArray(), uv = pt.ToArray(), triangles = ti.ToArray() };
             }
         }
     }
@@ -94,7 +80,7 @@ namespace UnityEngine
             set => sharedMaterial = value;
         }
 
-        internal virtual Bounds? LocalBounds
+        Bounds? LocalBounds
         {
             get
             {
@@ -119,12 +105,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh;
-        internal override Bounds? LocalBounds => sharedMesh == null ? null : sharedMesh.bounds;
-    }
 
     public sealed partial class GameObject
     {

@@ -17,7 +17,6 @@ namespace UnityEngine
         public readonly string url;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Hashtable headers)
         {
             this.url = url;
@@ -68,7 +67,6 @@ namespace UnityEngine
         // The request finishes before anything reads it, so frame stepping stays deterministic.
         void Wait() { try { task?.Wait(); } catch { } }
         public bool isDone { get { Wait(); return true; } }
-        public float progress => isDone ? 1f : 0f;
         public string error { get { Wait(); return err; } }
         public byte[] bytes { get { Wait(); return data; } }
         public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');

@@ -9,7 +9,7 @@ namespace PRIDALIN
     public class FramesAnimation : MonoBehaviour
     {
         public Texture2D[] textureArray;
-        public float framesPerSecond = 10;
+        const float framesPerSecond = 10;
         private bool playing;
         private float time;
 

@@ -35,10 +35,7 @@ namespace PRIDALIN
             }
         }
 
-        /// <summary>
-        /// Reaching Instance makes the kept object (which draws the pointer image); nothing else is
-        /// reset, as a help animation may already be simulating when the caller starts.
-        /// </summary>
+        // Reaching Instance makes the object that draws the pointer; nothing to reset.
         public void Init()
         {
         }

@@ -10,7 +10,7 @@ namespace PRIDALIN
     public class PRIDALINHud : MonoBehaviour
     {
         static PRIDALINHud instance;
-        public float hideDelay = 1.5f;
+        const float hideDelay = 1.5f;
         GUIText label;
 
         public static PRIDALINHud Instance

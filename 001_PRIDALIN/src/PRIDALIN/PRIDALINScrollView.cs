@@ -88,10 +88,8 @@ namespace PRIDALIN
         }
 
         /// <summary>
-        /// Measures how far the content may move: from where the first element meets the view's
-        /// near edge to where the last one meets its far edge, always including where it is now and
-        /// where it was first measured.
-        /// It uses the camera of the last touch (the main camera before any); each touch measures.
+        /// How far the content may move for its elements to reach the view's edges (through the camera
+        /// of the last touch, else the main one), always including where it is and first was.
         /// </summary>
         public void RecalulateBounds()
         {

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace PRIDALIN
 {
-    public class SoundPlayer : MonoBehaviour
+    public static class SoundPlayer
     {
         static AudioSource source;
 
@@ -17,8 +17,7 @@ namespace PRIDALIN
                 if (source == null)
                 {
                     GameObject go = new GameObject("SoundPlayer");
-                    DontDestroyOnLoad(go);
-                    go.AddComponent<SoundPlayer>();
+                    Object.DontDestroyOnLoad(go);
                     source = go.AddComponent<AudioSource>();
                 }
                 return source;

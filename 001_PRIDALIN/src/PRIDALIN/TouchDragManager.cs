@@ -1,7 +1,7 @@
 /*
  * TouchDragManager: drag listeners. A listener pressed by the pointer (raycast through the camera
- * of SetCamera, else the main camera) follows the pointer at its own depth, eased, plus Offset, with the pointer kept inside
- * Drag2DRectNormalized, until release. Objects added as dragging by default follow at once; with
+ * of SetCamera, else the main camera) follows the pointer at its own depth, eased, plus Offset,
+ * with the pointer kept inside Drag2DRectNormalized, until release. Objects added as dragging by default follow at once; with
  * the pointer up they ease to TargetOfObjectIfAlwaysDrag. The Transform extensions add and remove.
  */
 using System.Collections.Generic;
@@ -148,7 +148,7 @@ public static class TouchDragExtension
     }
 
     /// <summary>
-    /// Dragged at once, until the next release.
+    /// Dragged at once, until the next release, easing to TargetOfObjectIfAlwaysDrag while the pointer is up.
     /// </summary>
     public static void AddListenerWithIsDraggingByDefault(this Transform t)
     {
