@@ -22,7 +22,6 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         // The framework's statics outlive scene loads, as in Unity: each test starts them as a fresh run does.
         PRIDALIN.InputX.enabled = true;
-        PRIDALIN.InputX.simulationEnabled = false;
         PRIDALIN.UIControls.InRect = new Rect(0, 0, 1, 1);
         PRIDALIN.UIControls.ScaleFactor = 1f;
         Console.SetOut(captured);

@@ -45,6 +45,16 @@ public class Jobs01_07Face : Jobs01_07Game
     }
 
     [Fact]
+    public void ASecondCameraVisitTurnsThePhotoOnce()
+    {
+        FromMenu("Btn_Z_Camera");
+        Play("key Escape", "wait 2");
+        WaitFor("PRIDALINStartAlert");
+        Play("wait 1", "tap PRIDALINStartAlert_No_Btn", "wait 1.1", "tap Btn_Play", "wait 1", "tap Btn_Custom_Character", "wait 1", "tap Btn_Z_Camera", "wait 1.5");
+        Assert.Equal(270, Host.Find("OtherFace").transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
     public void DraggingOtherFaceMovesItAndTheFaceFollows()
     {
         StartGame("FaceMaskScene");

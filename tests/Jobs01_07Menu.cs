@@ -193,11 +193,14 @@ public class Jobs01_07BackKey : Jobs01_07Game
     [Theory]
     [InlineData("FaceMaskScene", 0.5f)]
     [InlineData("MainGameScene", 4f)]
-    public void EscapeInTheFaceAndGameScreensGoesHome(string scene, float settle)
+    public void EscapeInTheFaceAndGameScreensGoesHomeWhereTheMenuAnswers(string scene, float settle)
     {
         StartGame(scene);
         Play(FormattableString.Invariant($"wait {settle}"), "key Escape", "wait 2");
         Assert.Equal(new[] { "[scene] LoadingScreen", "[scene] MenuScreen" }, Lines("[scene]").Skip(1).Take(2));
+        WaitFor("PRIDALINStartAlert");
+        Play("wait 1", "tap PRIDALINStartAlert_No_Btn", "wait 1.1", "tap Btn_Play", "wait 1.2");
+        Assert.Equal(315, Turn("Main Camera"), 1);
     }
 }
 

@@ -226,4 +226,16 @@ public class Jobs08_13MainSettings : Jobs08_13Base
         Play("lowmemory");
         Assert.Equal(new[] { false, true, true, true }, stack.Select(t => t.renderer != null));
     }
+
+    // The photo and memory-warning handlers go with the scene that added them.
+    [Fact]
+    public void AfterAReloadAGalleryPhotoMakesOneDecal()
+    {
+        MainGame();
+        Host.LoadScene("MainGameScene");
+        Host.Run(2);
+        Play("tap Btn_ClothesChange", "wait 4.2", "pick " + Photo(), "tap Btn_Gallery_R", "wait 0.1", "click 0.5 0.5", "lowmemory");
+        Assert.Single(AssignRenderTextures.instance.sleeveTextures.list);
+        Assert.Single(Object.FindObjectsOfType<MeshFilter>(), m => m.name == "Quad");
+    }
 }

@@ -47,7 +47,12 @@ public class Jobs08_13Sharing : Jobs08_13Base
     {
         Sharing();
         Play("tap Mail");
-        Assert.StartsWith("[url] mailto:?subject=Halloween%20Kids%20Tailor&body=Halloween%20Kids%20Tailor", Lines("[url]").Single());
+        string url = Lines("[url]").Single();
+        Assert.StartsWith("[url] mailto:?subject=Halloween%20Kids%20Tailor&body=Halloween%20Kids%20Tailor", url);
+        string image = System.Uri.UnescapeDataString(url.Substring(url.IndexOf("&attachment=") + 12));
+        Texture2D sent = new Texture2D(1, 1);
+        sent.LoadImage(File.ReadAllBytes(image));
+        Assert.Equal((Screen.width, Screen.height), (sent.width, sent.height));
     }
 
     [Fact]

@@ -52,6 +52,18 @@ public class Jobs14_17Animation : Jobs14_17Test
     }
 
     [Fact]
+    public void ChangeExpressionButtonStepsThroughTheExpressions()
+    {
+        Demo<ExpressionSystem>();
+        Host.Run(0.2f);
+        foreach (string lips in new[] { "Lips_0", "Lips_1" })
+        {
+            Play("tap Button_ChangeExpression", "wait 0.5");
+            Assert.Equal(lips, Tex("Quad/Lips"));
+        }
+    }
+
+    [Fact]
     public void RendomExpressionnsChangesToAnotherExpressionEveryFewSeconds()
     {
         Demo<RendomExpressionns>();

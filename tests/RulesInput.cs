@@ -211,6 +211,24 @@ public class RulesInput : GameTest
         Near(30, cur.localEulerAngles.z, 0.1f);
     }
 
+    // A pinch whose touches begin right after another's end measures afresh.
+    [Fact]
+    public void APinchRightAfterAnotherStartsAfresh()
+    {
+        Transform cur = null;
+        Scene(() => { cur = Quad("Cur", 3, 0); cur.AddScaleAndRotateListener(); });
+        Vector2 m = new Vector2(Screen.width * 0.75f, Screen.height * 0.5f);
+        for (int i = 0; i < 2; i++)
+        {
+            Pinch(m, 100, 0);
+            Pinch(m, 100 + Screen.width * 0.125f, 30);
+            Host.SetTouches();
+            Host.Step();
+        }
+        Near(1.5f, cur.localScale.x, 0.01f);
+        Near(60, cur.localEulerAngles.z, 0.1f);
+    }
+
     static void Pinch(Vector2 mid, float half, float degrees)
     {
         float r = degrees * Mathf.Deg2Rad;

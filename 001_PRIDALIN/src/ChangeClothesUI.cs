@@ -103,6 +103,8 @@ public class ChangeClothesUI : MonoBehaviour
 
    void OnDestroy()
    {
+      PRIDALINAndroidNativeBridge.Instance.didImageReceivedFromPicker -= didImageReceivedFromPicker;
+      MemoryController.EventReceivedMemoryWarning -= EventReceivedMemoryWarning;
    }
 
    public PRIDALINScrollView _colorScrollView;

@@ -72,7 +72,7 @@ public class ExpressionSystem : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-
+		this.ProcessInput(refCam);
 
 
 

@@ -55,6 +55,7 @@ public class FullWizard : MonoBehaviour {
 	
 	void OnDestroy()
 	{
+		PRIDALINAndroidNativeBridge.Instance.didImageReceivedFromPicker -= didImageReceivedFromPicker;
 	}
 	
 	/// <summary>

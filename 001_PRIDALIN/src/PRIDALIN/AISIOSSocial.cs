@@ -1,6 +1,6 @@
 /*
- * Sharing through the phone: a screenshot of a camera, an e-mail opened through a mailto: link,
- * and a PNG saved to the phone's photo folder (DCIM under persistentDataPath).
+ * Sharing through the phone: a screenshot of a camera, an e-mail opened through a mailto: link
+ * that names its image as a PNG attachment, and a PNG saved to the phone's photo folder (DCIM under persistentDataPath).
  */
 using System;
 using System.IO;
@@ -16,11 +16,13 @@ namespace PRIDALIN
         }
 
         /// <summary>
-        /// A mailto: link carries no attachment, so the image is not sent.
+        /// The image is written as a PNG in persistentDataPath and named in the mailto: link as its attachment.
         /// </summary>
         public static void SendEmail(string subject, string body, Texture2D image)
         {
-            Application.OpenURL("mailto:?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
+            string file = Path.Combine(Application.persistentDataPath, "MailImage.png");
+            File.WriteAllBytes(file, image.EncodeToPNG());
+            Application.OpenURL("mailto:?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body) + "&attachment=" + Uri.EscapeDataString(file));
         }
 
         public static void SaveToPhotoAlbum(Texture2D image)

@@ -1,7 +1,8 @@
 /*
  * InputX: the game's input. It reads UnityEngine.Input, answers nothing while disabled, and while
  * simulation is on it replaces the pointer with the one the help animations drive (a simulated
- * press or release is seen in the frame after the call), drawing the pointer image there.
+ * press or release is seen in the frame after the call), drawing the pointer image there. The
+ * simulation belongs to the scene that turned it on: it ends when a new scene loads.
  * InputXExtended turns 0..1 screen positions into pixels.
  */
 using UnityEngine;
@@ -11,7 +12,8 @@ namespace PRIDALIN
     public class InputX : MonoBehaviour
     {
         public static new bool enabled = true;
-        public static bool simulationEnabled;
+        static bool simulation;
+        static GameObject simulationScene;
 
         static InputX instance;
         static Texture2D pointerTexture;
@@ -32,6 +34,20 @@ namespace PRIDALIN
                     instance = go.AddComponent<InputX>();
                 }
                 return instance;
+            }
+        }
+
+        public static bool simulationEnabled
+        {
+            get { return simulation && simulationScene != null; }
+            set
+            {
+                simulation = value;
+                if (value && simulationScene == null)
+                {
+                    simulationScene = new GameObject("InputXSimulation");
+                    simulationScene.hideFlags = HideFlags.HideInHierarchy;
+                }
             }
         }
 

@@ -57,7 +57,7 @@ namespace PRIDALIN
             Vector2 a = touches[0].position, b = touches[1].position;
             float distance = Vector2.Distance(a, b);
             float angle = Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg;
-            if (!pinching)
+            if (!pinching || touches[0].phase == TouchPhase.Began || touches[1].phase == TouchPhase.Began)
             {
                 pinching = Inside((a + b) * 0.5f);
             }
