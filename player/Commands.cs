@@ -46,6 +46,10 @@ namespace Player
                     break;
                 case "pick": Host.PickerImage = Path.GetFullPath(string.Join(" ", a.Skip(1))); break;
                 case "lowmemory": Host.RaiseMemoryWarning(); Host.Step(); break;
+                case "link":
+                    if (Host.ClickLink(string.Join(" ", a.Skip(1)))) Host.Step();
+                    else Console.WriteLine("error: no web view is open");
+                    break;
                 case "menu": Menu(a[1], a[2], string.Join(" ", a.Skip(3))); break;
                 case "show": Show(string.Join(" ", a.Skip(1))); break;
                 case "quit": return false;
@@ -163,7 +167,8 @@ namespace Player
 
         static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z);
 
-        // Prints the object's state lines: active state, position, local scale, euler angles, main texture and text.
+        // Prints the object's state lines: active state, position, local scale, euler angles, main texture, material colour,
+        // camera size or field of view, and text.
         public static void Show(string name)
         {
             GameObject g = Host.Find(name);
@@ -180,8 +185,17 @@ namespace Player
             Texture tex = g.renderer != null && g.renderer.sharedMaterial != null ? g.renderer.sharedMaterial.mainTexture : null;
             if (tex != null) Console.WriteLine(name + " texture: " + (tex.name == "" ? "(unnamed)" : tex.name) + " " + tex.width + "x" + tex.height);
             else if (g.renderer != null) Console.WriteLine(name + " texture: none");
+            if (g.renderer != null && g.renderer.sharedMaterial != null)
+            {
+                Color c = g.renderer.sharedMaterial.color;
+                Console.WriteLine(name + " colour: " + string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", c.r, c.g, c.b, c.a));
+            }
+            Camera cam = g.camera;
+            if (cam != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, cam.orthographic ? "{0} orthographic size: {1:0.###}" : "{0} field of view: {2:0.###}", name, cam.orthographicSize, cam.fieldOfView));
             TextMesh tm = g.GetComponent<TextMesh>();
             if (tm != null) Console.WriteLine(name + " text: " + tm.text);
+            GUIText gt = g.guiText;
+            if (gt != null) Console.WriteLine(name + " GUIText: " + gt.text + " (enabled " + gt.enabled + ")");
         }
     }
 }

@@ -1,6 +1,7 @@
 // `demo <Component>`: a camera and a textured quad named Quad carrying the component, its unset inspector fields wired to blank
-// placeholders, a button for each Action_ method, a scroll view for each Action_(int) one, and the smallest data the
-// components that need more than placeholders run on.
+// placeholders (textures and texts take <name>.png and <name>.txt from the working folder when there, the quad's Quad.png), a
+// button for each Action_ method, a scroll view for each Action_(int) one, and the smallest data the components that need
+// more than placeholders run on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,7 @@ namespace Player
             placed = 0;
             cam = Cam("Main Camera", null, 0, 0, -10, 0, true);
             quad = Quad("Quad", null, 0, 0, 0, 2, 2);
+            Art((Texture2D)quad.renderer.sharedMaterial.mainTexture);
             if (new[] { "EyeVertices", "VerticesLerp", "MeshVerticesIndex", "JellyEffect", "RunTimeJelly", "MeshColorForClothes" }.Contains(t.Name))
                 quad.GetComponent<MeshFilter>().sharedMesh = Grid();
             if (t.Name == "RendomExpressionns" || t.Name == "ExpressionSystem") Fill(Expressions(quad.AddComponent<ExpressionSystem>()), 0);
@@ -134,7 +136,20 @@ namespace Player
                 case "RotateAnimationLoop": RotateAnimationLoop ral = (RotateAnimationLoop)c; ral.Angle = new Vector3(0, 0, 90); ral.duration = 1; break;
                 case "RotationPingPong": RotationPingPong r = (RotationPingPong)c; r.Speed = 20; r.Max = 30; r.Min = -30; break;
                 case "VerticesLerp": ((VerticesLerp)c).idealVertices = Grid().vertices; break;
-                case "MeshVerticesIndex": ((MeshVerticesIndex)c)._vertices = Grid().vertices; break;
+                case "MeshVerticesIndex":
+                    MeshVerticesIndex mv = (MeshVerticesIndex)c;
+                    mv._vertices = Grid().vertices;
+                    mv.EyeBrowsVertexIndex = new[] { 24, 25, 26, 27, 28 }; mv.EyeLowerVertexIndex = new[] { 19, 20, 21, 22 }; mv.MouthLowerVertexIndex = new[] { 7, 8, 9, 10 };
+                    break;
+                case "JellyBlock":
+                    quad.AddComponent<Rigidbody>();
+                    for (int i = 0; i < 4; i++)
+                    {
+                        GameObject v = Quad("Vertex_" + i, q, i % 2 - 0.5f, i / 2 - 0.5f, -0.1f, 0.1f, 0.1f);
+                        v.AddComponent<Rigidbody>(); v.AddComponent<SpringJoint>(); v.AddComponent<JointCollision>();
+                    }
+                    break;
+                case "PRIDALINLocaliztionSetLanguageDemo": ((PRIDALINLocaliztionSetLanguageDemo)c).currentLanguage = PRIDALINLocalizationController.Language.German; break;
             }
         }
 
@@ -259,9 +274,11 @@ namespace Player
                 b.monobehaviourEventCaller.Add(new MonobehaviourEventCaller { eventDelegate = h, currentEventMode = e, MethodToCall = e.ToString() });
         }
 
-        // Fills the unset inspector fields (public or [SerializeField]) with placeholders of their type.
+        // Fills the unset inspector fields (public or [SerializeField]) with placeholders of their type. A lone Camera field is the
+        // demo's camera; several (render-texture cameras) get a camera each.
         static void Fill(object o, int depth)
         {
+            bool cams = o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Count(f => f.FieldType == typeof(Camera)) > 1;
             for (Type t = o.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
@@ -284,10 +301,17 @@ namespace Player
                     }
                     else if (v == null)
                     {
-                        object m = Make(ft, f.Name, depth);
+                        object m = cams && ft == typeof(Camera) ? Cam(f.Name, null, 0, 0, -10, -1) : Make(ft, f.Name, depth);
                         if (m != null) f.SetValue(o, m);
                     }
                 }
+        }
+
+        // A texture shows the image <its name>.png from the working folder when it is there.
+        static Texture2D Art(Texture2D t)
+        {
+            if (System.IO.File.Exists(t.name + ".png")) t.LoadImage(System.IO.File.ReadAllBytes(t.name + ".png"));
+            return t;
         }
 
         static GameObject Placeholder(string name)
@@ -304,7 +328,7 @@ namespace Player
             if (t == typeof(Collider)) return Placeholder(name).collider;
             if (t == typeof(MeshFilter)) return Placeholder(name).GetComponent<MeshFilter>();
             if (t == typeof(Camera)) return cam;
-            if (t == typeof(Texture2D) || t == typeof(Texture)) return Tex(name);
+            if (t == typeof(Texture2D) || t == typeof(Texture)) return Art(Tex(name));
             if (t == typeof(RenderTexture)) return new RenderTexture(64, 64, 0);
             if (t == typeof(Material)) return Mat(name);
             if (t == typeof(Shader)) return Shader.Find("Unlit/Texture");

@@ -1,5 +1,7 @@
 // The five scenes, built in code as a designer would have laid them out: the promotion scene, the menu and the loading screen.
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using PRIDALIN;
 using static Player.B;
@@ -42,6 +44,10 @@ namespace Player
             a.No = Label(no.transform);
             a.Yes = Label(Quad("PRIDALINStartAlert_Yes_Btn", btns, 1.7f, 0, 0, 2.4f, 0.9f).transform);
             a.MaxMessageSize = 6;
+            // The scene holds the serialized field as an empty element (strings empty), not null.
+            a.AssignedElement = (PRIDALINPromotionElement)RuntimeHelpers.GetUninitializedObject(typeof(PRIDALINPromotionElement));
+            foreach (FieldInfo f in typeof(PRIDALINPromotionElement).GetFields().Where(f => f.FieldType == typeof(string)))
+                f.SetValue(a.AssignedElement, "");
 
             root = Go("PRIDALINImagePopUp", null, 2000, 0, 0);
             root.AddComponent<PRIDALINImagePopUp>();
@@ -80,7 +86,7 @@ namespace Player
             string[] langs = { "English", "German", "French", "Spanish", "Portuguese", "Russian", "Italian", "Dutch", "Turkish", "Indonesian", "Chinese" };
             lm.LanguageBtns = langs.Select((l, i) => Quad("Language_L_" + l, lb, -3.6f + (i % 4) * 2.4f, 2.4f - (i / 4) * 2.2f, 0, 1.6f, 1.6f).transform).ToArray();
             lm.LandscapeClose = Quad("Language_CloseBtn", content, 3.6f, 4.2f, -0.1f, 0.8f, 0.8f);
-            lm.PortraitClose = Quad("Language_CloseBtn", content, 4.2f, 3.6f, -0.1f, 0.8f, 0.8f);
+            lm.PortraitClose = Quad("Language_CloseBtn", content, 3.2f, 4.4f, -0.1f, 0.8f, 0.8f);
         }
 
         // A button's label: a TextMesh with its own collider in front of the button, as the alert renames labels to button names.
@@ -129,6 +135,7 @@ namespace Player
             GameObject more = Quad("Btn_More", splash, 5, 3.5f, 0);
             Quad("_AnimationChild", more.transform, 0, 0, -0.05f, 1, 1, false);
             more.AddComponent<OnMoreClick>();
+            more.SetActive(false);
             ms.Scissor = Quad("Scissor", splash, 1.152645f, 0.5f, -1.592767f, 0.6f, 0.6f, false).transform;
 
             Transform exitRoot = Go("ExitPopUp", splash, 0, 0, -3).transform;

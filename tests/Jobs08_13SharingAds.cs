@@ -94,16 +94,16 @@ public class Jobs08_13AdsBridge : Jobs08_13Base
         Bridge.InitAdMobAds("banner-id", "interstitial-id", PRIDALINAndroidNativeBridge.ADBannerAlignment.TOP, true);
 
     [Fact]
-    public void BannerShowsHidesAndReportsItsEvents()
+    public void BannerShowsOnLoadHidesAndReportsItsEvents()
     {
         InitAds();
         int loaded = 0;
         Bridge.eventOnBannerAdLoaded += () => loaded++;
-        PRIDALINAdManager.ShowAds(true);
+        Host.Step();
         PRIDALINAdManager.ShowAds(false);
-        AndroidAdMobController.instance.dispatch("on_banner_ad_loaded");
+        PRIDALINAdManager.ShowAds(true);
         Assert.Equal(new[] { "[ads] init banner banner-id interstitial interstitial-id", "[ads] create banner UpperCenter SMART_BANNER",
-            "[ads] show banner", "[ads] hide banner" }, Lines("[ads]"));
+            "[ads] show banner", "[ads] hide banner", "[ads] show banner" }, Lines("[ads]"));
         Assert.Equal(1, loaded);
     }
 
@@ -118,7 +118,7 @@ public class Jobs08_13AdsBridge : Jobs08_13Base
         PRIDALINAdManager.LoadGoogleInterstisialDelay();
         Host.Step(4);
         Assert.Equal(new[] { "loaded", "opened", "closed" }, events);
-        Assert.Equal(new[] { "[ads] load interstitial", "[ads] show interstitial" }, Lines("[ads]").Skip(2));
+        Assert.Equal(new[] { "[ads] load interstitial", "[ads] show interstitial" }, Lines("[ads]").Skip(2).Where(l => l != "[ads] show banner"));
         Assert.False(Bridge.interstialAdAvailableToLoad);
     }
 

@@ -58,7 +58,18 @@ public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>
     public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
     {
         System.Console.WriteLine("[ads] create banner " + anchor + " " + size);
-        return new GoogleMobileAdBanner();
+        GoogleMobileAdBanner banner = new GoogleMobileAdBanner();
+        StartCoroutine(BannerLoaded(banner));
+        return banner;
+    }
+
+    // The banner reports loaded a frame after it is made, showing itself first when ShowOnLoad is set.
+    IEnumerator BannerLoaded(GoogleMobileAdBanner banner)
+    {
+        yield return null;
+        if (banner.ShowOnLoad)
+            banner.Show();
+        dispatch("on_banner_ad_loaded");
     }
 
     public void ShowInterstitialAd()

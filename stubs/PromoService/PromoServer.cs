@@ -1,5 +1,7 @@
-// Stand-in for the studio's promotion web service: a loopback HTTP server answering the promotion list, the start popup and placeholder images.
+// Stand-in for the studio's promotion web service: a loopback HTTP server answering the promotion list, the start popup and
+// placeholder images for the image URLs in its data file (setting STANDIN_PROMOTIONS, default promotions.json beside it).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,6 +17,7 @@ namespace PromoService
         static readonly string[] Hosts = { "promo-service.example", "promo.example" };
         readonly HttpListener listener = new HttpListener();
         readonly string promotions, popup;
+        readonly HashSet<string> images = new HashSet<string>();
 
         public int Port { get; private set; }
 
@@ -29,6 +32,10 @@ namespace PromoService
             {
                 promotions = doc.RootElement.GetProperty("promotions").GetRawText();
                 popup = doc.RootElement.GetProperty("popup").GetRawText();
+                foreach (JsonElement p in doc.RootElement.GetProperty("promotions").EnumerateArray())
+                    foreach (JsonProperty f in p.EnumerateObject())
+                        if (f.Value.ValueKind == JsonValueKind.String && Uri.TryCreate(f.Value.GetString(), UriKind.Absolute, out Uri u) && u.AbsolutePath.EndsWith(".png"))
+                            images.Add(u.AbsolutePath);
             }
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -41,7 +48,7 @@ namespace PromoService
 
         public static PromoServer Start(string dataFile = null)
         {
-            return new PromoServer(dataFile ?? Path.Combine(AppContext.BaseDirectory, "PromoService", "promotions.json"));
+            return new PromoServer(dataFile ?? Environment.GetEnvironmentVariable("STANDIN_PROMOTIONS") ?? Path.Combine(AppContext.BaseDirectory, "PromoService", "promotions.json"));
         }
 
         public void PointHosts()
@@ -70,7 +77,7 @@ namespace PromoService
                 body = Encoding.UTF8.GetBytes(promotions);
             else if (method == "GET" && path == "/PromoService.aspx")
                 body = Encoding.UTF8.GetBytes(popup);
-            else if (method == "GET" && path.EndsWith(".png"))
+            else if (method == "GET" && images.Contains(path))
                 body = Png;
             HttpListenerResponse res = ctx.Response;
             if (body == null)

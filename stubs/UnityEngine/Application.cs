@@ -130,12 +130,14 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => Console.WriteLine("[quality] " + index);
     }
 
-    // The phone's Java side, as PRIDALINAndroidNativeBridge calls it.
+    // The phone's Java side, as PRIDALINAndroidNativeBridge calls it. The web view reports to the promotion object, by the name the game gives it.
     public class AndroidJavaClass
     {
+        const string WebViewReceiver = "PRIDALINPromotion";
+        internal static string webView;
         public AndroidJavaClass(string className) { }
         public T CallStatic<T>(string methodName, params object[] args) => (T)Convert.ChangeType(CallStatic(methodName, args) ?? default(T), typeof(T));
         public object CallStatic(string methodName, params object[] args)
@@ -149,8 +151,12 @@ namespace UnityEngine
                     if (!string.IsNullOrEmpty(img))
                         Engine.Later(1, () => GameObject.Find("PRIDALINAndroidNativeBridge")?.SendMessage("ImageReceivedFromPicker", img, SendMessageOptions.DontRequireReceiver));
                     return null;
-                case "ShowWebView": Console.WriteLine("[phone] webview " + args.FirstOrDefault()); return null;
-                case "DestroyWebView": Console.WriteLine("[phone] webview closed"); return null;
+                case "ShowWebView":
+                    Console.WriteLine("[phone] webview " + args.FirstOrDefault());
+                    string page = webView = args.FirstOrDefault() as string;
+                    Engine.Later(1, () => { if (webView == page) GameObject.Find(WebViewReceiver)?.SendMessage("PageLoaded", null, SendMessageOptions.DontRequireReceiver); });
+                    return null;
+                case "DestroyWebView": CloseWebView(); return null;
                 case "InstallApk":
                     var apk = Path.Combine(Application.persistentDataPath, "install.apk");
                     File.WriteAllBytes(apk, args.FirstOrDefault() as byte[] ?? new byte[0]);
@@ -159,6 +165,21 @@ namespace UnityEngine
                 case "getMyInt": Console.WriteLine("[phone] getMyInt 1"); return 1;
                 default: Console.WriteLine("[phone] " + methodName); return null;
             }
+        }
+
+        static void CloseWebView()
+        {
+            webView = null;
+            Console.WriteLine("[phone] webview closed");
+        }
+
+        // A tapped link goes to the game; a cancel link closes the page first.
+        internal static bool ClickLink(string url)
+        {
+            if (webView == null) return false;
+            if (url.Contains("IsCancel=1")) CloseWebView();
+            GameObject.Find(WebViewReceiver)?.SendMessage("LinkClicked", url, SendMessageOptions.DontRequireReceiver);
+            return true;
         }
     }
 }

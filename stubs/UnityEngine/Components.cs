@@ -73,9 +73,10 @@ namespace UnityEngine
 
     public static class GUI
     {
-        // A button counts as clicked in the frame the pointer is released inside it (GUI coordinates: top-left origin).
+        // A button counts as clicked in the frame the pointer is released inside it after it was pressed inside it (GUI coordinates: top-left origin).
         public static bool Button(Rect position, string text) =>
-            Engine.mUp && position.Contains(new Vector2(Engine.pointer.x, Screen.height - Engine.pointer.y));
+            Engine.mUp && position.Contains(new Vector2(Engine.pointer.x, Screen.height - Engine.pointer.y))
+            && position.Contains(new Vector2(Engine.pressAt.x, Screen.height - Engine.pressAt.y));
         // The plain renderer draws nothing.
         public static void DrawTexture(Rect position, Texture image) { }
     }

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void Run(float seconds) => Step((int)Math.Ceiling(seconds / FrameTime - 1e-3));
 
         public static Vector2 PointerPosition => Engine.pointer;
-        public static void PointerDown(Vector2 pos) { Engine.pointer = pos; Engine.held = Engine.pDown = true; }
+        public static void PointerDown(Vector2 pos) { Engine.pointer = Engine.pressAt = pos; Engine.held = Engine.pDown = true; }
         public static void PointerMove(Vector2 pos) => Engine.pointer = pos;
         public static void PointerUp() { Engine.held = false; Engine.pUp = true; }
         public static void SetTouches(params Vector2[] positions) => Engine.want = positions ?? new Vector2[0];
@@ -26,7 +26,14 @@ namespace UnityEngine
         public static void KeyUp(KeyCode key) => Engine.pKeyUp.Add(key);
 
         public static event Action MemoryWarning;
-        public static void RaiseMemoryWarning() => MemoryWarning?.Invoke();
+        // Each handler runs on its own: a script's exception is logged and the others still run, as Unity does.
+        public static void RaiseMemoryWarning()
+        {
+            foreach (Action h in MemoryWarning?.GetInvocationList() ?? new Delegate[0])
+                try { h(); } catch (Exception x) { Engine.Report(x, h.Target as MonoBehaviour, h.Method.Name); }
+        }
+        // The user taps a link in the phone's open web view; false when none is open.
+        public static bool ClickLink(string url) => AndroidJavaClass.ClickLink(url);
         public static GameObject Find(string nameOrPath) => Engine.FindPath(nameOrPath, false);
         public static bool QuitRequested { get; set; }
         static string picker;
@@ -48,7 +55,7 @@ namespace UnityEngine
         internal static (int index, AsyncOperation op)? pending;
 
         // input state
-        internal static Vector2 pointer;
+        internal static Vector2 pointer, pressAt;
         internal static bool held, pDown, pUp, mDown, mUp;
         internal static readonly HashSet<KeyCode> pKeyDown = new HashSet<KeyCode>(), pKeyUp = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> kDown = new HashSet<KeyCode>(), kUp = new HashSet<KeyCode>();
@@ -62,7 +69,7 @@ namespace UnityEngine
             all.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); later.Clear(); scenes.Clear();
             pending = null; building = loading = inFrame = endPhase = false;
             Time.t = 0; Time.frameCount = 0; Host.FrameTime = 1 / 60f; Time.deltaTime = Host.FrameTime;
-            pointer = default; held = pDown = pUp = mDown = mUp = false; pressed = null;
+            pointer = pressAt = default; AndroidJavaClass.webView = null; held = pDown = pUp = mDown = mUp = false; pressed = null;
             pKeyDown.Clear(); pKeyUp.Clear(); kDown.Clear(); kUp.Clear(); want = new Vector2[0]; touches = new Touch[0];
             Host.QuitRequested = false; Host.ResetPicker();
             Application.loadedLevel = 0; Application.loadedLevelName = ""; AudioListener.volume = 1; RenderTexture.active = null;
