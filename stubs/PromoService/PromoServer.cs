@@ -30,9 +30,10 @@ namespace PromoService
         {
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(dataFile)))
             {
-                promotions = doc.RootElement.GetProperty("promotions").GetRawText();
+                JsonElement list = doc.RootElement.GetProperty("promotions");
+                promotions = list.GetRawText();
                 popup = doc.RootElement.GetProperty("popup").GetRawText();
-                foreach (JsonElement p in doc.RootElement.GetProperty("promotions").EnumerateArray())
+                foreach (JsonElement p in list.EnumerateArray())
                     foreach (JsonProperty f in p.EnumerateObject())
                         if (f.Value.ValueKind == JsonValueKind.String && Uri.TryCreate(f.Value.GetString(), UriKind.Absolute, out Uri u) && u.AbsolutePath.EndsWith(".png"))
                             images.Add(u.AbsolutePath);

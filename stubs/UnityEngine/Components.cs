@@ -74,9 +74,8 @@ namespace UnityEngine
     public static class GUI
     {
         // A button counts as clicked in the frame the pointer is released inside it after it was pressed inside it (GUI coordinates: top-left origin).
-        public static bool Button(Rect position, string text) =>
-            Engine.mUp && position.Contains(new Vector2(Engine.pointer.x, Screen.height - Engine.pointer.y))
-            && position.Contains(new Vector2(Engine.pressAt.x, Screen.height - Engine.pressAt.y));
+        public static bool Button(Rect position, string text) => Engine.mUp && Inside(position, Engine.pointer) && Inside(position, Engine.pressAt);
+        static bool Inside(Rect position, Vector2 pointer) => position.Contains(new Vector2(pointer.x, Screen.height - pointer.y));
         // The plain renderer draws nothing.
         public static void DrawTexture(Rect position, Texture image) { }
     }

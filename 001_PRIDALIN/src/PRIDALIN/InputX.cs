@@ -12,7 +12,6 @@ namespace PRIDALIN
     public class InputX : MonoBehaviour
     {
         public static new bool enabled = true;
-        static bool simulation;
         static GameObject simulationScene;
 
         static InputX instance;
@@ -39,14 +38,18 @@ namespace PRIDALIN
 
         public static bool simulationEnabled
         {
-            get { return simulation && simulationScene != null; }
+            get { return simulationScene != null; }
             set
             {
-                simulation = value;
                 if (value && simulationScene == null)
                 {
                     simulationScene = new GameObject("InputXSimulation");
                     simulationScene.hideFlags = HideFlags.HideInHierarchy;
+                }
+                else if (!value && simulationScene != null)
+                {
+                    Destroy(simulationScene);
+                    simulationScene = null;
                 }
             }
         }
