@@ -168,7 +168,7 @@ namespace Player
         static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z);
 
         // Prints the object's state lines: active state, position, local scale, euler angles, main texture, material colour,
-        // camera size or field of view, and text.
+        // camera size or field of view and target texture, mesh vertices, spring joint, rigidbody mass, and text.
         public static void Show(string name)
         {
             GameObject g = Host.Find(name);
@@ -192,6 +192,12 @@ namespace Player
             }
             Camera cam = g.camera;
             if (cam != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, cam.orthographic ? "{0} orthographic size: {1:0.###}" : "{0} field of view: {2:0.###}", name, cam.orthographicSize, cam.fieldOfView));
+            if (cam != null && cam.targetTexture != null) Console.WriteLine(name + " target texture: " + cam.targetTexture.width + "x" + cam.targetTexture.height);
+            MeshFilter mf = g.GetComponent<MeshFilter>();
+            if (mf != null && mf.sharedMesh != null) Console.WriteLine(name + " vertices: " + string.Join(" ", mf.sharedMesh.vertices.Select(V)));
+            SpringJoint sj = g.GetComponent<SpringJoint>();
+            if (sj != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} spring: {1:0.###} damper {2:0.###} distance {3:0.###}..{4:0.###}", name, sj.spring, sj.damper, sj.minDistance, sj.maxDistance));
+            if (g.rigidbody != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} mass: {1:0.###}", name, g.rigidbody.mass));
             TextMesh tm = g.GetComponent<TextMesh>();
             if (tm != null) Console.WriteLine(name + " text: " + tm.text);
             GUIText gt = g.guiText;

@@ -1,6 +1,6 @@
 // `demo <Component>`: a camera and a textured quad named Quad carrying the component, its unset inspector fields wired to blank
 // placeholders (textures and texts take <name>.png and <name>.txt from the working folder when there, the quad's Quad.png), a
-// button for each Action_ method, a scroll view for each Action_(int) one, and the smallest data the components that need
+// button for each Action_ method, a quad for each material field to paint, a scroll view for each Action_(int) one, and the smallest data the components that need
 // more than placeholders run on.
 using System;
 using System.Collections;
@@ -140,8 +140,11 @@ namespace Player
                     MeshVerticesIndex mv = (MeshVerticesIndex)c;
                     mv._vertices = Grid().vertices;
                     mv.EyeBrowsVertexIndex = new[] { 24, 25, 26, 27, 28 }; mv.EyeLowerVertexIndex = new[] { 19, 20, 21, 22 }; mv.MouthLowerVertexIndex = new[] { 7, 8, 9, 10 };
+                    mv.Direction = new Vector2(0, 5);
                     break;
                 case "JellyBlock":
+                    JellyBlock jb = (JellyBlock)c;
+                    jb.spring = 50; jb.damper = 2; jb.maxDistance = 0.2f; jb.minDistance = 0.05f; jb.vertexMass = 0.1f;
                     quad.AddComponent<Rigidbody>();
                     for (int i = 0; i < 4; i++)
                     {
@@ -330,7 +333,7 @@ namespace Player
             if (t == typeof(Camera)) return cam;
             if (t == typeof(Texture2D) || t == typeof(Texture)) return Art(Tex(name));
             if (t == typeof(RenderTexture)) return new RenderTexture(64, 64, 0);
-            if (t == typeof(Material)) return Mat(name);
+            if (t == typeof(Material)) return Placeholder(name).renderer.sharedMaterial;
             if (t == typeof(Shader)) return Shader.Find("Unlit/Texture");
             if (t == typeof(AudioClip)) return Clip(name);
             if (t == typeof(AudioSource)) return quad.GetComponent<AudioSource>() ?? quad.AddComponent<AudioSource>();

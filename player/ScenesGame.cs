@@ -37,7 +37,7 @@ namespace Player
             Camera[] rtCams = { Cam("Camera_Sleeve", null, 100, 0, -100, -1), Cam("Camera_UpperCloth", null, 200, 0, -100, -1), Cam("Camera_Pant", null, 300, 0, -100, -1) };
 
             // The character: clothes, face, hat and goggles.
-            Transform character = Go("Character", null, 0, 0.5f, -20).transform;
+            Transform character = Go("Character", null, 0, -0.5f, -20).transform;
             Transform clothes = Go("ClothesOnly", character).transform;
             Transform bUpper, bLeft, bRight, bPant;
             Renderer upper = ClothPart("UpperCloth", clothes, 0, 0, 2, 1.8f, out bUpper);
@@ -78,14 +78,14 @@ namespace Player
             mv.curveSettingsChilds = PCurve();
             mv.ShelfFull = Go("ShelfFull", view.transform, 0, -4.3f, -60).transform;
             Quad("ShelfBG", mv.ShelfFull, 0, 0, 0.1f, 4.4f, 0.5f, false);
-            Quad("Btn_Hats", mv.ShelfFull, -0.8f, 0, 0, 0.3f, 0.3f);
-            Quad("Btn_Goggles", mv.ShelfFull, 0.8f, 0, 0, 0.3f, 0.3f);
-            mv.targetScrollActual = Go("TargetScrollActual", view.transform, 0, -2.9f, -62).transform;
+            Quad("Btn_Hats", mv.ShelfFull, -1.6f, 0, 0, 0.3f, 0.3f);
+            Quad("Btn_Goggles", mv.ShelfFull, 1.6f, 0, 0, 0.3f, 0.3f);
+            mv.targetScrollActual = Go("TargetScrollActual", view.transform, 0, -4.5f, -62).transform;
             mv.targetScrollHidden = Go("TargetScrollHidden", view.transform, 0, -8, -62).transform;
             mv.scrollParent = Go("ScrollParent", view.transform, 0, -8, -62).transform;
-            mv.hatsScrollView = Scroll("Hat", mv.scrollParent, 0, 0, 0, 6, 0.9f);
-            mv.gogglesScrollView = Scroll("Goggles", mv.scrollParent, 0, 0, 0, 6, 0.9f);
-            mv.curveOfCircularDrayY = Curve();
+            mv.hatsScrollView = Scroll("Hat", mv.scrollParent, 0.54f, 0, 0, 6, 0.9f);
+            mv.gogglesScrollView = Scroll("Goggles", mv.scrollParent, 0.54f, 0, 0, 6, 0.9f);
+            mv.curveOfCircularDrayY = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.5f), new Keyframe(1, 0));
             mv.shelfAnimCurve = PCurve();
             mv.shelfHideAnimCurve = PCurve();
             mv.smoothAnimCurve = PCurve();
@@ -194,8 +194,8 @@ namespace Player
             art.CommonCamera = cam.transform;
 
             AccessoriesReposition ar = Go("AccessoriesReposition").AddComponent<AccessoriesReposition>();
-            ar.HatData = new WorldPositionScale { Position = new Vector3(0, 3.4f, -21.2f), Scale = new Vector3(1.8f, 1, 1) };
-            ar.GogglesData = new WorldPositionScale { Position = new Vector3(0, 2.6f, -21.4f), Scale = new Vector3(1.4f, 0.5f, 1) };
+            ar.HatData = new WorldPositionScale { Position = new Vector3(0, 2.4f, -21.2f), Scale = new Vector3(1.8f, 1, 1) };
+            ar.GogglesData = new WorldPositionScale { Position = new Vector3(0, 1.6f, -21.4f), Scale = new Vector3(1.4f, 0.5f, 1) };
             ar.HatParentRef = hatParent;
             ar.GogglesRef = gogglesParent;
         }

@@ -129,7 +129,7 @@ public class Jobs08_13ChangeClothes : Jobs08_13Base
         Assert.True(Go("CharacterView").activeSelf);
         Assert.False(Go("ChangeClothScreen").activeSelf);
         Assert.Same(T("Character"), T("ClothesOnly").parent);
-        Near(new Vector3(0, 0.5f, -20), T("ClothesOnly").position);
+        Near(new Vector3(0, -0.5f, -20), T("ClothesOnly").position);
         Near(Vector3.zero, T("BGGroup").localPosition + new Vector3(0, 0, 10));
         Near(hat, T("_hatReference").lossyScale);
     }

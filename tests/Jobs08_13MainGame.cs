@@ -92,6 +92,23 @@ public class Jobs08_13Accessories : Jobs08_13Base
         Assert.True(goggles.x - T("_gogglesReference").position.x > 0.5f);
     }
 
+    // The first hat help taps the hat in the shelf's middle, then drags the hat left, right and back.
+    [Fact]
+    public void TheFirstHatHelpPicksAHatAndDragsItLeftRightAndBack()
+    {
+        PlayerPrefs.SetInt("doShowHatHelp", 0);
+        MainGame();
+        Vector3 hat = T("_hatReference").position;
+        Play("tap Btn_Hats", "wait 3.5");
+        Assert.Equal("Hat_2", Tex("_hatReference").name);
+        Play("wait 1.5");
+        Assert.True(T("_hatReference").position.x < hat.x - 3);
+        Play("wait 2");
+        Assert.True(T("_hatReference").position.x > hat.x + 3);
+        Play("wait 2");
+        Near(hat, T("_hatReference").position, 0.1f);
+    }
+
     // The pinch acts on the last scale listener, which MainCharacterViewUI.Start makes the goggles.
     [Fact]
     public void PinchTurnsAndScalesWithinLimitScaling()

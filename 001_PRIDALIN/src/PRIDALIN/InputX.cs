@@ -1,7 +1,8 @@
 /*
  * InputX: the game's input. It reads UnityEngine.Input, answers nothing while disabled, and while
  * simulation is on it replaces the pointer with the one the help animations drive (a simulated
- * press or release is seen in the frame after the call), drawing the pointer image there. The
+ * press or release is seen in the frame after the call, a press at the point where it was made and
+ * the moves after it from the next frame on), drawing the pointer image there. The
  * simulation belongs to the scene that turned it on: it ends when a new scene loads.
  * InputXExtended turns 0..1 screen positions into pixels.
  */
@@ -17,7 +18,7 @@ namespace PRIDALIN
         static InputX instance;
         static Texture2D pointerTexture;
         static readonly Touch[] noTouches = new Touch[0];
-        static Vector2 simPosition;
+        static Vector2 simPosition, simDownPosition;
         static int simButton;
         static bool simHeld;
         static int simDownFrame = -1, simUpFrame = -1;
@@ -68,7 +69,12 @@ namespace PRIDALIN
 
         public static Vector2 mousePosition
         {
-            get { return simulationEnabled ? simPosition : (Vector2)Input.mousePosition; }
+            get
+            {
+                if (!simulationEnabled)
+                    return Input.mousePosition;
+                return simDownFrame == Time.frameCount ? simDownPosition : simPosition;
+            }
         }
 
         public static Touch[] touches
@@ -116,7 +122,7 @@ namespace PRIDALIN
         public static void SimulateGetMouseButtonDown(int button, Vector2 position)
         {
             simButton = button;
-            simPosition = position;
+            simPosition = simDownPosition = position;
             simHeld = true;
             simDownFrame = Time.frameCount + 1;
         }
