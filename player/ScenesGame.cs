@@ -36,7 +36,8 @@ namespace Player
             Camera cam = Cam("Main Camera", null, 0, 0, -100, 0, true);
             Camera[] rtCams = { Cam("Camera_Sleeve", null, 100, 0, -100, -1), Cam("Camera_UpperCloth", null, 200, 0, -100, -1), Cam("Camera_Pant", null, 300, 0, -100, -1) };
 
-            // The character: clothes, face, hat and goggles.
+            // The character: clothes, face, hat and goggles. The first-run helps press the upper cloth at (0.5, 0.41) of the screen
+            // and tap the middle item of the shelf's scroll view at (0.5, 0.05).
             Transform character = Go("Character", null, 0, -0.5f, -20).transform;
             Transform clothes = Go("ClothesOnly", character).transform;
             Transform bUpper, bLeft, bRight, bPant;
