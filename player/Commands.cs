@@ -191,8 +191,11 @@ namespace Player
                 Console.WriteLine(name + " colour: " + string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", c.r, c.g, c.b, c.a));
             }
             Camera cam = g.camera;
-            if (cam != null) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, cam.orthographic ? "{0} orthographic size: {1:0.###}" : "{0} field of view: {2:0.###}", name, cam.orthographicSize, cam.fieldOfView));
-            if (cam != null && cam.targetTexture != null) Console.WriteLine(name + " target texture: " + cam.targetTexture.width + "x" + cam.targetTexture.height);
+            if (cam != null)
+            {
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, cam.orthographic ? "{0} orthographic size: {1:0.###}" : "{0} field of view: {2:0.###}", name, cam.orthographicSize, cam.fieldOfView));
+                if (cam.targetTexture != null) Console.WriteLine(name + " target texture: " + cam.targetTexture.width + "x" + cam.targetTexture.height);
+            }
             MeshFilter mf = g.GetComponent<MeshFilter>();
             if (mf != null && mf.sharedMesh != null) Console.WriteLine(name + " vertices: " + string.Join(" ", mf.sharedMesh.vertices.Select(V)));
             SpringJoint sj = g.GetComponent<SpringJoint>();

@@ -1,7 +1,7 @@
 // `demo <Component>`: a camera and a textured quad named Quad carrying the component, its unset inspector fields wired to blank
 // placeholders (textures and texts take <name>.png and <name>.txt from the working folder when there, the quad's Quad.png), a
-// button for each Action_ method, a quad for each material field to paint, a scroll view for each Action_(int) one, and the smallest data the components that need
-// more than placeholders run on.
+// quad for each material field to paint, a button for each Action_ method, a scroll view for each Action_(int) one, and the
+// smallest data the components that need more than placeholders run on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
