@@ -138,7 +138,6 @@ namespace Player
                 case "VerticesLerp": ((VerticesLerp)c).idealVertices = Grid().vertices; break;
                 case "MeshVerticesIndex":
                     MeshVerticesIndex mv = (MeshVerticesIndex)c;
-                    mv._vertices = Grid().vertices;
                     mv.EyeBrowsVertexIndex = new[] { 24, 25, 26, 27, 28 }; mv.EyeLowerVertexIndex = new[] { 19, 20, 21, 22 }; mv.MouthLowerVertexIndex = new[] { 7, 8, 9, 10 };
                     mv.Direction = new Vector2(0, 5);
                     break;

@@ -42,6 +42,8 @@ public class Jobs01_07Face : Jobs01_07Game
         Transform other = Host.Find("OtherFace").transform;
         Assert.Equal(270, other.eulerAngles.z, 1);
         Assert.Equal(new Vector3(3, 1.5f, 1), other.localScale);
+        Play("tap Camera", "wait 1");
+        Assert.Equal(270, other.eulerAngles.z, 1);
     }
 
     [Fact]
@@ -90,7 +92,9 @@ public class Jobs01_07Face : Jobs01_07Game
     public void GoBackBuildsTheFaceAndCarriesItIntoTheGame()
     {
         StartGame("FaceMaskScene");
-        Play(Photo(), "tap Gallery", "wait 0.5", "tap GoBack", "wait 10");
+        Play(Photo(), "tap Gallery", "wait 0.5", "tap GoBack", "wait 3");
+        Assert.Same(Host.Find("BorderSmudge").GetComponent<BorderSmudgeTest>().FinalBlendedTexture, Tex("BorderSmudge"));
+        Play("wait 7");
         Assert.Equal(new[] { "[scene] LoadingScreen", "[scene] MainGameScene" }, Lines("[scene]").Skip(1));
         Assert.Equal("RealFacePosition", Host.Find("RealFace").transform.parent.name);
         Assert.Equal((1024, 768), (Tex("NewFaceeeee").width, Tex("NewFaceeeee").height));

@@ -144,7 +144,7 @@ public class Jobs01_07Menu : Jobs01_07Game
     {
         Menu();
         Play("tap Btn_Shop", "wait 1", "tap Back_Shop", "wait 1", "tap Btn_Play", "wait 1", "tap Btn_Custom_Character");
-        Assert.Equal(new[] { "MainMenuScreen", "ShopScreen", "MainGameScene", "LevelScreen(DefaultOrCustom)", "LevelScreen(CameraOrGallery)" },
+        Assert.Equal(new[] { "MainMenuScreen", "ShopScreen", "MainMenuScreen", "LevelScreen(DefaultOrCustom)", "LevelScreen(CameraOrGallery)" },
             Lines("[analytics] level").Select(l => l.Substring(18)));
     }
 }

@@ -242,6 +242,8 @@ public class Jobs08_13MainSettings : Jobs08_13Base
         Assert.Equal(4, stack.Count);
         Play("lowmemory");
         Assert.Equal(new[] { false, true, true, true }, stack.Select(t => t.renderer != null));
+        Play("pick " + photo, "tap Btn_Gallery_R", "wait 0.1", "click 0.5 0.5", "lowmemory");
+        Assert.Equal(new[] { false, false, true, true, true }, stack.Select(t => t.renderer != null));
     }
 
     // The photo and memory-warning handlers go with the scene that added them.

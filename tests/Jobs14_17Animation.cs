@@ -77,6 +77,15 @@ public class Jobs14_17Animation : Jobs14_17Test
     }
 
     [Fact]
+    public void RendomExpressionnsKeepsPlayingALoneExpression()
+    {
+        StartDemo("RendomExpressionns");
+        T("Quad").GetComponent<ExpressionSystem>().Expressions_List.RemoveRange(1, 2);
+        Host.Run(4);
+        Assert.Equal("Lips_0", Tex("Quad/Lips"));
+    }
+
+    [Fact]
     public void EyeAnimationBlinksEveryTwoSecondsUntilDisabled()
     {
         var e = Demo<EyeAnimation>();
@@ -214,7 +223,7 @@ public class Jobs14_17Animation : Jobs14_17Test
         var m = Demo<MeshVerticesIndex>();
         m.EyeBrowsVertexIndex = new[] { 30, 31 };
         m.EyeLowerVertexIndex = new[] { 6 };
-        Vector3[] rest = (Vector3[])m._vertices.Clone();
+        Vector3[] rest = T("Quad").GetComponent<MeshFilter>().sharedMesh.vertices;
         Host.Run(0.3f);
         float d = m.max * Mathf.PingPong(Time.time * m.Speed, 1);
         Vector3[] v = T("Quad").GetComponent<MeshFilter>().mesh.vertices;
@@ -311,6 +320,10 @@ public class Jobs14_17Animation : Jobs14_17Test
         T("Quad").eulerAngles = new Vector3(0, 0, 40);
         Host.Run(1.5f);
         Near(0, Mathf.DeltaAngle(0, T("Quad").eulerAngles.z), 1);
+        T("Quad").eulerAngles = new Vector3(0, 0, -2);
+        Host.Step();
+        float z = Mathf.DeltaAngle(0, T("Quad").eulerAngles.z);
+        Assert.True(z > -2 && z < 0, "z " + z);
     }
 
     [Fact]
@@ -380,6 +393,16 @@ public class Jobs14_17Animation : Jobs14_17Test
         Assert.True(burst.renderer.enabled);
         Host.Run(0.15f);
         Assert.False(burst.renderer.enabled);
+    }
+
+    // The Burst child is optional: without it Stop still stops the particles.
+    [Fact]
+    public void ParticleSystemBurstWithoutABurstChildStops()
+    {
+        var p = Demo<ParticleSystemBurst>();
+        Object.DestroyImmediate(T("Quad/Burst").gameObject);
+        Play("wait 0.02", "menu Quad ParticleSystemBurst Play", "menu Quad ParticleSystemBurst Stop");
+        Assert.False(p.particleSystem.isPlaying);
     }
 
     [Fact]

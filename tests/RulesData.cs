@@ -24,10 +24,11 @@ public class RulesData : GameTest
         var b = new PRIDALINRequestBuilder(PRIDALINRequestBuilder.Format.XML, "GetPromotions");
         b.AddData("appId", "com.kids.tailor");
         b.AddData("lang", "en");
-        var doc = XDocument.Parse(Encoding.ASCII.GetString(b.EncodeToBytes()));
+        b.AddData("name", "Zoë & <Co>");
+        var doc = XDocument.Parse(Encoding.UTF8.GetString(b.EncodeToBytes()));
         XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/", tempuri = "http://tempuri.org/";
         var call = doc.Root.Element(soap + "Body").Element(tempuri + "GetPromotions");
-        Assert.Equal(new[] { "appId=com.kids.tailor", "lang=en" }, call.Elements().Select(e => e.Name.LocalName + "=" + e.Value));
+        Assert.Equal(new[] { "appId=com.kids.tailor", "lang=en", "name=Zoë & <Co>" }, call.Elements().Select(e => e.Name.LocalName + "=" + e.Value));
     }
 
     [Theory]

@@ -33,11 +33,14 @@ public class RulesTextures : GameTest
         var tex = new Texture2D(4, 4, TextureFormat.ARGB32, false);
         tex.SetPixels(Enumerable.Repeat(Color.clear, 16).ToArray());
         tex.SetPixel(3, 3, Color.green);
+        tex.SetPixel(0, 3, Color.white);
         var n = new Texture2D_Normalized(ref tex);
         n.SetPixelBilinearAvg(new PixelFloat(0.5f, 0.25f), Color.red);
         n.SetPixelBilinearAvg(new PixelFloat(0.6f, 0.3f), Color.blue);
+        n.SetPixelBilinearAvg(new PixelFloat(0.1f, 0.8f), Color.red);
         n.ApplyChanges();
         Near(new Color(0.5f, 0, 0.5f, 1), tex.GetPixel(2, 1));
+        Near(Color.red, tex.GetPixel(0, 3));
         Near(Color.green, tex.GetPixel(3, 3));
         Near(Color.clear, tex.GetPixel(0, 0));
     }

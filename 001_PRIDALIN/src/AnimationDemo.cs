@@ -21,7 +21,7 @@ public static class PrileTecInterpolation
 
 	public static Vector3 LerpCurve(Vector3 from, Vector3 to, float t, AnimationCurve curve)
 	{
-		return Vector3.Slerp(from, to, t);
+		return Vector3.Slerp(from, to, curve.Evaluate(t));
 	}
 
 	public static Vector3 LerpValueCurve(Vector3 from, Vector3 to, float t, AnimationCurve curve)

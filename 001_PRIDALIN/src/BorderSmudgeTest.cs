@@ -42,8 +42,7 @@ public class BorderSmudgeTest : MonoBehaviour {
 		
 		Color[] hollowFaceColors = HollowFace.GetPixels();
 		
-		// Every texel starts clear so texels no ray reaches stay transparent and the averaging
-		// starts from zero.
+		// Every texel starts clear so texels no ray reaches stay transparent.
 		Smudged = new Texture2D(HollowFace.width, HollowFace.height, TextureFormat.ARGB32, false);
 		Color[] smudgeColors = Smudged.GetPixels();
 		for(int i = 0;i < smudgeColors.Length;i++)
@@ -176,6 +175,8 @@ public class BorderSmudgeTest : MonoBehaviour {
 		FinalBlendedTexture.SetPixels(smudgeColors);
 		FinalBlendedTexture.Apply();
 		
+		// Smudged goes below, so this object shows the result in its place.
+		renderer.material.mainTexture = FinalBlendedTexture;
 		Destroy(Smudged);
 		Destroy(tempRendTex);
 		

@@ -58,6 +58,7 @@ public class ChangeClothesUI : MonoBehaviour
             for (int i = 0; i < numOfObjectsToDemote; i++) {
                DemoteGameObject(  listOfPhotosGameOb[i] );
             }
+            listOfPhotosGameOb.RemoveRange(0, numOfObjectsToDemote);
          }
       }
    }

@@ -78,6 +78,7 @@ public class CharacterAnimationV2 : MonoBehaviour
 
     void Emotion(int indexxx)
     {
+        CancelInvoke();
         lastNormal = !lastNormal;
         CharaterPartsCoordinates = savedStates[indexxx]._Value;
         int index = 0;
@@ -136,7 +137,7 @@ public class CharacterAnimationV2 : MonoBehaviour
                 changeMouth = false;
             }
             EyesLeftRight[0].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Left[0];
-            EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[1];
+            EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[0];
         }
 
         // mouthTexByExpression needs an entry for every pose index except 5, which plays the smile

@@ -91,6 +91,7 @@ public class CharacterAnimationV3 : MonoBehaviour
 
 	void Emotion(int indexxx = 0)
 	{
+		CancelInvoke();
 		lastNormal = !lastNormal;
 		CharaterPartsCoordinates = savedStates[indexxx]._Value;
 		int indexOfCharacterParts = 0;
@@ -137,7 +138,7 @@ public class CharacterAnimationV3 : MonoBehaviour
 				mouthChange = false;
 			}
 			EyesLeftRight[0].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Left[0];
-			EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[1];
+			EyesLeftRight[1].renderer.sharedMaterial.mainTexture = EyesTexForFrustated_Right[0];
 		}
 		if (mouthChange)
 		{

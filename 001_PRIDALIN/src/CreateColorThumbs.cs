@@ -10,7 +10,7 @@ public class CreateColorThumbs : MonoBehaviour
     void Start ()
     {
         string data=clrData.text;
-        string[] sarr=data.Split('\n');
+        string[] sarr=data.Trim().Split('\n');
         colors=new Color[sarr.Length];
         string foldername="ColorTextures/";
         if (!Directory.Exists(foldername))

@@ -37,6 +37,7 @@ public class EyeAnimation : MonoBehaviour {
 	public void InvokeEyeAnimation () {
 		// AnimateTexture is invoked by its name string, first with no delay, so the method must
 		// keep that name.
+		CancelInvoke("AnimateTexture");
 		InvokeRepeating("AnimateTexture", 0, 2f);
 	}
 	

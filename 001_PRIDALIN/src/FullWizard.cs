@@ -252,12 +252,12 @@ public class FullWizard : MonoBehaviour {
 		GameObject OtherFaceCube = GameObject.Find("OtherFace");
 		// Each call resets OtherFace to this fixed local position before rescaling.
 		OtherFaceCube.transform.localPosition = new Vector3(-0.467628f,-0.02324915f,-3.624195f);
-		// Camera photos get a -90 degree turn about z, and height is derived from width: 540x304
-		// with scale.x 1 gives scale.y 1/1.776, about 0.56. Gallery images keep scale.y and set
+		// Camera photos are set to a -90 degree turn about z, and height is derived from width:
+		// 540x304 with scale.x 1 gives scale.y 1/1.776, about 0.56. Gallery images keep scale.y and set
 		// scale.x = scale.y*aspect, for example 1*1.776, about 1.78.
 		if(Source==0)
 		{
-			OtherFaceCube.transform.Rotate(Vector3.forward*-90);
+			OtherFaceCube.transform.localEulerAngles = Vector3.forward*-90;
 			OtherFaceCube.renderer.material.mainTexture = tex;
 			
 			Vector3 scale = OtherFaceCube.transform.localScale;

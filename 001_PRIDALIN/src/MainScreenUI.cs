@@ -341,7 +341,7 @@ public class MainScreenUI : MonoBehaviour
 		Invoke ("PlayGameTitle", 0.5f);
 		Animation2D.DoAnimate (Camera.main.transform, new Vector3 (0, 0, 0), 
 			Animation2D.AnimationMode.Transform3D, false, 0, CameraAnimCurve, 0.6f, Vector3.one);
-		GoogleAnalytics.instance.Add( new GALevel("MainGameScene") );
+		GoogleAnalytics.instance.Add( new GALevel("MainMenuScreen") );
 	}
 	
 	void Action_Btn_RestorePurchase ()

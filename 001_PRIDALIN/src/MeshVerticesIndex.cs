@@ -27,6 +27,7 @@ public class MeshVerticesIndex : MonoBehaviour
 	void Start(){
 		DefaultPosOfArray = new Vector3[ArrayIndex.Length];
 		mesh2 = GetComponent<MeshFilter>().mesh;
+		_vertices = mesh2.vertices;
 		AssignToArray(ref DefaultEyeBrowsVertexPosition, EyeBrowsVertexIndex);
 		AssignToArray(ref DefaultEyeLowerVertexPosition, EyeLowerVertexIndex);
 		AssignToArray(ref DefaultMouthLowerVertexPosition, MouthLowerVertexIndex);

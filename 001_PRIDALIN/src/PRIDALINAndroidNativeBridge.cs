@@ -320,7 +320,8 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
         {
             string name = androidClass.CallStatic<int>("getMyInt").ToString();
 
-            guiText.text = "My Int: " + name;
+            if (guiText)
+                guiText.text = "My Int: " + name;
         }
     }
 
@@ -352,6 +353,8 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 
     void ImageReceivedFromPicker(string path)
     {
+        if (didImageReceivedFromPicker == null) return;
+
         didImageReceivedFromPicker(path);
     }
 

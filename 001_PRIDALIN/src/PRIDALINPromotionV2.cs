@@ -255,9 +255,9 @@ public class PRIDALINPromotionV2 : MonoBehaviour
 	
 	public void ShowHomeAlert()
 	{
-		StopCoroutine(ShowDisplayType1Alert());
+		StopCoroutine("ShowDisplayType1Alert");
 		if(Application.internetReachability != NetworkReachability.NotReachable)
-		StartCoroutine(ShowDisplayType1Alert());
+		StartCoroutine("ShowDisplayType1Alert");
 	}
 	
 	IEnumerator ShowDisplayType1Alert()

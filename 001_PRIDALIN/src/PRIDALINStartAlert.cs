@@ -238,6 +238,10 @@ public class PRIDALINStartAlert : MonoBehaviour
 		{
 			return new Color(0,0,0,1);
 		}
+		if(Hex.Length == 3)
+		{
+			Hex = "" + Hex[0] + Hex[0] + Hex[1] + Hex[1] + Hex[2] + Hex[2];
+		}
 		string hexArray = string.Empty;
 		string hexArray2 = string.Empty;
 		string hexArray3 = string.Empty;

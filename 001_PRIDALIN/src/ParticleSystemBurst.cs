@@ -39,10 +39,8 @@ public class ParticleSystemBurst : MonoBehaviour {
 
     public void Stop()
     {
-        if (!Burst)
-            return;
-
         particleSystem.Stop();
-        Burst.enabled = false;
+        if (Burst)
+            Burst.enabled = false;
     }
 }

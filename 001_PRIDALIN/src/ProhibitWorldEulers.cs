@@ -14,7 +14,7 @@ public class ProhibitWorldEulers : MonoBehaviour
        
 Speed = Random.Range(4f,20f);
 
- myTransform.eulerAngles = Vector3.Lerp(myTransform.eulerAngles,Vector3.zero, 
+ myTransform.rotation = Quaternion.Lerp(myTransform.rotation,Quaternion.identity, 
         Time.deltaTime * Speed);
     }
 }

@@ -19,6 +19,9 @@ public class PromotionManager : MonoBehaviour {
 
 	void	Start(){
 
+		if(!PRIDALINPromotionV2.Instance)
+			return;
+
 		PRIDALINAdManager.ShowAds(true);
 
 		PRIDALINPromotionV2.SetMoreBtn(PRIDALINMoreButton);

@@ -28,7 +28,7 @@ public class RendomExpressionns : MonoBehaviour {
 	{
 		int newRandom = Random.Range(0,ExpressionSystemScriptObject.Expressions_List.Count);	
 		currentExpression_Index = newRandom;
-		if(currentExpression_Index == lastExecutedExpression_Index)
+		if(currentExpression_Index == lastExecutedExpression_Index && ExpressionSystemScriptObject.Expressions_List.Count > 1)
 		{
 			 generateRandomWithLastExclision();
 		}

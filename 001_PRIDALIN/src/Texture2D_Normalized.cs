@@ -41,8 +41,8 @@ public class Texture2D_Normalized {
 	}
 	
 	/// <summary>
-	/// Adds onto the cached colour and bumps the count, so a clear texel written once with red and
-	/// once with blue ends as their mean after ApplyChanges.
+	/// The first write replaces the cached colour and later ones add onto it, bumping the count, so
+	/// a texel written once with red and once with blue ends as their mean after ApplyChanges.
 	/// </summary>
 	public void SetPixelBilinearAvg(PixelFloat pix, Color c)
 	{
@@ -51,6 +51,10 @@ public class Texture2D_Normalized {
 		
 		Pixel px = pix.ToPixel(selectedTexture);
 		int index = BorderSmudgeTest.GetIndexFromPixel(selectedTexture,px);
+		if(eachColorIterationCount[index] == 0)
+		{
+			colors[index] = new Color(0,0,0,0);
+		}
 		colors[index] += finalCol;
 		eachColorIterationCount[index]++;
 	}

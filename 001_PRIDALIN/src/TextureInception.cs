@@ -40,7 +40,7 @@ public class TextureInception : MonoBehaviour {
 					Texture2D aTex = aRend.sharedMaterial.mainTexture as Texture2D;
 					// Materials on objects whose parent name contains "Patterns" keep their
 					// full-size texture.
-					if(!allOBJs[i].transform.parent.name.Contains("Patterns") )
+					if(!allOBJs[i].transform.parent || !allOBJs[i].transform.parent.name.Contains("Patterns") )
 					{
 						listOfMaterials.Add(aRend.sharedMaterial);	
 					}
@@ -61,6 +61,7 @@ public class TextureInception : MonoBehaviour {
 	for(int i=0;i<listOfMaterials.Count;i++)
 	{
 		try{
+		newTex = null;
 		Texture2D texToCopy = (Texture2D)listOfMaterials[i].mainTexture;
 			
 			float idealHeight = 1024.0f;

@@ -145,6 +145,7 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => { if (c.e == routine) c.done = true; });
+        public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => { if (c.owner == (object)this && c.name == methodName) c.done = true; });
         public void StopAllCoroutines() => Engine.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; });
 
         public static void print(object message) => Debug.Log(message);

@@ -1,5 +1,5 @@
 /*
- * GeneralExtension: small extensions used across the framework (curve correction, ASCII bytes).
+ * GeneralExtension: small extensions used across the framework (curve correction).
  */
 using UnityEngine;
 
@@ -11,11 +11,6 @@ namespace PRIDALIN
         {
             if (curve != null)
                 curve.CorrectBrivaZoCurve();
-        }
-
-        public static byte[] GetASCIIBytes(this string s)
-        {
-            return System.Text.Encoding.ASCII.GetBytes(s);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace PRIDALIN
 		
 		public void SendData(string data)
 		{
-			DataToSend = data.GetASCIIBytes();
+			DataToSend = System.Text.Encoding.UTF8.GetBytes(data);
 		}
 		
 		public void SendData(byte[] data)

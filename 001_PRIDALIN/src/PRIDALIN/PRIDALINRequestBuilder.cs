@@ -82,7 +82,7 @@ namespace PRIDALIN
 			if(currentFormat == Format.XML)
 			{
 				//Add only if the format is xml
-				theRequestString += "<"+key+">" + value + "</"+key+">\n";
+				theRequestString += "<"+key+">" + System.Security.SecurityElement.Escape(value) + "</"+key+">\n";
 			}
 		}
 		
@@ -97,7 +97,7 @@ namespace PRIDALIN
 				theEndingString += "</soap:Envelope>";
 				
 				string theFullString = theRequestString + theEndingString;
-				return theFullString.GetASCIIBytes();
+				return System.Text.Encoding.UTF8.GetBytes(theFullString);
 			}else{
 				//return nothing if the format isnt supported!
 				return null;
