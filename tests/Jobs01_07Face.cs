@@ -54,6 +54,7 @@ public class Jobs01_07Face : Jobs01_07Game
         WaitFor("PRIDALINStartAlert");
         Play("wait 1", "tap PRIDALINStartAlert_No_Btn", "wait 1.1", "tap Btn_Play", "wait 1", "tap Btn_Custom_Character", "wait 1", "tap Btn_Z_Camera", "wait 1.5");
         Assert.Equal(270, Host.Find("OtherFace").transform.eulerAngles.z, 1);
+        Assert.Single(PRIDALINAndroidNativeBridge.Instance.didImageReceivedFromPicker.GetInvocationList());
     }
 
     [Fact]
