@@ -381,7 +381,7 @@ public class Jobs14_17Animation : Jobs14_17Test
         Near(new Vector3(0.4f, 0.4f, 0.2f), T("Quad").localScale, 0.001f);
     }
 
-    // The demo quad lacks the particle system and Burst child a designer adds (reported), so they are added here.
+    // The demo quad carries the particle system and the Burst child a designer adds.
     [Fact]
     public void ParticleSystemBurstPlaysAndFlashesItsBurst()
     {
