@@ -1,4 +1,4 @@
-// Rules of the input the jobs rest on: InputX, ProcessInput's buttons, the scroll view, drag and pinch.
+// Rules of the input the game rests on: InputX, ProcessInput's buttons, the scroll view, drag and pinch.
 using System;
 using System.Collections.Generic;
 using PRIDALIN;

@@ -1,4 +1,4 @@
-// Jobs 16 and 17: texture and data tools (run in their player demos, files in the working folder) and saved data.
+// The texture and data tools (run in their player demos, files in the working folder) and saved data.
 #pragma warning disable SYSLIB0011
 using System;
 using System.Collections;
@@ -11,7 +11,7 @@ using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public class Jobs14_17Data : Jobs14_17Test
+public class DataToolTests : DemoTest
 {
     static Texture2D Png(string file)
     {

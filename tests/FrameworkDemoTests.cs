@@ -1,10 +1,10 @@
-// Job 15: the framework demos, each run in its player demo.
+// The framework demos, each run in its player demo.
 using System.Linq;
 using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public class Jobs14_17Demos : Jobs14_17Test
+public class FrameworkDemoTests : DemoTest
 {
     [Fact]
     public void AnimationAndCacheDemoMovesTheSecondObjectOnlyAfterItsDelay()

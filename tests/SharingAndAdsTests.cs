@@ -1,4 +1,4 @@
-// Jobs 11 and 13: the sharing screen, and the ads and phone bridge.
+// The sharing screen, and the ads and phone bridge.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,7 +6,7 @@ using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public class Jobs08_13Sharing : Jobs08_13Base
+public class SharingTests : MainGameTest
 {
     static void Sharing()
     {
@@ -65,7 +65,7 @@ public class Jobs08_13Sharing : Jobs08_13Base
         Assert.Equal(new[] { Screen.width, Screen.height }, new[] { saved.width, saved.height });
     }
 
-    // Also job 13's screenshot share: the bridge's screenshot goes out through the share intent.
+    // Also the bridge's screenshot share: the bridge's screenshot goes out through the share intent.
     [Fact]
     public void ShareIntentSendsTheLinkWithTheScreenshot()
     {
@@ -86,7 +86,7 @@ public class Jobs08_13Sharing : Jobs08_13Base
     }
 }
 
-public class Jobs08_13AdsBridge : Jobs08_13Base
+public class AdsBridgeTests : MainGameTest
 {
     static PRIDALINAndroidNativeBridge Bridge => PRIDALINAndroidNativeBridge.Instance;
 

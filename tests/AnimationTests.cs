@@ -1,11 +1,11 @@
-// Jobs 14-17 helpers, and job 14: the character animation components, each run in its player demo.
+// The base of the player-demo tests, and the character animation components, each run in its player demo.
 using System.IO;
 using System.Linq;
 using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public abstract class Jobs14_17Test : GameTest
+public abstract class DemoTest : GameTest
 {
     protected static Transform T(string path) => Host.Find(path).transform;
 
@@ -36,7 +36,7 @@ public abstract class Jobs14_17Test : GameTest
     }
 }
 
-public class Jobs14_17Animation : Jobs14_17Test
+public class AnimationTests : DemoTest
 {
     [Fact]
     public void ExpressionSystemAppliesAnExpressionToThePartsLipsAndEyes()
@@ -145,7 +145,7 @@ public class Jobs14_17Animation : Jobs14_17Test
         AssertPose(y < 0.11f ? 5 : Mathf.RoundToInt((y - 0.1f) / 0.02f) - 1);
     }
 
-    // Also job 17's TransformState save/revert: the poses are saved states, the last the normal one.
+    // Also the TransformState save/revert of the saved data: the poses are saved states, the last the normal one.
     [Fact]
     public void CharacterAnimationV3KeyAPlaysThePrintedSavedStateUpToTheNormalOne()
     {

@@ -1,4 +1,4 @@
-// Jobs 6 and 7 of shared/JOBS.md: the promotions (alert, image popup, More popup and button, web-view links) and the languages.
+// The promotions (alert, image popup, More popup and button, web-view links) and the languages.
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +7,7 @@ using PromoService;
 using UnityEngine;
 using Xunit;
 
-public class Jobs01_07Promo : Jobs01_07Game
+public class PromotionTests : ColdStartTest
 {
     PromoServer other;
 
@@ -137,7 +137,7 @@ public class Jobs01_07Promo : Jobs01_07Game
     }
 }
 
-public class Jobs01_07Languages : Jobs01_07Game
+public class LanguageTests : ColdStartTest
 {
     [Fact]
     public void LanguageMenuShowsPicksAndSavesALanguageAndCloses()

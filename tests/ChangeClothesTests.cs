@@ -1,10 +1,10 @@
-// Job 10: the change-clothes screen, its cloth buttons, decal scroll views, photo decal and its own buttons.
+// The change-clothes screen, its cloth buttons, decal scroll views, photo decal and its own buttons.
 using System.Linq;
 using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public class Jobs08_13ChangeClothes : Jobs08_13Base
+public class ChangeClothesTests : MainGameTest
 {
     static ChangeClothesUI UI => ChangeClothesUI.instance;
 

@@ -1,14 +1,14 @@
-// Jobs 8, 9 and 12: the main game's accessories, clothes, settings, sound, home, level screen, My Face and memory warning.
+// The main game's accessories, clothes, settings, sound, home, level screen, My Face and memory warning.
 using System.IO;
 using System.Linq;
 using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-// Base of jobs 8-13: framework statics as a fresh run has them, help animations already seen.
-public abstract class Jobs08_13Base : GameTest
+// Base of the main game, change-clothes and sharing tests: framework statics as a fresh run has them, help animations already seen.
+public abstract class MainGameTest : GameTest
 {
-    protected Jobs08_13Base()
+    protected MainGameTest()
     {
         MainScreenUI.isSoundOn = true;
         MainScreenUI.toLoadLevelScreen = false;
@@ -55,7 +55,7 @@ public abstract class Jobs08_13Base : GameTest
     }
 }
 
-public class Jobs08_13Accessories : Jobs08_13Base
+public class AccessoryTests : MainGameTest
 {
     [Fact]
     public void ShelfOpensAtStartAndTheAccessoriesButtonClosesIt()
@@ -135,7 +135,7 @@ public class Jobs08_13Accessories : Jobs08_13Base
     }
 }
 
-public class Jobs08_13Clothes : Jobs08_13Base
+public class ClothesTests : MainGameTest
 {
     [Fact]
     public void TapOnAClothCyclesItsTextures()
@@ -167,7 +167,7 @@ public class Jobs08_13Clothes : Jobs08_13Base
     }
 }
 
-public class Jobs08_13MainSettings : Jobs08_13Base
+public class MainSettingsTests : MainGameTest
 {
     [Fact]
     public void SettingsButtonUnfoldsAndFoldsItsChildren()

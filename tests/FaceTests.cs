@@ -1,11 +1,11 @@
-// Job 3 of shared/JOBS.md: a custom face from a photo, carried into the game.
+// A custom face from a photo, carried into the game.
 using System.IO;
 using System.Linq;
 using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-public class Jobs01_07Face : Jobs01_07Game
+public class FaceTests : ColdStartTest
 {
     // A 1000x500 photo the gallery or camera returns.
     string Photo()

@@ -1,4 +1,4 @@
-// Jobs 1, 2, 4 and 5 of shared/JOBS.md: start-up, the menu, the back key and exit popup, the download popup at start.
+// Start-up, the menu, the back key and exit popup, the download popup at start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,9 +10,9 @@ using Xunit;
 
 // Each test is a cold app start: the statics a fresh run begins with (they outlive Host.Reset, like Unity statics across
 // loads), except that the download popup counts as seen.
-public abstract class Jobs01_07Game : GameTest
+public abstract class ColdStartTest : GameTest
 {
-    protected Jobs01_07Game()
+    protected ColdStartTest()
     {
         const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
         foreach (string f in new[] { "Loaded", "can__ShowMore", "frameTexture" })
@@ -62,7 +62,7 @@ public abstract class Jobs01_07Game : GameTest
     protected static Texture Tex(string name) => Host.Find(name).renderer.sharedMaterial.mainTexture;
 }
 
-public class Jobs01_07StartUp : Jobs01_07Game
+public class StartUpTests : ColdStartTest
 {
     [Fact]
     public void StartUpFetchesThePromotionsInitsTheAdsAndOpensTheMenu()
@@ -87,7 +87,7 @@ public class Jobs01_07StartUp : Jobs01_07Game
     }
 }
 
-public class Jobs01_07Menu : Jobs01_07Game
+public class MenuTests : ColdStartTest
 {
     [Fact]
     public void PlayTurnsTheCameraToTheCharactersAndSaysTheVocal()
@@ -149,7 +149,7 @@ public class Jobs01_07Menu : Jobs01_07Game
     }
 }
 
-public class Jobs01_07BackKey : Jobs01_07Game
+public class BackKeyTests : ColdStartTest
 {
     [Fact]
     public void EscapeOnTheMenuOpensTheExitPopupAndYesQuits()
@@ -204,7 +204,7 @@ public class Jobs01_07BackKey : Jobs01_07Game
     }
 }
 
-public class Jobs01_07DownloadPopup : Jobs01_07Game
+public class DownloadPopupTests : ColdStartTest
 {
     static void ShowPopup()
     {
