@@ -5,7 +5,6 @@
 using System;
 using PRIDALIN;
 using UnityEngine;
-using Random = System.Random;
 
 public static class PrileTecInterpolation
 {
@@ -60,8 +59,7 @@ public class AnimationDemo : MonoBehaviour {
 
 			Vector2 mousePosition = InputX.mousePosition;
 			// The target is the point 10 world units along the camera ray through the mouse.
-			Vector3 end = Camera.main.ScreenPointToRay(mousePosition).GetPoint(10);
-			_Target = end;
+			_Target = Camera.main.ScreenPointToRay(mousePosition).GetPoint(10);
 		}
 
 		// Goes from 1 to 3 and back every 4 seconds: at 0.5 s it is 1.5, at 3 s it is 2.

@@ -82,13 +82,12 @@ public class BorderSmudgeTest : MonoBehaviour {
 			Color theColor = colorToSmudge[ind];
 			PixelFloat pix2 = pix.ToPixelFloat(Smudged);
 			PixelFloat direction = (pix2 - centerPixel).Normalize();
-			PixelFloat pixIterator = pix2;
 			// Angles run from -4 to 3.5 degrees in 0.5 steps, giving 16 rays per border texel.
 			float maxAngle = 4;
 			float dAngle = 0.5f;
 			for(float ang = -maxAngle;ang < maxAngle;ang += dAngle)
 			{
-				PixelFloat pixIterator1 = pixIterator;
+				PixelFloat pixIterator1 = pix2;
 				PixelFloat direction1 = direction.Deviate(ang);
 				int alphaCounter = 0;
 				// Each step moves 0.001 of the texture size, so on a 1024-wide texture consecutive
@@ -232,8 +231,7 @@ public class BorderSmudgeTest : MonoBehaviour {
 	/// </summary>
 	public static int GetIndexFromPixel(Texture2D tex, Pixel pix)
 	{
-		int index = pix.Y*tex.width + pix.X;
-		return index;
+		return pix.Y*tex.width + pix.X;
 	}
 	
 	/// <summary>
@@ -241,7 +239,7 @@ public class BorderSmudgeTest : MonoBehaviour {
 	/// </summary>
 	public static Pixel GetPixelFromIndex(Texture2D tex, int index)
 	{
-		return new Pixel((index%tex.width),(int)((float)index/(float)tex.width));
+		return new Pixel((index%tex.width),(int)((float)index/tex.width));
 	}
 	
 	/// <summary>

@@ -218,7 +218,6 @@ public class ChangeClothesUI : MonoBehaviour
          return;
       }
 
-      IdealPositions = null;
       IdealPositions = new Vector3[3];
       
       IdealPosOfClothesOnly =  CharacterViewCamera.transform.InverseTransformPoint( ClothesOnly.transform.position );
@@ -435,7 +434,6 @@ public class ChangeClothesUI : MonoBehaviour
     { 
       hasChangedSomething = true;
        SoundPlayer.Play2DSound(PlayAreaSoundManager.Instance.PatternChangeFx,1f);
-      hasChangedSomething = true;
       isBtn = false;
       isClipArt = false;
       isCameraGallery = false;
@@ -706,11 +704,11 @@ public class ChangeClothesUI : MonoBehaviour
          for (int i = 0; i < settingsBtnChilds.Length; i++) {
             if (isSettingsBtnCollapsed ) {
                Animation2D.StopAndRemoveAllAnimations(settingsBtnChilds[i]);
-               Animation2D.DoAnimate (settingsBtnChilds[i], settingsBtnChildsTarget[i].localPosition , Animation2D.AnimationMode.OnePartMove, false, ((float)i) * 0.1f,settingsCollapsedCurve, 0.3f, Vector3.one);
+               Animation2D.DoAnimate (settingsBtnChilds[i], settingsBtnChildsTarget[i].localPosition , Animation2D.AnimationMode.OnePartMove, false, i * 0.1f,settingsCollapsedCurve, 0.3f, Vector3.one);
 
             } else {
                Animation2D.StopAndRemoveAllAnimations(settingsBtnChilds[i]);
-               Animation2D.DoAnimate (settingsBtnChilds[i], collapsedTarget.localPosition, Animation2D.AnimationMode.OnePartMove, false, ((float)i) * 0.1f, settingsCollapsedCurve, 0.3f, Vector3.one);
+               Animation2D.DoAnimate (settingsBtnChilds[i], collapsedTarget.localPosition, Animation2D.AnimationMode.OnePartMove, false, i * 0.1f, settingsCollapsedCurve, 0.3f, Vector3.one);
             }
          } 
     }
@@ -814,7 +812,6 @@ public class ChangeClothesUI : MonoBehaviour
       InputX.SimulateGetMouseButtonUp (0, InputXExtended.FromScreenNormalized(TargetDrag)); 
       yield return new WaitForSeconds(2);
    
-     Vector2 targetDr = TargetDrag;
      currentDrag = TargetDrag;
      
       InputX.SimulateGetMouseButtonDown(0, InputXExtended.FromScreenNormalized( TargetDrag ));

@@ -110,13 +110,13 @@ public class CharacterAnimationV2 : MonoBehaviour
             IndexOfEyeTextureToGo = 13;
             // Spreads the eye frames over the 0.2 s tween: 0.2 / 13 is about 0.015 s per frame, or
             // 0.2 / 15 is about 0.013 s for index 2.
-            delayOfSpriteAnimForFrustratedExpression = animTime / (13);
+            delayOfSpriteAnimForFrustratedExpression = animTime / 13;
             Invoke("ProcessFrustruted", 0);
         }
         else if (indexxx == 2)
         {
             IndexOfEyeTextureToGo = maxIndexOfFrustratedTex;
-            delayOfSpriteAnimForFrustratedExpression = animTime / (maxIndexOfFrustratedTex);
+            delayOfSpriteAnimForFrustratedExpression = animTime / maxIndexOfFrustratedTex;
             Invoke("ProcessFrustruted", 0);
            
         }

@@ -16,7 +16,7 @@ public class ColorPickerDemo : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         
-	    ColorToBeAppliedHere.sharedMaterial.color = (ColorPickerManager.Instance.ColorOfLastValidHittedObject);
+	    ColorToBeAppliedHere.sharedMaterial.color = ColorPickerManager.Instance.ColorOfLastValidHittedObject;
     }
     
 	void EnableColorPicker()

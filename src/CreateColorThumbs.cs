@@ -9,8 +9,7 @@ public class CreateColorThumbs : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        string data=clrData.text;
-        string[] sarr=data.Trim().Split('\n');
+        string[] sarr=clrData.text.Trim().Split('\n');
         colors=new Color[sarr.Length];
         string foldername="ColorTextures/";
         if (!Directory.Exists(foldername))
@@ -24,7 +23,7 @@ public class CreateColorThumbs : MonoBehaviour
             Texture2D newTex=new Texture2D(1, 1, TextureFormat.ARGB32, false);
             newTex.SetPixel(0, 0, colors[i]);
             newTex.Apply();
-            File.WriteAllBytes(foldername+"Color_"+(i).ToString("D2")+".png", newTex.EncodeToPNG());
+            File.WriteAllBytes(foldername+"Color_"+i.ToString("D2")+".png", newTex.EncodeToPNG());
             Destroy(newTex);
         }
     }

@@ -60,8 +60,7 @@ public class CreateMaskedFace : MonoBehaviour {
 		float aspect = PRIDALIN.UI.aspectRatio;
 		int height = tex.height;
 		int width = (int) (height*aspect);
-		Texture2D newTex = new Texture2D(width,height,TextureFormat.ARGB32, false);
-		return newTex;
+		return new Texture2D(width,height,TextureFormat.ARGB32, false);
 	}
 	
 	/// <summary>

@@ -63,7 +63,7 @@ public class ExpressionSystem : MonoBehaviour {
 	private void callExpression()
 	{
 		increment++;		
-		mod = (increment) % (Expressions_List.Count);
+		mod = increment % Expressions_List.Count;
 	    ExecuteExpression(mod);
 
 	

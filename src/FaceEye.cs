@@ -26,24 +26,20 @@ public class FaceEye : MonoBehaviour {
 				List<Color> colors = new List<Color>();
 				if(x > 0)
 				{
-					Color c = myTex.GetPixel(x - 1, y);
-					colors.Add(c);
+					colors.Add(myTex.GetPixel(x - 1, y));
 				}
 				if(y > 0)
 				{
-					Color c = myTex.GetPixel(x, y - 1);
-					colors.Add(c);
+					colors.Add(myTex.GetPixel(x, y - 1));
 				}
 				if(x < myTex.width - 1)
 				{
-					Color c = myTex.GetPixel(x + 1, y);
-					colors.Add(c);
+					colors.Add(myTex.GetPixel(x + 1, y));
 				}
 				
 				if(y < myTex.height - 1)
 				{
-					Color c = myTex.GetPixel(x, y + 1);
-					colors.Add(c);
+					colors.Add(myTex.GetPixel(x, y + 1));
 				}
 				Color currentC = myTex.GetPixel(x,y);
 	

@@ -34,18 +34,18 @@ public class FullWizard : MonoBehaviour {
 		if(tex.width>tex.height)
 		{
 			w=(maxSize<w?maxSize:w);
-			h=Mathf.RoundToInt((float)w * (float)tex.height / (float)tex.width);
+			h=Mathf.RoundToInt((float)w * tex.height / tex.width);
 		}
 		else
 		{	h=(maxSize<h?maxSize:h);
-			w=Mathf.RoundToInt((float)h * (float)tex.width / (float)tex.height);
+			w=Mathf.RoundToInt((float)h * tex.width / tex.height);
 		}
 		
 		Texture2D newTex=new Texture2D(w,h,TextureFormat.ARGB32,false);
 		for(int i=0;i<w;i++)
 		for(int j=0;j<h;j++)
 		{
-			newTex.SetPixel(i,j,tex.GetPixelBilinear((float)i/(float)w,(float)j/(float)h));
+			newTex.SetPixel(i,j,tex.GetPixelBilinear((float)i/w,(float)j/h));
 		}
 		newTex.Apply();
 		
@@ -261,7 +261,7 @@ public class FullWizard : MonoBehaviour {
 			OtherFaceCube.renderer.material.mainTexture = tex;
 			
 			Vector3 scale = OtherFaceCube.transform.localScale;
-			scale.y = scale.x/((float)tex.width/(float)tex.height);
+			scale.y = scale.x/((float)tex.width/tex.height);
 			OtherFaceCube.transform.localScale = scale;
 		}
 		else
@@ -269,7 +269,7 @@ public class FullWizard : MonoBehaviour {
 			OtherFaceCube.renderer.material.mainTexture = tex;
 			
 			Vector3 scale = OtherFaceCube.transform.localScale;
-			scale.x = scale.y*((float)tex.width/(float)tex.height);
+			scale.x = scale.y*((float)tex.width/tex.height);
 			OtherFaceCube.transform.localScale = scale;
 		}
 		

@@ -27,9 +27,7 @@ public class LoadingScreen : MonoBehaviour
 		
 		yield return new WaitForSeconds(1f);
 
-		AsyncOperation loadingProgress = Application.LoadLevelAsync(levelToLoad);
-		
-		yield return loadingProgress;
+		yield return Application.LoadLevelAsync(levelToLoad);
 		
 		
 	}

@@ -70,7 +70,6 @@ public class MainCharacterViewUI : MonoBehaviour
 		_hatReference.AddDragListener();
 		_gogglesReference.AddScaleAndRotateListener();
 		InputX.SetMousePointerTexture2D(MousePointerTexture);
-		Vector2 temp = InputX.mousePosition;
 		AndroidHardwareBack.CurrentGameStatus = "MainGame";		
 		StartCoroutine(SetSewingSound());
 		Invoke("Action_Settings", 0.1f);	
@@ -328,7 +327,7 @@ public class MainCharacterViewUI : MonoBehaviour
 	void Action_Btn_ClothesChange()
 	{
 		PlayInSingleSource(PlayAreaSoundManager.Instance.BoxTapSound);
-		if(false == settingsCollapsed)
+		if(!settingsCollapsed)
 		{
 			Action_Settings();
 		}
@@ -631,7 +630,7 @@ public class MainCharacterViewUI : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 		
-		Vector2 screenPosOfHat = (Vector2)Camera.main.WorldToScreenPoint(source.position);		
+		Vector2 screenPosOfHat = Camera.main.WorldToScreenPoint(source.position);		
 		InputX.SimulateGetMouseButtonDown(0, screenPosOfHat);
 
  	

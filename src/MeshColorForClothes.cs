@@ -8,8 +8,7 @@ public class MeshColorForClothes : MonoBehaviour {
 			Vector3[] vertices = mesh.vertices;
 			Color[] colors = new Color[vertices.Length];
 			for (var i=0;i<vertices.Length;i++){
-				Vector3 vertice = vertices[i];
-				colors[i].r = vertice.y* -1 +0.5f;
+				colors[i].r = vertices[i].y* -1 +0.5f;
 			}
 			mesh.colors = colors;
 		}

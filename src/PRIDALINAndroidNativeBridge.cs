@@ -176,7 +176,7 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 	
 	void OnInterstisialsLoaded()
 	{
-        SA_Singleton<AndroidAdMobController>.instance.ShowInterstitialAd();
+        AndroidAdMobController.instance.ShowInterstitialAd();
         IsInterstisialsAdReady = true;
         
         OnInterstitialAdLoaded();
@@ -283,7 +283,7 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
     {
         AndroidAdMobController.instance.Init(bannerID,intertisialID);
         
-		adBannerPlgnin = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner(adbannerAlignment == ADBannerAlignment.BOTTOM?TextAnchor.LowerCenter:TextAnchor.UpperCenter, GADBannerSize.SMART_BANNER);
+		adBannerPlgnin = AndroidAdMobController.instance.CreateAdBanner(adbannerAlignment == ADBannerAlignment.BOTTOM?TextAnchor.LowerCenter:TextAnchor.UpperCenter, GADBannerSize.SMART_BANNER);
 		adBannerPlgnin.ShowOnLoad = showBannerAdOnLoad;
 		
 		AndroidAdMobController.instance.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);

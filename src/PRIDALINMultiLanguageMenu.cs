@@ -36,7 +36,7 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 		BlackBG = transform.FindChild("BG");
 		Content = transform.FindChild("Content");
 
-		Frame = (Content.FindChild("Btns").FindChild("_Frame"));
+		Frame = Content.FindChild("Btns").FindChild("_Frame");
 
 		LanguageBtnsSortedByEnum = new Transform[50];
 
@@ -183,8 +183,7 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 			var Temp = LanguageBtnsSortedByEnum[(int)Selection];
 
 			Frame.position = Temp.position;
-			Vector3 TempScale = Temp.localScale;
-			Frame.localScale = TempScale * 1.2f;
+			Frame.localScale = Temp.localScale * 1.2f;
 		}
 	}
 

@@ -138,9 +138,7 @@ public class PRIDALINPromotionV2 : MonoBehaviour
 	
 	public int GetStoreID ()
 	{
-		int storeCode=(int)(StoreID.GooglePlay);
-		storeCode = (int)StoreID.GooglePlay;
-		return storeCode;
+		return (int)StoreID.GooglePlay;
 	}
 	#endregion
 	
@@ -419,8 +417,7 @@ public class PRIDALINPromotionV2 : MonoBehaviour
 	IEnumerator DelayLoad()
 	{
 		yield return new WaitForSeconds(0.6f);
-		AsyncOperation asyncLoading = Application.LoadLevelAsync(1);
-		yield return asyncLoading;
+		yield return Application.LoadLevelAsync(1);
 	}
 	#endregion
 	
@@ -505,11 +502,6 @@ public class PRIDALINPromotionV2 : MonoBehaviour
 	
 	public string ProcessLink (string packageID)
 	{
-		string ret = string.Empty;
-		
-		ret = packageID;
-		
-		
-		return ret;
+		return packageID;
 	}
 }

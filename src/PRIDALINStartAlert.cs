@@ -196,8 +196,7 @@ public class PRIDALINStartAlert : MonoBehaviour
 	#region 3. Text Not Working Commenting Off
 	public void SetText(TextMesh txtMesh, float TextMaxLength)
 	{
-		TextMesh txtMeshObj = txtMesh; // <param>
-		string Txt = txtMeshObj.text.ToString();
+		string Txt = txtMesh.text;
 		string[] DecodedResults = Txt.Split(' ');
 		string CurrentLine = string.Empty;
 		for(int i=0;i<DecodedResults.Length;i++)
@@ -207,23 +206,23 @@ public class PRIDALINStartAlert : MonoBehaviour
 			{
 				CurrentLine = DecodedResults[0];
 				Txt = CurrentLine;
-				txtMeshObj.text = Txt;
+				txtMesh.text = Txt;
 			}
 			if(i > 0)
 			{
 				CurrentLine = CurrentLine + " " + CurrentItem;
 				Txt = CurrentLine;
-				txtMeshObj.text = Txt;
+				txtMesh.text = Txt;
 			}
 			
 			
-			float SizeOfLine = txtMeshObj.renderer.bounds.size.x;
+			float SizeOfLine = txtMesh.renderer.bounds.size.x;
 			if(SizeOfLine > TextMaxLength)
 			{
 				CurrentLine = CurrentLine.Substring(0,CurrentLine.Length - CurrentItem.Length);
 				CurrentLine = CurrentLine + "\n" + CurrentItem;
 				Txt = CurrentLine;
-				txtMeshObj.text = Txt;
+				txtMesh.text = Txt;
 			}
 		}
 	}
@@ -252,9 +251,9 @@ public class PRIDALINStartAlert : MonoBehaviour
 		
 		Color color = Color.white;
 		
-		color.r = System.Convert.ToInt32(HexToInt(hexArray))/(float)255;
-		color.g = System.Convert.ToInt32(HexToInt(hexArray2))/(float)255;
-		color.b = System.Convert.ToInt32(HexToInt(hexArray3))/(float)255;
+		color.r = HexToInt(hexArray)/255f;
+		color.g = HexToInt(hexArray2)/255f;
+		color.b = HexToInt(hexArray3)/255f;
 		
 		return color;
 	}
@@ -272,7 +271,7 @@ public class PRIDALINStartAlert : MonoBehaviour
 	    if(char.IsDigit(hexChar))
 	        return int.Parse(hexChar.ToString());
 
-	    return ((int)hexChar) + 10 - ((int)'A');
+	    return hexChar + 10 - 'A';
 	} 
 	
 	#endregion

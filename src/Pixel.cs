@@ -22,7 +22,7 @@ public struct Pixel {
 	
 	public PixelFloat ToPixelFloat(Texture2D tex)
 	{
-		return new PixelFloat((float)X/(float)tex.width,(float)Y/(float)tex.height);
+		return new PixelFloat((float)X/tex.width,(float)Y/tex.height);
 	}
 	
 	public static Pixel operator - (Pixel c1, Pixel c2)

@@ -26,8 +26,7 @@ public class RendomExpressionns : MonoBehaviour {
 	
 	int generateRandomWithLastExclision()
 	{
-		int newRandom = Random.Range(0,ExpressionSystemScriptObject.Expressions_List.Count);	
-		currentExpression_Index = newRandom;
+		currentExpression_Index = Random.Range(0,ExpressionSystemScriptObject.Expressions_List.Count);
 		if(currentExpression_Index == lastExecutedExpression_Index && ExpressionSystemScriptObject.Expressions_List.Count > 1)
 		{
 			 generateRandomWithLastExclision();

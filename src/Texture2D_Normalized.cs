@@ -35,7 +35,6 @@ public class Texture2D_Normalized {
 	
 	public void SetPixelBilinear(PixelFloat pix, Color c)
 	{
-		Pixel color0 = pix.ToPixel(selectedTexture);
 		int index = BorderSmudgeTest.GetIndexFromPixel(selectedTexture,pix.ToPixel(selectedTexture));
 		colors[index] = c;
 	}
@@ -46,16 +45,13 @@ public class Texture2D_Normalized {
 	/// </summary>
 	public void SetPixelBilinearAvg(PixelFloat pix, Color c)
 	{
-		Color color0 = GetPixelBilinear(pix);
-		Color finalCol = c;
-		
 		Pixel px = pix.ToPixel(selectedTexture);
 		int index = BorderSmudgeTest.GetIndexFromPixel(selectedTexture,px);
 		if(eachColorIterationCount[index] == 0)
 		{
 			colors[index] = new Color(0,0,0,0);
 		}
-		colors[index] += finalCol;
+		colors[index] += c;
 		eachColorIterationCount[index]++;
 	}
 	

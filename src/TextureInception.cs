@@ -69,8 +69,8 @@ public class TextureInception : MonoBehaviour {
 			{
 					// Example: a 2048x1024 texture gives newheight round(0.5*1024) = 512 and
 					// newwidth round(512*2048/1024) = 1024.
-					int newheight = (Mathf.RoundToInt(0.5f*texToCopy.height));
-             	int newwidth = Mathf.RoundToInt((float)newheight * (float)texToCopy.width / texToCopy.height);
+					int newheight = Mathf.RoundToInt(0.5f*texToCopy.height);
+             	int newwidth = Mathf.RoundToInt((float)newheight * texToCopy.width / texToCopy.height);
 					RenderTexture renTex = new RenderTexture(newwidth,newheight,0,RenderTextureFormat.ARGB32);
 					Graphics.Blit(texToCopy,renTex);
 					

@@ -28,8 +28,7 @@ public static class TransformStateExtension
 	
 	public static LocalPositionEulersScale Data(this Transform tObject)
 	{
-		LocalPositionEulersScale loc = new LocalPositionEulersScale(tObject);
-		return loc;
+		return new LocalPositionEulersScale(tObject);
 	}
 	
 }

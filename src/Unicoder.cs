@@ -39,7 +39,7 @@ public class Unicoder : MonoBehaviour {
                     // The digits were stored in reverse, so numbers[3] is the first one: "1234;"
                     // gives 1*1000 + 2*100 + 3*10 + 4 = 1234.
                     int unicodeNumber = numbers[3] * 1000 + numbers[2] * 100 + numbers[1] * 10 + numbers[0];
-                    displayString += ((char)unicodeNumber);
+                    displayString += (char)unicodeNumber;
                     continue; // this is done since we need to skip concatenation of "&#" below
                 }
             }

@@ -30,7 +30,7 @@ public class WWWCheck : MonoBehaviour {
 				string endString = "\"";
 				try
 				{
-					var aStr = GetSubStrings(item.ToString(), startString, endString);
+					var aStr = GetSubStrings(item, startString, endString);
 					
 					foreach (var docID in aStr)
                   {

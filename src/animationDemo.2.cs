@@ -37,7 +37,7 @@ public class animationDemo : MonoBehaviour {
         if (PlayerPrefsX.GetInt("Health", out val))
         {
             print(val);
-        };
+        }
 
 		InputX.enabled = false;
 

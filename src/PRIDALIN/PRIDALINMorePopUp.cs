@@ -97,9 +97,9 @@ public class PRIDALINMorePopUp : MonoBehaviour
 
 			float range=1f;
 			if(TargetOfScroll.y < maxScroll){
-				range=(1/(1+Mathf.Abs((TargetOfScroll.y)-maxScroll)*3));
+				range=1/(1+Mathf.Abs(TargetOfScroll.y-maxScroll)*3);
 			}else if(TargetOfScroll.y > minScroll){
-				range=(1/(1+Mathf.Abs((TargetOfScroll.y)-minScroll)*3));
+				range=1/(1+Mathf.Abs(TargetOfScroll.y-minScroll)*3);
 			}
 			TargetOfScroll.y+=deltaY*ScrollSpeed*range;
 		}
@@ -139,7 +139,7 @@ public class PRIDALINMorePopUp : MonoBehaviour
 			GameObject GameInstance=(GameObject)Instantiate(HorizontalElementsPrefab);
 			GameInstance.transform.parent=HorizontalElementsPrefab.transform.parent;
 			GameInstance.name=HorizontalElementsPrefab.name+"_"+i;
-			GameInstance.transform.localPosition=HorizontalElementsPrefab.transform.localPosition+Vector3.up*(Step)*i;
+			GameInstance.transform.localPosition=HorizontalElementsPrefab.transform.localPosition+Vector3.up*Step*i;
 			GameInstance.SetActive(true);
 			HorizontalElementsCreated.Add(GameInstance);
 
@@ -196,8 +196,7 @@ public class PRIDALINMorePopUp : MonoBehaviour
 	}
 
 	void ShowInWebView(PRIDALINPromotionElement element){
-		string path=element.Url;
-		PRIDALINPromotionV2.Instance.ShowInWebView_Pub(path+PRIDALINPromotionV2.Instance.WebViewLinkAppend);
+		PRIDALINPromotionV2.Instance.ShowInWebView_Pub(element.Url+PRIDALINPromotionV2.Instance.WebViewLinkAppend);
 		System.GC.Collect();
 	}
 
@@ -390,7 +389,7 @@ public class PRIDALINPromotionElement{
 			GameName=SafeString(DicEnvelop["GameName"]);
 			StoreURL=SafeString(DicEnvelop["StoreURL"]);
 			try{
-				IsStoreORLink=DicEnvelop["IsStoreORLink"].ToString()=="true" ? true : false;
+				IsStoreORLink=DicEnvelop["IsStoreORLink"].ToString()=="true";
 			}catch{}
 			try{
 				RefreshSecond=float.Parse(DicEnvelop["RefreshSecond"].ToString());

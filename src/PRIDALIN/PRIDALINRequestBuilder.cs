@@ -53,9 +53,7 @@ namespace PRIDALIN
 			if(startIndex < 0 || endIndex < 0)
 				return string.Empty;
 			
-			string ret = src.Substring(startIndex + findfrom.Length,endIndex - startIndex - findfrom.Length);
-			
-			return ret;
+			return src.Substring(startIndex + findfrom.Length,endIndex - startIndex - findfrom.Length);
 		}
 		
 		/// <summary>
@@ -96,8 +94,7 @@ namespace PRIDALIN
 				theEndingString += "</soap:Body>\n";
 				theEndingString += "</soap:Envelope>";
 				
-				string theFullString = theRequestString + theEndingString;
-				return System.Text.Encoding.UTF8.GetBytes(theFullString);
+				return System.Text.Encoding.UTF8.GetBytes(theRequestString + theEndingString);
 			}else{
 				//return nothing if the format isnt supported!
 				return null;
