@@ -15,12 +15,12 @@ public class AnimationAndCacheDemo : MonoBehaviour {
 	}
 	void Start () {
 		pridalinCurve.CorrectBrivaZoCurve ();
-		Animation2D.DoAnimate(objectToAnimate1, new Vector3(0, 10, 0), Animation2D.AnimationMode.Default, false, 1, pridalinCurve,2,new Vector3(1,1,1));
+		Animation2D.DoAnimate(objectToAnimate1, new Vector3(0, 10, 0), Animation2D.AnimationMode.Default, false, 1, pridalinCurve,2,Vector3.one);
 		
 		PRIDALINAnimationCurve copy = new PRIDALINAnimationCurve(singleCurve);
 		copy.CorrectBrivaZoCurve();
 		
-		Animation2D.DoAnimate(objectToAnimate2, new Vector3(0, 10, 0), Animation2D.AnimationMode.Default, false, 1, copy,2,new Vector3(1,1,1));
+		Animation2D.DoAnimate(objectToAnimate2, new Vector3(0, 10, 0), Animation2D.AnimationMode.Default, false, 1, copy,2,Vector3.one);
 
         Animation2D.StopAndRemoveAllAnimations(objectToAnimate1);
 	}

@@ -47,7 +47,7 @@ public class BorderSmudgeTest : MonoBehaviour {
 		Color[] smudgeColors = Smudged.GetPixels();
 		for(int i = 0;i < smudgeColors.Length;i++)
 		{
-			smudgeColors[i] = new Color(0,0,0,0);
+			smudgeColors[i] = Color.clear;
 		}
 		Smudged.SetPixels(smudgeColors);
 		Smudged.Apply();

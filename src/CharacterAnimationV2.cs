@@ -91,13 +91,13 @@ public class CharacterAnimationV2 : MonoBehaviour
                 LocalPositionEulersScale coord = CharaterPartsCoordinates[index];                
 
                 Animation2D.DoAnimate(csp, coord.LocalPosition, Animation2D.AnimationMode.MoveLocal, false,
-                                    0, pridalinAnimCurve, animTime, new Vector3(1.0f, 1.0f, 1.0f));
+                                    0, pridalinAnimCurve, animTime, Vector3.one);
 
                 Animation2D.DoAnimate(csp, coord.LocalEulers, Animation2D.AnimationMode.Rotate, false,
                                     0.1f, pridalinAngleAnimCurve, animTime, new Vector3(1.0f, 1.0f, 0.0f));
 
                 Animation2D.DoAnimate(csp, coord.LocalScale, Animation2D.AnimationMode.Scale, false,
-                                    0.1f, pridalinAnimationScaleCurve, animTime, new Vector3(1.0f, 1.0f, 1.0f));
+                                    0.1f, pridalinAnimationScaleCurve, animTime, Vector3.one);
                 index++;
                 indexOfFrustatedTex = 0;
             }          

@@ -101,9 +101,9 @@ public class CharacterAnimationV3 : MonoBehaviour
 			if (indexOfCharacterParts < CharaterPartsCoordinates.Count)
 			{
 				var cpc = CharaterPartsCoordinates[indexOfCharacterParts];
-				Animation2D.DoAnimate(ch, cpc.LocalPosition, Animation2D.AnimationMode.LocalPosition, false, 0, pridalinAnimCurve,animationTime, new Vector3(1, 1, 1));
+				Animation2D.DoAnimate(ch, cpc.LocalPosition, Animation2D.AnimationMode.LocalPosition, false, 0, pridalinAnimCurve,animationTime, Vector3.one);
 				Animation2D.DoAnimate(ch, cpc.LocalEulers, Animation2D.AnimationMode.LocalEulers, false, .1f, pridalinAngleAnimCurve, animationTime, new Vector3(1, 1, 0));
-				Animation2D.DoAnimate(ch, cpc.LocalScale, Animation2D.AnimationMode.LocalScale, false, .1f, pridalinAnimationScaleCurve, animationTime, new Vector3(1, 1, 1));
+				Animation2D.DoAnimate(ch, cpc.LocalScale, Animation2D.AnimationMode.LocalScale, false, .1f, pridalinAnimationScaleCurve, animationTime, Vector3.one);
 				indexOfCharacterParts++;
 				indexOfFrustatedTex = 0;
 			}

@@ -41,7 +41,7 @@ public class CreateMaskedFace : MonoBehaviour {
 	public static void ClearRenderTex(RenderTexture _renderTex)
 	{
 		Texture2D tex = new Texture2D(1,1, TextureFormat.RGBA32,false);
-		tex.SetPixel(0,0,new Color(0,0,0,0));
+		tex.SetPixel(0,0,Color.clear);
 		tex.Apply();
 		Graphics.Blit(tex,_renderTex);
 		Destroy(tex);

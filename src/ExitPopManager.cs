@@ -48,7 +48,7 @@ public class ExitPopManager : MonoBehaviour
         // Colliders are turned off so taps behind the popup cannot hit the start or sound buttons.
         OffTheCollider();
         TranspernetBG.SetActive(true);
-        MainPopUp.DoAnimate(TargetScale.localScale, Animation2D.AnimationMode.ScaleOnly, false, 0f, PopUpCurve, 0.2f, new Vector3(1f, 1f, 1f));
+        MainPopUp.DoAnimate(TargetScale.localScale, Animation2D.AnimationMode.ScaleOnly, false, 0f, PopUpCurve, 0.2f, Vector3.one);
         // Input stays off for 0.25 s, until SetYesNo re-enables it and marks the popup as open.
         Invoke("SetYesNo", 0.25f);
         InputX.enabled = false;
@@ -67,7 +67,7 @@ public class ExitPopManager : MonoBehaviour
 
     public void PopDownExit()
     {
-        MainPopUp.DoAnimate(Vector3.zero, Animation2D.AnimationMode.ScaleOnly, false, 0f, PopDownCurve, 0.2f, new Vector3(1f, 1f, 1f));
+        MainPopUp.DoAnimate(Vector3.zero, Animation2D.AnimationMode.ScaleOnly, false, 0f, PopDownCurve, 0.2f, Vector3.one);
         // 0.22 s later the background hides, the status returns to SplashScreen, and input and
         // colliders come back.
         Invoke("DisableTransBG", 0.22f);

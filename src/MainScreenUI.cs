@@ -214,7 +214,7 @@ public class MainScreenUI : MonoBehaviour
 			Invoke ("PlayGameTitle", 0.5f);	
 			Invoke ("SetToSplashScreen", 1f);
 			GoogleAnalytics.instance.Add( new GALevel("MainMenuScreen") );
-			Animation2D.DoAnimate (Camera.main.transform, new Vector3 (0, 0, 0), 
+			Animation2D.DoAnimate (Camera.main.transform, Vector3.zero, 
 				Animation2D.AnimationMode.Transform3D, false, 0, CameraAnimCurve, 0.6f, Vector3.one);
 		}
 	}
@@ -339,7 +339,7 @@ public class MainScreenUI : MonoBehaviour
 	{
 		PlayButtonClick();
 		Invoke ("PlayGameTitle", 0.5f);
-		Animation2D.DoAnimate (Camera.main.transform, new Vector3 (0, 0, 0), 
+		Animation2D.DoAnimate (Camera.main.transform, Vector3.zero, 
 			Animation2D.AnimationMode.Transform3D, false, 0, CameraAnimCurve, 0.6f, Vector3.one);
 		GoogleAnalytics.instance.Add( new GALevel("MainMenuScreen") );
 	}

@@ -35,7 +35,7 @@ public class MeshVerticesIndex : MonoBehaviour
 	
 	void Update ()
 	{
-		Vector3 dir = new Vector3(0,1,0) * -1 * max * Mathf.PingPong(Time.time*Speed, 1);
+		Vector3 dir = Vector3.up * -1 * max * Mathf.PingPong(Time.time*Speed, 1);
 		for(int i=0;i<DefaultEyeBrowsVertexPosition.Length;i++){
 			_vertices[EyeBrowsVertexIndex[i]] = DefaultEyeBrowsVertexPosition[i] + dir;
 		}

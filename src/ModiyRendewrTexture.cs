@@ -16,7 +16,7 @@ public class ModiyRendewrTexture : MonoBehaviour {
 	demoRenderTex = new RenderTexture(500,500,0,RenderTextureFormat.ARGB32);
 
 	Texture2D black= new Texture2D(1,1,TextureFormat.ARGB32,false);
-	black.SetPixel(0,0, new Color(0,0,0,0));
+	black.SetPixel(0,0, Color.clear);
 	black.Apply();
 
 	// The blit stretches this single pixel over the whole texture.

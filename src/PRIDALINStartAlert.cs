@@ -177,8 +177,8 @@ public class PRIDALINStartAlert : MonoBehaviour
 			Title.color = Color.white;
 			No.color = Color.white;
 			Yes.color = Color.white;
-			TitleRenderer.sharedMaterial.color = new Color(0,0,1,1);
-			ButtonRenderer.sharedMaterial.color = new Color(0,0,1,1);
+			TitleRenderer.sharedMaterial.color = Color.blue;
+			ButtonRenderer.sharedMaterial.color = Color.blue;
 			MainBGRenderer.sharedMaterial.color = new Color(220/255.0f,1,1,1);
 		}
 		
@@ -235,7 +235,7 @@ public class PRIDALINStartAlert : MonoBehaviour
 		Hex = Hex.ToUpper();
 		if(Hex == "000")
 		{
-			return new Color(0,0,0,1);
+			return Color.black;
 		}
 		if(Hex.Length == 3)
 		{

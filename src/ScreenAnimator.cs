@@ -34,7 +34,7 @@ public class ScreenAnimator : MonoBehaviour {
 		Vector3 originalPosition = BGGroup.localPosition;
 		BGGroup.localPosition = originalPosition - Vector3.right * 20;
 		// BGGroup starts 20 units to the left and slides back after a 0.7 s delay over 1 s.
-		PRIDALIN.Animation2D.DoAnimate(BGGroup,originalPosition,PRIDALIN.Animation2D.AnimationMode.EaseIn ,false,0.7f,curve,1,new Vector3(1,1,1));
+		PRIDALIN.Animation2D.DoAnimate(BGGroup,originalPosition,PRIDALIN.Animation2D.AnimationMode.EaseIn ,false,0.7f,curve,1,Vector3.one);
 		
 		// Lower buttons start 10 units below and rise with staggered delays, for example 1.5, 1.7
 		// and 1.9 s for three buttons. The four right upper buttons drop from 10 units above at
@@ -72,7 +72,7 @@ public class ScreenAnimator : MonoBehaviour {
 		
 		Vector3 originalPosition = BGGroup.localPosition;
 		BGGroup.localPosition = originalPosition;
-		PRIDALIN.Animation2D.DoAnimate(BGGroup,originalPosition - Vector3.right * 20	,PRIDALIN.Animation2D.AnimationMode.EaseIn ,false,1,curve,1,new Vector3(1,1,1));
+		PRIDALIN.Animation2D.DoAnimate(BGGroup,originalPosition - Vector3.right * 20	,PRIDALIN.Animation2D.AnimationMode.EaseIn ,false,1,curve,1,Vector3.one);
 		
 		for(int i =0 ; i<LowerBtns.Length ; i++)
 		{

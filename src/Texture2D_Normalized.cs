@@ -49,7 +49,7 @@ public class Texture2D_Normalized {
 		int index = BorderSmudgeTest.GetIndexFromPixel(selectedTexture,px);
 		if(eachColorIterationCount[index] == 0)
 		{
-			colors[index] = new Color(0,0,0,0);
+			colors[index] = Color.clear;
 		}
 		colors[index] += c;
 		eachColorIterationCount[index]++;

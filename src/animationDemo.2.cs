@@ -24,7 +24,7 @@ public class animationDemo : MonoBehaviour {
 
         animationCurve.CorrectThePRIDALINCurve();
 
-        quad.DoAnimate(targetPos, Animation2D.AnimationMode.MoveAndScale, true, 0.5f, animationCurve, 1f, new Vector3(1f, 1f, 1f));
+        quad.DoAnimate(targetPos, Animation2D.AnimationMode.MoveAndScale, true, 0.5f, animationCurve, 1f, Vector3.one);
 
 		TimeX.timeScale[0] = 0.5f;
 		TimeX.timeScale[1] = 2f;

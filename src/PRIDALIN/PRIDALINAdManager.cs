@@ -136,9 +136,7 @@ namespace PRIDALIN
 
 
             Debug.Log("*******Unity Calling Start");
-            // Passes 1 for BOTTOM and 0 for TOP, cast to the bridge's alignment enum, so the
-            // numbers of the two enums must stay matched.
-            PRIDALINAndroidNativeBridge.Instance.InitAdMobAds(AdMobID,InterstitialID, (PRIDALINAndroidNativeBridge.ADBannerAlignment)(adPosition == AdPosition.BOTTOM ? 1 : 0),true);
+            PRIDALINAndroidNativeBridge.Instance.InitAdMobAds(AdMobID,InterstitialID, adPosition == AdPosition.BOTTOM ? PRIDALINAndroidNativeBridge.ADBannerAlignment.BOTTOM : PRIDALINAndroidNativeBridge.ADBannerAlignment.TOP,true);
 			
             isAndroidAdsVisible = true;
             DontDestroyOnLoad(this.gameObject);
