@@ -36,11 +36,11 @@ public class AccessoriesReposition : MonoBehaviour
 	private Vector3 LossyToLocalScale(Transform t, Vector3 toLossy)
 	{
 		Vector3 lossyToLocalRatio = t.localScale;
-		Vector3 localToLossyRatio = t.lossyScale;
+		Vector3 lossyScale = t.lossyScale;
 		lossyToLocalRatio = new Vector3(
-			lossyToLocalRatio.x/localToLossyRatio.x,
-			lossyToLocalRatio.y/localToLossyRatio.y,
-			lossyToLocalRatio.z/localToLossyRatio.z
+			lossyToLocalRatio.x/lossyScale.x,
+			lossyToLocalRatio.y/lossyScale.y,
+			lossyToLocalRatio.z/lossyScale.z
 		);
 
 		return new Vector3(

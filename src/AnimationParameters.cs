@@ -103,12 +103,12 @@ public class AnimationParameters {
 		mat.SetFloat("_HorizontalMax", currentHorizontal);	
 	}
 	
-	float Lerp(float i, float v, float speed)
+	float Lerp(float from, float to, float speed)
 	{
-		Vector3 tomerge1 = new Vector3(i,0,0);
-		Vector3 tomerge2 = new Vector3(v,0,0);
-		tomerge1 = Vector3.Lerp(tomerge1, tomerge2, speed);
-		return tomerge1.x;
+		Vector3 fromVector = new Vector3(from,0,0);
+		Vector3 toVector = new Vector3(to,0,0);
+		fromVector = Vector3.Lerp(fromVector, toVector, speed);
+		return fromVector.x;
 	}
 		
 	public string ToStringSerialized()
@@ -137,7 +137,7 @@ public class AnimationParameters {
 	    return enc.GetBytes(str);
 	}
 
-	static string byteToStrArray(byte[] b)
+	static string byteArrayToStr(byte[] b)
 	{
 	    return System.Text.Encoding.ASCII.GetString(b);
 	}

@@ -15,7 +15,7 @@ public class EachClothesTextures
 {
     public System.Collections.Generic.List<Transform> list = new System.Collections.Generic.List<Transform>();
     public System.Collections.Generic.List<Transform> specialList = new System.Collections.Generic.List<Transform>();
-    public void Add(Transform g, bool isSpecial)
+    public void Add(Transform piece, bool isSpecial)
     {
         if (!isSpecial)
         {
@@ -24,8 +24,8 @@ public class EachClothesTextures
                 Object.Destroy(list[list.Count - 1].collider);
             }
 			
-            list.Add(g);
-            Vector3 t = Vector3.zero;
+            list.Add(piece);
+            Vector3 firstSpecialPosition = Vector3.zero;
 
             if (specialList.Count > 0)
             {
@@ -33,17 +33,17 @@ public class EachClothesTextures
 
                 // With special pieces present, the new piece sits 0.5 past the first special piece
                 // in z; with three pieces, index 0 lands 0.4 and index 1 lands 0.3 beyond it.
-                t = specialList[0].position;
-				Vector3 himLoka = g.position;
-				himLoka.z = t.z + 0.5f;
-				g.position = himLoka;
+                firstSpecialPosition = specialList[0].position;
+				Vector3 newPosition = piece.position;
+				newPosition.z = firstSpecialPosition.z + 0.5f;
+				piece.position = newPosition;
 
                 for (int i = 0; i < list.Count - 1; i++)
                 {
-					Vector3 xz = list[i].position;
-					xz.z = himLoka.z;
+					Vector3 olderPosition = list[i].position;
+					olderPosition.z = newPosition.z;
 					
-                    list[i].position = xz + Vector3.forward * 0.1f * (list.Count - i + 1);
+                    list[i].position = olderPosition + Vector3.forward * 0.1f * (list.Count - i + 1);
                 }
 
             }
@@ -77,7 +77,7 @@ public class EachClothesTextures
 				Object.Destroy(specialList[specialList.Count - 1].collider);
 			}
 			
-            specialList.Add(g);
+            specialList.Add(piece);
         }
     }
 }
@@ -122,9 +122,9 @@ public class AssignRenderTextures : MonoBehaviour {
     {
         // Height of ClothesOnly in CommonCamera's local space scaled by 0.1: a local y of 2 gives
         // 0.2, which every shader receives as _UV2Offset.
-        float x = CommonCamera.InverseTransformPoint(ChangeClothesUI.instance.ClothesOnly.position).y;
-        x = (x / 5f * 0.5f);
-        Shader.SetGlobalFloat("_UV2Offset", x);
+        float uv2Offset = CommonCamera.InverseTransformPoint(ChangeClothesUI.instance.ClothesOnly.position).y;
+        uv2Offset = (uv2Offset / 5f * 0.5f);
+        Shader.SetGlobalFloat("_UV2Offset", uv2Offset);
 
    }
 

@@ -80,26 +80,26 @@ public class BorderSmudgeTest : MonoBehaviour {
 		{
 			Pixel pix = listOfPixelsToStartFrom[ind];
 			Color theColor = colorToSmudge[ind];
-			PixelFloat pix2 = pix.ToPixelFloat(Smudged);
-			PixelFloat direction = (pix2 - centerPixel).Normalize();
+			PixelFloat startPoint = pix.ToPixelFloat(Smudged);
+			PixelFloat direction = (startPoint - centerPixel).Normalize();
 			// Angles run from -4 to 3.5 degrees in 0.5 steps, giving 16 rays per border texel.
 			float maxAngle = 4;
 			float dAngle = 0.5f;
 			for(float ang = -maxAngle;ang < maxAngle;ang += dAngle)
 			{
-				PixelFloat pixIterator1 = pix2;
-				PixelFloat direction1 = direction.Deviate(ang);
+				PixelFloat rayPoint = startPoint;
+				PixelFloat rayDirection = direction.Deviate(ang);
 				int alphaCounter = 0;
 				// Each step moves 0.001 of the texture size, so on a 1024-wide texture consecutive
 				// steps often hit the same texel and weight it more. A ray ends when it leaves the
 				// [0,1) range or after 20 steps over transparent HollowFace texels in total, not
 				// necessarily in a row.
 				do{
-					Color sourceColor = texNormHollow.GetPixelBilinear(pixIterator1);
+					Color sourceColor = texNormHollow.GetPixelBilinear(rayPoint);
 					Color finalColor = theColor;
 					finalColor.a = sourceColor.a;
-					texNormalized.SetPixelBilinearAvg(pixIterator1,finalColor);
-					pixIterator1 = pixIterator1.Move(direction1 * 0.001f);
+					texNormalized.SetPixelBilinearAvg(rayPoint,finalColor);
+					rayPoint = rayPoint.Move(rayDirection * 0.001f);
 					// On average one yield per 200000 steps.
 					if(Random.Range(0,200000) == 0)
 					{
@@ -109,7 +109,7 @@ public class BorderSmudgeTest : MonoBehaviour {
 					{
 						alphaCounter++;
 					}
-				}while(pixIterator1.IsValid() && alphaCounter < 20);
+				}while(rayPoint.IsValid() && alphaCounter < 20);
 			}
 		}
 		

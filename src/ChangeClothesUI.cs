@@ -818,17 +818,17 @@ public class ChangeClothesUI : MonoBehaviour
      yield return new WaitForSeconds(1);
      
      timeStarted = Time.time;
-     float delay = 0;
+     float elapsed = 0;
      
       do
       { 
          currentDrag = Vector2.MoveTowards(currentDrag , TargetDrag , Time.deltaTime * 0.3f);
-         delay = Time.time - timeStarted;
-         currentDrag.x = TargetDrag.x + dragPathCurve.Evaluate( delay * 0.25f);
-         currentDrag.y = TargetDrag.y + dragPathCurveY.Evaluate( delay * 0.25f);
+         elapsed = Time.time - timeStarted;
+         currentDrag.x = TargetDrag.x + dragPathCurve.Evaluate( elapsed * 0.25f);
+         currentDrag.y = TargetDrag.y + dragPathCurveY.Evaluate( elapsed * 0.25f);
          InputX.SimulateGetMouseButton (0, InputXExtended.FromScreenNormalized(currentDrag)); 
          yield return new WaitForEndOfFrame();
-      } while (delay < 4);
+      } while (elapsed < 4);
       
       yield return new WaitForSeconds(1);
 
@@ -843,9 +843,9 @@ public class ChangeClothesUI : MonoBehaviour
  {
     if(UnityEngine.Random.Range(0,100) == 0)
       {
-         AudioSource[] ss = FindObjectsOfType<AudioSource>() ;
-         for (int i = 0; i < ss.Length; i++) {
-            GameObject go = ss[i].gameObject;
+         AudioSource[] audioSources = FindObjectsOfType<AudioSource>() ;
+         for (int i = 0; i < audioSources.Length; i++) {
+            GameObject go = audioSources[i].gameObject;
             if (go.name == "One shot audio") {
                DestroyImmediate(go);
             }

@@ -76,27 +76,27 @@ public class CharacterAnimationV2 : MonoBehaviour
         Emotion(0);
     }
 
-    void Emotion(int indexxx)
+    void Emotion(int stateIndex)
     {
         CancelInvoke();
         lastNormal = !lastNormal;
-        CharaterPartsCoordinates = savedStates[indexxx]._Value;
+        CharaterPartsCoordinates = savedStates[stateIndex]._Value;
         int index = 0;
         float animTime = .2f;
-        foreach (Transform csp in CharacterParts)
+        foreach (Transform part in CharacterParts)
         {
             // Parts beyond the length of the saved state are left where they are.
             if (index < CharaterPartsCoordinates.Count)
             {
                 LocalPositionEulersScale coord = CharaterPartsCoordinates[index];                
 
-                Animation2D.DoAnimate(csp, coord.LocalPosition, Animation2D.AnimationMode.MoveLocal, false,
+                Animation2D.DoAnimate(part, coord.LocalPosition, Animation2D.AnimationMode.MoveLocal, false,
                                     0, pridalinAnimCurve, animTime, Vector3.one);
 
-                Animation2D.DoAnimate(csp, coord.LocalEulers, Animation2D.AnimationMode.Rotate, false,
+                Animation2D.DoAnimate(part, coord.LocalEulers, Animation2D.AnimationMode.Rotate, false,
                                     0.1f, pridalinAngleAnimCurve, animTime, new Vector3(1.0f, 1.0f, 0.0f));
 
-                Animation2D.DoAnimate(csp, coord.LocalScale, Animation2D.AnimationMode.Scale, false,
+                Animation2D.DoAnimate(part, coord.LocalScale, Animation2D.AnimationMode.Scale, false,
                                     0.1f, pridalinAnimationScaleCurve, animTime, Vector3.one);
                 index++;
                 indexOfFrustatedTex = 0;
@@ -105,7 +105,7 @@ public class CharacterAnimationV2 : MonoBehaviour
 
         bool changeMouth = true;
 
-        if (indexxx == 3)
+        if (stateIndex == 3)
         {
             IndexOfEyeTextureToGo = 13;
             // Spreads the eye frames over the 0.2 s tween: 0.2 / 13 is about 0.015 s per frame, or
@@ -113,14 +113,14 @@ public class CharacterAnimationV2 : MonoBehaviour
             delayOfSpriteAnimForFrustratedExpression = animTime / 13;
             Invoke("ProcessFrustruted", 0);
         }
-        else if (indexxx == 2)
+        else if (stateIndex == 2)
         {
             IndexOfEyeTextureToGo = maxIndexOfFrustratedTex;
             delayOfSpriteAnimForFrustratedExpression = animTime / maxIndexOfFrustratedTex;
             Invoke("ProcessFrustruted", 0);
            
         }
-        else if (indexxx == 4)
+        else if (stateIndex == 4)
         {
             IndexOfEyeTextureToGo = 13;
             delayOfSpriteAnimForFrustratedExpression = animTime / IndexOfEyeTextureToGo;
@@ -128,7 +128,7 @@ public class CharacterAnimationV2 : MonoBehaviour
         }
         else
         {
-            if (indexxx == 5)
+            if (stateIndex == 5)
             {
                 lipsTexArray = smileTextureArray;
                 delayOfSpriteAnimForFrustratedExpression = animTime / lipsTexArray.Length;
@@ -143,7 +143,7 @@ public class CharacterAnimationV2 : MonoBehaviour
         // mouthTexByExpression needs an entry for every pose index except 5, which plays the smile
         // frames instead.
         if (changeMouth)
-            Mouth.sharedMaterial.mainTexture = mouthTexByExpression[indexxx];
+            Mouth.sharedMaterial.mainTexture = mouthTexByExpression[stateIndex];
     }
 
     void ProcessFrustruted()
@@ -179,8 +179,8 @@ public class CharacterAnimationV2 : MonoBehaviour
         {
             // The int Range excludes Count, so any saved pose can be picked, including the one
             // already shown.
-            int indexToNormal = Random.Range(0, savedStates.Count);
-            Emotion(indexToNormal);
+            int randomIndex = Random.Range(0, savedStates.Count);
+            Emotion(randomIndex);
         }
     }
 }

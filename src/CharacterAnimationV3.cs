@@ -66,9 +66,9 @@ public class CharacterAnimationV3 : MonoBehaviour
 
 	void Start()
 	{
-		var tmpLocal = character.SaveState();
-		CharacterParts = tmpLocal.Keys.ToArray();
-		CharaterPartsCoordinates = tmpLocal._Value;
+		var state = character.SaveState();
+		CharacterParts = state.Keys.ToArray();
+		CharaterPartsCoordinates = state._Value;
 		pridalinAnimCurve = new PRIDALINAnimationCurve(animationCurve);
 		pridalinAnimCurve.CorrectThePRIDALINCurve();
 		pridalinAngleAnimCurve = new PRIDALINAnimationCurve(animationAngleCurve);
@@ -89,39 +89,39 @@ public class CharacterAnimationV3 : MonoBehaviour
 		}
 	}
 
-	void Emotion(int indexxx = 0)
+	void Emotion(int stateIndex = 0)
 	{
 		CancelInvoke();
 		lastNormal = !lastNormal;
-		CharaterPartsCoordinates = savedStates[indexxx]._Value;
+		CharaterPartsCoordinates = savedStates[stateIndex]._Value;
 		int indexOfCharacterParts = 0;
 		float animationTime = .2f;
-		foreach (var ch in CharacterParts)
+		foreach (var part in CharacterParts)
 		{
 			if (indexOfCharacterParts < CharaterPartsCoordinates.Count)
 			{
-				var cpc = CharaterPartsCoordinates[indexOfCharacterParts];
-				Animation2D.DoAnimate(ch, cpc.LocalPosition, Animation2D.AnimationMode.LocalPosition, false, 0, pridalinAnimCurve,animationTime, Vector3.one);
-				Animation2D.DoAnimate(ch, cpc.LocalEulers, Animation2D.AnimationMode.LocalEulers, false, .1f, pridalinAngleAnimCurve, animationTime, new Vector3(1, 1, 0));
-				Animation2D.DoAnimate(ch, cpc.LocalScale, Animation2D.AnimationMode.LocalScale, false, .1f, pridalinAnimationScaleCurve, animationTime, Vector3.one);
+				var coord = CharaterPartsCoordinates[indexOfCharacterParts];
+				Animation2D.DoAnimate(part, coord.LocalPosition, Animation2D.AnimationMode.LocalPosition, false, 0, pridalinAnimCurve,animationTime, Vector3.one);
+				Animation2D.DoAnimate(part, coord.LocalEulers, Animation2D.AnimationMode.LocalEulers, false, .1f, pridalinAngleAnimCurve, animationTime, new Vector3(1, 1, 0));
+				Animation2D.DoAnimate(part, coord.LocalScale, Animation2D.AnimationMode.LocalScale, false, .1f, pridalinAnimationScaleCurve, animationTime, Vector3.one);
 				indexOfCharacterParts++;
 				indexOfFrustatedTex = 0;
 			}
 		}
 		bool mouthChange = true;
-		if (indexxx == 3)
+		if (stateIndex == 3)
 		{
 			IndexOfEyeTextureToGo = 13;
 			delayOfSpriteAnimForFrustratedExpression = animationTime / 13f;
 			Invoke("ProcessFrustruted", 0);
 		}
-		else if (indexxx == 2)
+		else if (stateIndex == 2)
 		{
 			IndexOfEyeTextureToGo = maxIndexOfFrustratedTex;
 			delayOfSpriteAnimForFrustratedExpression = animationTime / maxIndexOfFrustratedTex;
 			Invoke("ProcessFrustruted", 0);
 		}
-		else if (indexxx == 4)
+		else if (stateIndex == 4)
 		{
 			IndexOfEyeTextureToGo = 13;
 			delayOfSpriteAnimForFrustratedExpression = animationTime / IndexOfEyeTextureToGo;
@@ -129,7 +129,7 @@ public class CharacterAnimationV3 : MonoBehaviour
 		}
 		else
 		{
-			if (indexxx == 5)
+			if (stateIndex == 5)
 			{
 				lipsTexArray = smileTextureArray;
 				delayOfSpriteAnimForFrustratedExpression = animationTime / lipsTexArray.Length;
@@ -142,7 +142,7 @@ public class CharacterAnimationV3 : MonoBehaviour
 		}
 		if (mouthChange)
 		{
-			Mouth.sharedMaterial.mainTexture = mouthTexByExpression[indexxx];
+			Mouth.sharedMaterial.mainTexture = mouthTexByExpression[stateIndex];
 		}
 	}
 

@@ -6,22 +6,22 @@ public class ColorCodeParse : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         string path = "Color Code.txt";
-        string readPath = "UsableColorCodes.txt";
-        string[] line = File.ReadAllLines(path);
+        string writePath = "UsableColorCodes.txt";
+        string[] lines = File.ReadAllLines(path);
 
-        string set = string.Empty;
+        string output = string.Empty;
 
-        foreach(string s in line)
+        foreach(string s in lines)
         {
             if (s.Length >= 3)
             {
                 string[] split = s.Split('\t');
                 print(s + "," + split[1]);
-                set += float.Parse(split[1]) + "," + float.Parse(split[2]) + "," + float.Parse(split[3]) + "\n";
+                output += float.Parse(split[1]) + "," + float.Parse(split[2]) + "," + float.Parse(split[3]) + "\n";
             }
         }
 
-        File.WriteAllText(readPath, set);
+        File.WriteAllText(writePath, output);
 	}
 	
 	// Update is called once per frame

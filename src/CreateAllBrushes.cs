@@ -11,20 +11,20 @@ public class CreateAllBrushes : MonoBehaviour {
         if (!Directory.Exists("Brushes")) Directory.CreateDirectory("Brushes");
         string path = "Brushes/";
 
-        string[] columns = colorCodes.text.Split('\n');
+        string[] lines = colorCodes.text.Split('\n');
 
-        string cd = string.Empty;
+        string code = string.Empty;
 
-        for (int i = 0; i < columns.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            string[] colors = columns[i].Split(',');
-            if (colors.Length < 3) continue;
-            Color N = new Color(float.Parse(colors[0]) / 255, float.Parse(colors[1]) / 255, float.Parse(colors[2]) / 255, 1);
+            string[] channels = lines[i].Split(',');
+            if (channels.Length < 3) continue;
+            Color color = new Color(float.Parse(channels[0]) / 255, float.Parse(channels[1]) / 255, float.Parse(channels[2]) / 255, 1);
 
-            cd += "new Color(" + N.r + "f," + N.g + "f," + N.b + "f,1f),\n";
+            code += "new Color(" + color.r + "f," + color.g + "f," + color.b + "f,1f),\n";
         }
 
-        print(cd);
+        print(code);
     }
 
     Color ColorMultiply(Color c1, Color c2)

@@ -9,8 +9,8 @@ public class CreateColorThumbs : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        string[] sarr=clrData.text.Trim().Split('\n');
-        colors=new Color[sarr.Length];
+        string[] lines=clrData.text.Trim().Split('\n');
+        colors=new Color[lines.Length];
         string foldername="ColorTextures/";
         if (!Directory.Exists(foldername))
         {
@@ -18,8 +18,8 @@ public class CreateColorThumbs : MonoBehaviour
         }
         for (int i=0; i<colors.Length; i++)
         {
-            string[] sarr2=sarr[i].Split(',');
-            colors[i] = new Color(float.Parse(sarr2[0])/255f, float.Parse(sarr2[1])/255f, float.Parse(sarr2[2])/255f, 1f);
+            string[] channels=lines[i].Split(',');
+            colors[i] = new Color(float.Parse(channels[0])/255f, float.Parse(channels[1])/255f, float.Parse(channels[2])/255f, 1f);
             Texture2D newTex=new Texture2D(1, 1, TextureFormat.ARGB32, false);
             newTex.SetPixel(0, 0, colors[i]);
             newTex.Apply();

@@ -216,10 +216,10 @@ public class CreateMaskedFace : MonoBehaviour {
     public static Texture2D TakeScreenShotOfObjectFromCamera(GameObject _Obj, Camera cam, float aspect)
     {
 		//--- Clone the object to avoid all interference with the existing one ---
-		GameObject Tempobj = Instantiate(_Obj) as GameObject;
+		GameObject clone = Instantiate(_Obj) as GameObject;
 	
 		//--- Put the clone object on another dimension so that we can control camera attributes ---
-		Tempobj.transform.position = Vector3.down*10000;
+		clone.transform.position = Vector3.down*10000;
 	
 		//--- Create a new camera object to render the other face texture ---
 		//Please note that this whole creation doesn't actually renders stuff during runttime, just save a bit memory and time when calling it later
@@ -229,7 +229,7 @@ public class CreateMaskedFace : MonoBehaviour {
 	
 		if (aspect!=0)
 			_cam.aspect = aspect;
-		_cam.transform.parent = Tempobj.transform;
+		_cam.transform.parent = clone.transform;
 		// Places the helper camera at the same offset from the clone as cam has from the original,
 		// measured in the original's local space.
 		_cam.transform.localPosition = _Obj.transform.InverseTransformPoint(cam.transform.position);
@@ -269,7 +269,7 @@ public class CreateMaskedFace : MonoBehaviour {
 	
 		// Destroying the clone also removes the helper camera, because the camera is parented to
 		// it.
-		Destroy(Tempobj);
+		Destroy(clone);
 		Resources.UnloadUnusedAssets();
 		return texture2D;
     }

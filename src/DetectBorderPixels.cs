@@ -33,10 +33,10 @@ public class DetectBorderPixels : MonoBehaviour {
 		// Gives a one-in-ten chance per walked step to wait a frame.
 		int randOmWait = 10;
 		List<Pixel> listBorders = new List<Pixel>();
-		for(int points = 0; points < 2; points++)
+		for(int seedIndex = 0; seedIndex < 2; seedIndex++)
 		{
 			//First find the left
-			Pixel startPixel = sourcePixels[points];
+			Pixel startPixel = sourcePixels[seedIndex];
 			Pixel currentPixel = startPixel;
 			Color col;
 			//Left collection

@@ -36,9 +36,9 @@ public class DownloadPopUpAtStart_New : MonoBehaviour
             shown = true;
             // scaleFactor is the reported ratio divided by the 4:3 reference and capped at 1, so
             // the object can only shrink; a ratio of 1.25 gives 0.9375.
-            float aspectRatio = 1.3333334f;
+            float referenceRatio = 1.3333334f;
             float currentRatio = UI.aspectRatio;
-            float scaleFactor = currentRatio / aspectRatio;
+            float scaleFactor = currentRatio / referenceRatio;
 
             if(scaleFactor > 1)
                 scaleFactor = 1;
@@ -65,18 +65,18 @@ public class DownloadPopUpAtStart_New : MonoBehaviour
             {
 				var decoded = ANMiniJSON.Json.Deserialize(data) as Dictionary<string ,object>;
 
-                object n1;
-                object n2;
+                object gameName;
+                object packageName;
 				// A response that is not a JSON object, or that lacks Name or PackageName, ends
 				// the coroutine with the popup still hidden.
-				if(decoded == null || !decoded.TryGetValue("Name",out n1) || !decoded.TryGetValue("PackageName",out n2))
+				if(decoded == null || !decoded.TryGetValue("Name",out gameName) || !decoded.TryGetValue("PackageName",out packageName))
                 {
                     yield break;
                 }
                 
-                n2 = "market://details?id="+n2;
+                packageName = "market://details?id="+packageName;
 
-                GameLink = (string)n2;                
+                GameLink = (string)packageName;                
                 
                 yield return new WaitForSeconds(2.0f);   
                 MoreGamePopup.SetActive(true);
@@ -89,7 +89,7 @@ public class DownloadPopUpAtStart_New : MonoBehaviour
                 Animation2D.DoAnimate(MoreGamePopup.transform,TargetPosition.transform.localPosition,Animation2D.AnimationMode.UPDOWN,false,0.0f,PopUpCurve,0.5f,new Vector3(0f,1f,0f));
                 TranspernetBG.SetActive(true);
                 
-                myGameName.text = (string)n1;
+                myGameName.text = (string)gameName;
 
                 CurrentLength = myGameName.text.Length;
                 // A name longer than MaximumLength shrinks its parent evenly: a 25-character name

@@ -21,12 +21,12 @@ SURPRISED = 10,
 	}
 	public void LogEnums()
 	{
-		string ss = string.Empty;
+		string enumText = string.Empty;
 		for(int i=0;i<sound.Length;i++)
 		{
-			ss += sound[i].name.ToUpper()+ "=" + i +",";
+			enumText += sound[i].name.ToUpper()+ "=" + i +",";
 		}
-		Debug.Log(ss);
+		Debug.Log(enumText);
 	}
 	public AudioClip Get(ID soundID)
 	{

@@ -7,8 +7,8 @@ public class ExpressionSystem : MonoBehaviour {
 
 	public float animationLength = 0f;
 	public List<Animations_List> Expressions_List= new List<Animations_List>();
-	private int increment = -1; 
-	private int mod;
+	private int expressionCounter = -1; 
+	private int expressionIndex;
 
 	public int AnimationIndex;	
 	public bool SaveAnimation;
@@ -62,9 +62,9 @@ public class ExpressionSystem : MonoBehaviour {
 
 	private void callExpression()
 	{
-		increment++;		
-		mod = increment % Expressions_List.Count;
-	    ExecuteExpression(mod);
+		expressionCounter++;		
+		expressionIndex = expressionCounter % Expressions_List.Count;
+	    ExecuteExpression(expressionIndex);
 
 	
 	}

@@ -35,7 +35,7 @@ public class EyeVertices : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3[] TempVertices = meshInstantiated.vertices;
+		Vector3[] vertices = meshInstantiated.vertices;
 		
 		if(doBlink)
 		{
@@ -44,29 +44,29 @@ public class EyeVertices : MonoBehaviour {
 			// straight to their target.
 			for(int i = 0; i<l1.Length; i++){
 				
-				TempVertices[l1[i]] = Vector3.Lerp(TempVertices[l1[i]], LidsTarget[0], Time.deltaTime*Speed);
-				TempVertices[l2[i]] = Vector3.Lerp(TempVertices[l2[i]], LidsTarget[0], Time.deltaTime*Speed);
+				vertices[l1[i]] = Vector3.Lerp(vertices[l1[i]], LidsTarget[0], Time.deltaTime*Speed);
+				vertices[l2[i]] = Vector3.Lerp(vertices[l2[i]], LidsTarget[0], Time.deltaTime*Speed);
 			}	
 			for(int i = 0; i<r1.Length; i++){
-				TempVertices[r1[i]] = Vector3.Lerp(TempVertices[r1[i]], LidsTarget[1], Time.deltaTime*Speed);
-				TempVertices[r2[i]] = Vector3.Lerp(TempVertices[r2[i]], LidsTarget[1], Time.deltaTime*Speed);
+				vertices[r1[i]] = Vector3.Lerp(vertices[r1[i]], LidsTarget[1], Time.deltaTime*Speed);
+				vertices[r2[i]] = Vector3.Lerp(vertices[r2[i]], LidsTarget[1], Time.deltaTime*Speed);
 			}
 		}else{
 			
 			for(int i = 0; i<l1.Length; i++){
-				TempVertices[l1[i]] = Vector3.Lerp(TempVertices[l1[i]], idealVertices[l1[i]], Time.deltaTime*Speed);
-				TempVertices[l2[i]] = Vector3.Lerp(TempVertices[l2[i]], idealVertices[l2[i]], Time.deltaTime*Speed);
+				vertices[l1[i]] = Vector3.Lerp(vertices[l1[i]], idealVertices[l1[i]], Time.deltaTime*Speed);
+				vertices[l2[i]] = Vector3.Lerp(vertices[l2[i]], idealVertices[l2[i]], Time.deltaTime*Speed);
 			}
 			
 			for(int i = 0; i<r1.Length; i++){
-				TempVertices[r1[i]] = Vector3.Lerp(TempVertices[r1[i]], idealVertices[r1[i]], Time.deltaTime*Speed);
-				TempVertices[r2[i]] = Vector3.Lerp(TempVertices[r2[i]], idealVertices[r2[i]], Time.deltaTime*Speed);
+				vertices[r1[i]] = Vector3.Lerp(vertices[r1[i]], idealVertices[r1[i]], Time.deltaTime*Speed);
+				vertices[r2[i]] = Vector3.Lerp(vertices[r2[i]], idealVertices[r2[i]], Time.deltaTime*Speed);
 			}
 		}
 		
 		
 		// mesh.vertices returns a copy, so the edits take effect only once assigned back.
-		meshInstantiated.vertices = TempVertices;
+		meshInstantiated.vertices = vertices;
 		
 		
 		

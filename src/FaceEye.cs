@@ -68,9 +68,9 @@ public class FaceEye : MonoBehaviour {
 	/// </summary>
 	private float ColorDifference(Color c1, Color c2)
 	{
-		Color newColor = c1 - c2;
-		return Mathf.Abs(newColor.r) +
-			   Mathf.Abs(newColor.g) +
-			   Mathf.Abs(newColor.b);
+		Color difference = c1 - c2;
+		return Mathf.Abs(difference.r) +
+			   Mathf.Abs(difference.g) +
+			   Mathf.Abs(difference.b);
 	}
 }

@@ -70,14 +70,14 @@ public class FullWizard : MonoBehaviour {
 			{}
 		
 		var rawData = www.texture.EncodeToPNG();
-		Texture2D texture2 = new Texture2D(1,1,TextureFormat.ARGB32,false);
-        texture2.LoadImage(rawData);
-        texture2.Apply();
-		Texture2D texture = ResizeTexture(texture2,(int)(Screen.height*0.5f));
+		Texture2D decoded = new Texture2D(1,1,TextureFormat.ARGB32,false);
+        decoded.LoadImage(rawData);
+        decoded.Apply();
+		Texture2D resized = ResizeTexture(decoded,(int)(Screen.height*0.5f));
 		
-		Destroy(texture2);
+		Destroy(decoded);
 		
-        SetTextures(texture);
+        SetTextures(resized);
         www.Dispose();
 		Resources.UnloadUnusedAssets();
         

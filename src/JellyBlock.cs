@@ -28,9 +28,9 @@ public class JellyBlock : MonoBehaviour
     {
         var links = this.GetComponentsInChildren(typeof(SpringJoint));
         SpringJoint spring = null;
-        foreach (var tempLoopVar_spring in links)
+        foreach (var link in links)
         {
-            spring = (SpringJoint)tempLoopVar_spring;
+            spring = (SpringJoint)link;
         }
     }
 
@@ -38,9 +38,9 @@ public class JellyBlock : MonoBehaviour
     {
         var links = this.GetComponentsInChildren(typeof(SpringJoint));
         SpringJoint spring = null;
-        foreach (var tempLoopVar_spring in links)
+        foreach (var link in links)
         {
-            spring = (SpringJoint)tempLoopVar_spring;
+            spring = (SpringJoint)link;
             spring.spring = this.spring;
             spring.damper = this.damper;
             spring.maxDistance = this.maxDistance;

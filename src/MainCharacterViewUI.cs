@@ -167,9 +167,9 @@ public class MainCharacterViewUI : MonoBehaviour
 					SoundPlayer.Play2DSound(PlayAreaSoundManager.Instance.PatternChangeFx);
 					for(int i = 0; i < AnyClothsChanged_Effects.Length; ++i)
 					{
-						Vector3 effectScreenPos = Camera.main.ScreenToWorldPoint(InputX.mousePosition);
-						effectScreenPos.z = -6.0f;
-						AnyClothsChanged_Effects[i].transform.position = effectScreenPos; 
+						Vector3 effectWorldPos = Camera.main.ScreenToWorldPoint(InputX.mousePosition);
+						effectWorldPos.z = -6.0f;
+						AnyClothsChanged_Effects[i].transform.position = effectWorldPos; 
 						AnyClothsChanged_Effects[i].Stop();
 						AnyClothsChanged_Effects[i].Play();
 					}
@@ -235,8 +235,8 @@ public class MainCharacterViewUI : MonoBehaviour
 		float old_offsetY = shiftTilingY.y;
 		float new_offsetY = shiftTilingY.y - Time.deltaTime * screenRelativeY * 40.0f;
 				new_offsetY = Mathf.Clamp(new_offsetY, minMax_ClothShift.x, minMax_ClothShift.y);
-			float old_Value = (old_offsetY - new_offsetY);
-			if(old_Value != 0.0)
+			float offsetChange = old_offsetY - new_offsetY;
+			if(offsetChange != 0.0)
 			{
 				if(!audio.isPlaying)
 				{
@@ -288,8 +288,8 @@ public class MainCharacterViewUI : MonoBehaviour
 		if(refTo)
 		{
 			_gogglesReference.parent = refTo.transform; 
-			GameObject def = GameObject.Find("Toca_RealFaceAnimationMesh2");
-			_hatReference.parent = def.transform;
+			GameObject realFaceMesh = GameObject.Find("Toca_RealFaceAnimationMesh2");
+			_hatReference.parent = realFaceMesh.transform;
 		}
 	}
 	public GameObject changeClothesView;
@@ -331,7 +331,7 @@ public class MainCharacterViewUI : MonoBehaviour
 		{
 			Action_Settings();
 		}
-		Hidehelf(true);
+		HideShelf(true);
 		ShowChangeClothesView();
 		StartCoroutine(HideAccessories());
 	}
@@ -558,7 +558,7 @@ public class MainCharacterViewUI : MonoBehaviour
 		PlayInSingleSource(PlayAreaSoundManager.Instance.BoxUnWrapSound);
 		if(isShelfVisible)
 		{
-			Hidehelf(false);
+			HideShelf(false);
 			return;
 		}
 		isShelfVisible = true;
@@ -577,7 +577,7 @@ public class MainCharacterViewUI : MonoBehaviour
                     shelfAnimCurve, 0.6f, Vector3.one);
 		Invoke("EnableInput", 0.7f);
 	}
-	void Hidehelf(bool fromBack)
+	void HideShelf(bool fromBack)
 	{
 		isShelfVisible = false;
 		current = Accessories.NONE;
@@ -630,34 +630,34 @@ public class MainCharacterViewUI : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 		
-		Vector2 screenPosOfHat = Camera.main.WorldToScreenPoint(source.position);		
-		InputX.SimulateGetMouseButtonDown(0, screenPosOfHat);
+		Vector2 sourceScreenPos = Camera.main.WorldToScreenPoint(source.position);		
+		InputX.SimulateGetMouseButtonDown(0, sourceScreenPos);
 
  	
 		float timeStarted = Time.time;
 		
-		Vector2 startPoint = screenPosOfHat;
-		Vector2 endPoint = screenPosOfHat + new Vector2(-Screen.width * 0.3f, 0);
+		Vector2 startPoint = sourceScreenPos;
+		Vector2 endPoint = sourceScreenPos + new Vector2(-Screen.width * 0.3f, 0);
 		float delay = 0;
 		do
 		{
 			delay = Time.time - timeStarted;
 			if(delay > 1.5f && delay < 3f)
 			{
-				endPoint = screenPosOfHat + new Vector2(Screen.width * 0.3f, 0);
+				endPoint = sourceScreenPos + new Vector2(Screen.width * 0.3f, 0);
 			}
 			else if(delay > 3f)
 			{
-				endPoint = screenPosOfHat;
+				endPoint = sourceScreenPos;
 			}
-			endPoint.y = screenPosOfHat.y + curveOfCircularDrayY.Evaluate(delay * 0.25f) * Screen.height * 0.3f;
+			endPoint.y = sourceScreenPos.y + curveOfCircularDrayY.Evaluate(delay * 0.25f) * Screen.height * 0.3f;
 			startPoint = Vector2.Lerp(startPoint, endPoint, Time.deltaTime * 9);
 			InputX.SimulateGetMouseButton(0, startPoint);
 			yield return new WaitForEndOfFrame();
 		}while(delay < 4);
 		
 		yield return new WaitForSeconds(0.5f);
-		InputX.SimulateGetMouseButtonUp(0, screenPosOfHat);
+		InputX.SimulateGetMouseButtonUp(0, sourceScreenPos);
 		
 		yield return new WaitForSeconds(0.5f);
 		InputX.simulationEnabled = false;
@@ -781,19 +781,19 @@ public class MainCharacterViewUI : MonoBehaviour
 		SoundPlayer.Play2DSound(PlayAreaSoundManager.Instance.GogglesChange);
 		for(int i = 0; i < GogglesChanged_Effects.Length; ++i)
 		{
-			Vector3 hatPos = _gogglesReference.position;
-			hatPos.z = -19.30976f;
-			GogglesChanged_Effects[i].transform.position = hatPos; 
+			Vector3 gogglesPos = _gogglesReference.position;
+			gogglesPos.z = -19.30976f;
+			GogglesChanged_Effects[i].transform.position = gogglesPos; 
 			GogglesChanged_Effects[i].Stop();
 			GogglesChanged_Effects[i].Play();
 		}
 		Transform cameraToolGoggles = ChangeClothesUI.instance._gogglesReference;
 		Material mat = cameraToolGoggles.renderer.sharedMaterial;
 		mat.mainTexture = null;
-		string resNameOfSelectedHat = gogglesScrollView.LastHittedRenderer.sharedMaterial.mainTexture.name;
+		string resNameOfSelectedGoggles = gogglesScrollView.LastHittedRenderer.sharedMaterial.mainTexture.name;
 		if(index > 1)
 		{
-			mat.mainTexture = Resources.Load<Texture2D>("Tailor/Accessories/Goggles Main/" + resNameOfSelectedHat);
+			mat.mainTexture = Resources.Load<Texture2D>("Tailor/Accessories/Goggles Main/" + resNameOfSelectedGoggles);
 		}
 		Resources.UnloadUnusedAssets();
 		StartCoroutine(PingPongAnimTransform(cameraToolGoggles));
@@ -915,7 +915,7 @@ public class MainCharacterViewUI : MonoBehaviour
 		SoundPlayer.Play2DSound(PlayAreaSoundManager.Instance.ScissorCutFx);
 		if(isShelfVisible)
 		{
-			Hidehelf(false);
+			HideShelf(false);
 		}
 		SettingsChildGroup.SetActive(false);
 		Invoke("EnaleSettingsChildGroup", 2);

@@ -44,7 +44,7 @@ public class MainScreenUI : MonoBehaviour
 	public Transform PlayBtn;
 	public PRIDALINAnimationCurve JellyType;
 	bool scaleUp;
-	bool isFirstRunAfterSceneLoad;
+	bool idealScaleCaptured;
 	Vector3 idealScaleOfPlayBtn;
 
 	public Transform Scissor;
@@ -105,9 +105,9 @@ public class MainScreenUI : MonoBehaviour
 		
 		
 		
-		if (!isFirstRunAfterSceneLoad) {
+		if (!idealScaleCaptured) {
 			idealScaleOfPlayBtn = PlayBtn.localScale;
-			isFirstRunAfterSceneLoad = true;
+			idealScaleCaptured = true;
 		}
 
 		PlayBtn.localScale = idealScaleOfPlayBtn;
@@ -122,8 +122,8 @@ public class MainScreenUI : MonoBehaviour
 		
 		SetSound ();
 		
-		Vector3 currentPos = new Vector3 (1.152645f, 0.5f, -1.592767f);
-		Animation2D.DoAnimate (Scissor, currentPos, Animation2D.AnimationMode.Anchor2D, true, 0, JellyType, 1, Vector3.one);
+		Vector3 scissorTargetPos = new Vector3 (1.152645f, 0.5f, -1.592767f);
+		Animation2D.DoAnimate (Scissor, scissorTargetPos, Animation2D.AnimationMode.Anchor2D, true, 0, JellyType, 1, Vector3.one);
 		
 		audio.clip = sndMgr.ambienceSound;
 	}

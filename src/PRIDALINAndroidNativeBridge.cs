@@ -104,7 +104,7 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 		if(AdMobInitError())
 			return;
 			
-		adBannerPlgnin.Show();
+		adBannerPlugin.Show();
 	}
 	
 	public void HideBannerAd()
@@ -112,11 +112,11 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
 		if(AdMobInitError())
 			return;
 			
-		adBannerPlgnin.Hide();
+		adBannerPlugin.Hide();
 	}
     
-	GoogleMobileAdBanner adBannerPlgnin;
-	GoogleMobileAdBanner adRectPlgnin;
+	GoogleMobileAdBanner adBannerPlugin;
+	GoogleMobileAdBanner adRectPlugin;
 	
 	static bool rectAdsSizeFetched = false;
 	
@@ -283,8 +283,8 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
     {
         AndroidAdMobController.instance.Init(bannerID,intertisialID);
         
-		adBannerPlgnin = AndroidAdMobController.instance.CreateAdBanner(adbannerAlignment == ADBannerAlignment.BOTTOM?TextAnchor.LowerCenter:TextAnchor.UpperCenter, GADBannerSize.SMART_BANNER);
-		adBannerPlgnin.ShowOnLoad = showBannerAdOnLoad;
+		adBannerPlugin = AndroidAdMobController.instance.CreateAdBanner(adbannerAlignment == ADBannerAlignment.BOTTOM?TextAnchor.LowerCenter:TextAnchor.UpperCenter, GADBannerSize.SMART_BANNER);
+		adBannerPlugin.ShowOnLoad = showBannerAdOnLoad;
 		
 		AndroidAdMobController.instance.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
 		AndroidAdMobController.instance.addEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
@@ -318,10 +318,10 @@ public class PRIDALINAndroidNativeBridge:MonoBehaviour {
     {
         if (message == "READY")
         {
-            string name = androidClass.CallStatic<int>("getMyInt").ToString();
+            string myIntText = androidClass.CallStatic<int>("getMyInt").ToString();
 
             if (guiText)
-                guiText.text = "My Int: " + name;
+                guiText.text = "My Int: " + myIntText;
         }
     }
 

@@ -40,24 +40,24 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 
 		LanguageBtnsSortedByEnum = new Transform[50];
 
-		bool CheckRotationAndReturnSizes = false;
+		bool isLandscape = false;
 		if (Screen.width > Screen.height)
 		{
-			CheckRotationAndReturnSizes = true;
+			isLandscape = true;
 		}
 
-		if (CheckRotationAndReturnSizes)
+		if (isLandscape)
 		{
 			Content.eulerAngles = new Vector3(0, 0, -90);
 			Frame.eulerAngles = Vector3.zero;
 		}
 
-		LandscapeClose.SetActive(CheckRotationAndReturnSizes);
-		PortraitClose.SetActive(!CheckRotationAndReturnSizes);
+		LandscapeClose.SetActive(isLandscape);
+		PortraitClose.SetActive(!isLandscape);
 
 		for (int i = 0; i < LanguageBtns.Length; i++)
 		{
-			if (CheckRotationAndReturnSizes)
+			if (isLandscape)
 			{
 				LanguageBtns[i].eulerAngles = Vector3.zero;
 			}
@@ -81,7 +81,7 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 		_name = _name.Replace("Language_L_", string.Empty);
 
 		// ORDER DOESNT MATTER
-		var TempPRIDALIN = new PRIDALINLocalizationController.Language[]{
+		var languages = new PRIDALINLocalizationController.Language[]{
 			PRIDALINLocalizationController.Language.German,
 			PRIDALINLocalizationController.Language.Portuguese,
 			PRIDALINLocalizationController.Language.Russian,
@@ -98,13 +98,13 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 			PRIDALINLocalizationController.Language.French
 		};
 
-		for (int i = 0; i < TempPRIDALIN.Length; i++)
+		for (int i = 0; i < languages.Length; i++)
 		{
-			if (TempPRIDALIN[i].ToString() == _name)
+			if (languages[i].ToString() == _name)
 			{
-				int result = (int)TempPRIDALIN[i];
+				int result = (int)languages[i];
 
-				TempPRIDALIN = null;
+				languages = null;
 				System.GC.Collect();
 
 				return result;
@@ -138,34 +138,34 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 			ContentIdealScale = Content.localScale;
 		}
 
-		var TempBGPos = BlackBGIdealPos;
-		var TempConScale = ContentIdealScale;
+		var bgTargetPos = BlackBGIdealPos;
+		var contentTargetScale = ContentIdealScale;
 
-		BlackBG.localPosition = TempBGPos - Vector3.up * 20;
+		BlackBG.localPosition = bgTargetPos - Vector3.up * 20;
 		Content.localScale = Vector3.zero;
 
 		gameObject.SetActive(true);
 
-		PRIDALIN.Animation2D.DoAnimate(BlackBG, TempBGPos, PRIDALIN.Animation2D.AnimationMode.EaseOut, false, 0, animCurve, 0.5f);
-		PRIDALIN.Animation2D.DoAnimate(Content, TempConScale, PRIDALIN.Animation2D.AnimationMode.DelayedScaleFromZero, false, 0.6f, animCurve, 0.5f);
+		PRIDALIN.Animation2D.DoAnimate(BlackBG, bgTargetPos, PRIDALIN.Animation2D.AnimationMode.EaseOut, false, 0, animCurve, 0.5f);
+		PRIDALIN.Animation2D.DoAnimate(Content, contentTargetScale, PRIDALIN.Animation2D.AnimationMode.DelayedScaleFromZero, false, 0.6f, animCurve, 0.5f);
 
 		Invoke("SetLanguage", 1);
 	}
 
 	public void ProcessInput(Transform _transform)
 	{
-		var TempName = _transform.name;
+		var buttonName = _transform.name;
 
-		if (TempName.Contains("Language_L_"))
+		if (buttonName.Contains("Language_L_"))
 		{
-			var TempEnum = int.Parse(TempName.Split('$')[1]);
-			PRIDALINLocalizationController.SetSelectedLanguage((PRIDALINLocalizationController.Language)TempEnum);
+			var languageIndex = int.Parse(buttonName.Split('$')[1]);
+			PRIDALINLocalizationController.SetSelectedLanguage((PRIDALINLocalizationController.Language)languageIndex);
 
 			SetLanguage();
 		}
 		else
 		{
-			if (TempName.CompareTo("Language_CloseBtn") == 0)
+			if (buttonName.CompareTo("Language_CloseBtn") == 0)
 			{
 				Close();
 			}
@@ -180,10 +180,10 @@ public class PRIDALINMultiLanguageMenu : MonoBehaviour
 
 		if (LanguageBtnsSortedByEnum != null && Frame)
 		{
-			var Temp = LanguageBtnsSortedByEnum[(int)Selection];
+			var selectedButton = LanguageBtnsSortedByEnum[(int)Selection];
 
-			Frame.position = Temp.position;
-			Frame.localScale = Temp.localScale * 1.2f;
+			Frame.position = selectedButton.position;
+			Frame.localScale = selectedButton.localScale * 1.2f;
 		}
 	}
 

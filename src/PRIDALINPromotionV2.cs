@@ -340,15 +340,15 @@ public class PRIDALINPromotionV2 : MonoBehaviour
 			frame.transform.localPosition = new Vector3(0,0,1);
 			FrameObj = frame;
 			
-			Material m = new Material(Shader.Find("PRIDALINPromotion/UnlitColorTransparent"));
-			m.name = "MoreBtn";
+			Material moreBtnMaterial = new Material(Shader.Find("PRIDALINPromotion/UnlitColorTransparent"));
+			moreBtnMaterial.name = "MoreBtn";
 			MoreRenderer = MoreBtn.transform.FindChild("_AnimationChild").renderer;
-			MoreRenderer.sharedMaterial = m;
+			MoreRenderer.sharedMaterial = moreBtnMaterial;
 			Resources.UnloadUnusedAssets();
 
-			Material m2 = new Material(Shader.Find("PRIDALINPromotion/UnlitColorTransparent"));
-			m2.name = "Frame";
-			FrameObj.renderer.sharedMaterial = m2;
+			Material frameMaterial = new Material(Shader.Find("PRIDALINPromotion/UnlitColorTransparent"));
+			frameMaterial.name = "Frame";
+			FrameObj.renderer.sharedMaterial = frameMaterial;
 			Resources.UnloadUnusedAssets();
 			FrameObj.SetActive(false);
 

@@ -130,17 +130,17 @@ public class PRIDALINStartAlert : MonoBehaviour
 		string [] SecondButton = DecodedResults[1].Split(new char [] {'_'});
 		No.text = FirstButton[0];
 		Yes.text = SecondButton[0];
-		string positionA = "PRIDALINStartAlert_No_Btn";
-		string positionB = "PRIDALINStartAlert_Yes_Btn";
+		string noButtonName = "PRIDALINStartAlert_No_Btn";
+		string yesButtonName = "PRIDALINStartAlert_Yes_Btn";
 		if(FirstButton[1] == "0")
 		{
-			No.name = positionA;
-			Yes.name = positionB;
+			No.name = noButtonName;
+			Yes.name = yesButtonName;
 		}
 		else
 		{
-			No.name = positionB;
-			Yes.name = positionA;
+			No.name = yesButtonName;
+			Yes.name = noButtonName;
 		}
 		#endregion
 		
@@ -241,19 +241,19 @@ public class PRIDALINStartAlert : MonoBehaviour
 		{
 			Hex = "" + Hex[0] + Hex[0] + Hex[1] + Hex[1] + Hex[2] + Hex[2];
 		}
-		string hexArray = string.Empty;
-		string hexArray2 = string.Empty;
-		string hexArray3 = string.Empty;
+		string redHex = string.Empty;
+		string greenHex = string.Empty;
+		string blueHex = string.Empty;
 		
-		hexArray = Hex.Substring(0,2);
-		hexArray2 = Hex.Substring(2,2);
-		hexArray3 = Hex.Substring(4,2);
+		redHex = Hex.Substring(0,2);
+		greenHex = Hex.Substring(2,2);
+		blueHex = Hex.Substring(4,2);
 		
 		Color color = Color.white;
 		
-		color.r = HexToInt(hexArray)/255f;
-		color.g = HexToInt(hexArray2)/255f;
-		color.b = HexToInt(hexArray3)/255f;
+		color.r = HexToInt(redHex)/255f;
+		color.g = HexToInt(greenHex)/255f;
+		color.b = HexToInt(blueHex)/255f;
 		
 		return color;
 	}

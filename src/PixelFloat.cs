@@ -64,10 +64,10 @@ public struct PixelFloat {
 	/// </summary>
 	public PixelFloat Deviate(float angle)
 	{
-		Vector3 temp = new Vector3(X,Y,0);
+		Vector3 vector = new Vector3(X,Y,0);
 		Quaternion rot = Quaternion.Euler(0,0,angle);
-		Vector3 rotatedTemp = rot * temp;
-		return new PixelFloat(rotatedTemp.x, rotatedTemp.y);
+		Vector3 rotated = rot * vector;
+		return new PixelFloat(rotated.x, rotated.y);
 	}
 	
 	public static PixelFloat operator - (PixelFloat c1, PixelFloat c2)

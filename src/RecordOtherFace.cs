@@ -53,9 +53,9 @@ public class RecordOtherFace : MonoBehaviour {
         Face.transform.localScale = OtherFace.localScale;
         Face.transform.eulerAngles = OtherFace.localEulerAngles;
         float z = Face.transform.position.z;
-        Vector3 posOld = OtherFace.position;
-        posOld.z = z;
-        Face.transform.position = posOld;
+        Vector3 newFacePosition = OtherFace.position;
+        newFacePosition.z = z;
+        Face.transform.position = newFacePosition;
 
         if(PRIDALIN.InputX.GetKeyDown(KeyCode.C) || doCreateUV)
         {
@@ -103,10 +103,10 @@ public class RecordOtherFace : MonoBehaviour {
 
     void DiffuseOtherParts()
     {
-        Texture2D matOriginal = (Texture2D)GameObject.Find("NewFaceeeee").renderer.sharedMaterial.mainTexture;
-        Graphics.Blit(matOriginal, blurMat);
+        Texture2D originalTexture = (Texture2D)GameObject.Find("NewFaceeeee").renderer.sharedMaterial.mainTexture;
+        Graphics.Blit(originalTexture, blurMat);
 
-        Nose.renderer.material.mainTexture = Eye_Left_Front.renderer.material.mainTexture = Eye_Right_Front.renderer.material.mainTexture = Lips.renderer.material.mainTexture = Face.renderer.material.mainTexture = EyePupil_Right.renderer.material.mainTexture = EyePupil_Left.renderer.material.mainTexture =  matOriginal;
+        Nose.renderer.material.mainTexture = Eye_Left_Front.renderer.material.mainTexture = Eye_Right_Front.renderer.material.mainTexture = Lips.renderer.material.mainTexture = Face.renderer.material.mainTexture = EyePupil_Right.renderer.material.mainTexture = EyePupil_Left.renderer.material.mainTexture =  originalTexture;
         
     }
 
@@ -131,11 +131,11 @@ public class RecordOtherFace : MonoBehaviour {
             Destroy(GameObject.Find("NewFaceAnimation_newnewnew"));
 
             //stick Hair_Special to the left eye
-            GameObject h = GameObject.Find("Hair_Special");
-            h.transform.parent = Eye_Left_Front.transform;
-            h.transform.localPosition = new Vector3(-8.834511f, 0.7272286f, 0.9442387f);
-            h.transform.localEulerAngles = new Vector3(0, 90, 90);
-            h.transform.localScale = new Vector3(4.475463f, 4.475463f, 44.75463f);
+            GameObject hairSpecial = GameObject.Find("Hair_Special");
+            hairSpecial.transform.parent = Eye_Left_Front.transform;
+            hairSpecial.transform.localPosition = new Vector3(-8.834511f, 0.7272286f, 0.9442387f);
+            hairSpecial.transform.localEulerAngles = new Vector3(0, 90, 90);
+            hairSpecial.transform.localScale = new Vector3(4.475463f, 4.475463f, 44.75463f);
         }
     }
 
@@ -143,23 +143,23 @@ public class RecordOtherFace : MonoBehaviour {
     {
         
         Mesh m = t.GetComponent<MeshFilter>().mesh;
-        Vector2[] newVertices = m.uv;
-        if (newVertices.Length == 0) newVertices = new Vector2[m.vertices.Length];
+        Vector2[] newUVs = m.uv;
+        if (newUVs.Length == 0) newUVs = new Vector2[m.vertices.Length];
         Vector3[] idealVertices = m.vertices;
 
-        for (int i = 0; i < newVertices.Length; i++)
+        for (int i = 0; i < newUVs.Length; i++)
         {
-            Vector3 vert = newVertices[i];
+            Vector3 vert = newUVs[i];
             Vector3 worldPos = t.TransformPoint(idealVertices[i]);
             Vector3 localPos = c.transform.InverseTransformPoint(worldPos);
-            Vector3 viewPortPoint = c.WorldToScreenPoint(worldPos);
+            Vector3 screenPoint = c.WorldToScreenPoint(worldPos);
 
-            Vector2 v = new Vector2(viewPortPoint.x / Screen.width, viewPortPoint.y / Screen.height);
+            Vector2 v = new Vector2(screenPoint.x / Screen.width, screenPoint.y / Screen.height);
             vert = new Vector3(v.x, v.y, 0);
-            newVertices[i] = vert;
+            newUVs[i] = vert;
         }
 
         //assign back
-        m.uv = newVertices;
+        m.uv = newUVs;
     }
 }

@@ -10,7 +10,7 @@ public class ClothParameters
 	[HideInInspector]public Vector3 IdealLocalPosition;
 	[HideInInspector]public Vector3 IdealLocalScale;
 	public bool AngleDeviation;
-	float sinTheta;
+	float cosTheta;
 	public float AngleIfAngleDeviation = 15.57f;
 
 	public void Init()
@@ -19,14 +19,14 @@ public class ClothParameters
 		IdealLocalPosition = transform.localPosition;
 		IdealLocalScale = transform.localScale;
 
-		sinTheta =  Mathf.Cos(AngleIfAngleDeviation * Mathf.Deg2Rad);
+		cosTheta =  Mathf.Cos(AngleIfAngleDeviation * Mathf.Deg2Rad);
 	}
 	public void RecalculateScale()
 	{
 		Vector4 currentDirToMove = material.GetVector("_DirectionToMove");
 		float value = currentDirToMove.y +(AngleDeviation?1.2f:0);
-		transform.localScale = IdealLocalScale +Mathf.Abs(value)*Vector3.up * sinTheta;
-		transform.localPosition = IdealLocalPosition -(value*0.5f)*Vector3.up *sinTheta;
+		transform.localScale = IdealLocalScale +Mathf.Abs(value)*Vector3.up * cosTheta;
+		transform.localPosition = IdealLocalPosition -(value*0.5f)*Vector3.up *cosTheta;
 	}
 }
 

@@ -17,11 +17,11 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 	public Texture2D Russian;
 	// Use this for initialization
 	void Start () {
-			SystemLanguage Sys = PRIDALIN.PRIDALINLocalizationController.GetSystemLanguage;
+			SystemLanguage systemLanguage = PRIDALIN.PRIDALINLocalizationController.GetSystemLanguage;
 		
 		// Each branch must null every field except the chosen one; a language added here needs a
 		// field, a branch and a null line in every other branch.
-		if( Sys == SystemLanguage.Arabic)
+		if( systemLanguage == SystemLanguage.Arabic)
 		{
 			renderer.sharedMaterial.mainTexture = Arabic;
 			
@@ -32,7 +32,7 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 			French = null;		
 			Russian = null;		
 		}
-		else if(Sys == SystemLanguage.Chinese)
+		else if(systemLanguage == SystemLanguage.Chinese)
 		{
 			renderer.sharedMaterial.mainTexture = Chinese;
 			
@@ -43,7 +43,7 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 			French = null;		
 			Russian = null;		
 		}
-		else if(Sys == SystemLanguage.Spanish)
+		else if(systemLanguage == SystemLanguage.Spanish)
 		{
 			renderer.sharedMaterial.mainTexture = Spanish;
 			
@@ -54,7 +54,7 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 			French = null;		
 			Russian = null;		
 		}
-		else if(Sys == SystemLanguage.Japanese)
+		else if(systemLanguage == SystemLanguage.Japanese)
 		{
 			renderer.sharedMaterial.mainTexture = Japanese;
 			English = null;		
@@ -64,7 +64,7 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 			French = null;		
 			Russian = null;		
 		}
-		else if(Sys == SystemLanguage.French)
+		else if(systemLanguage == SystemLanguage.French)
 		{
 			renderer.sharedMaterial.mainTexture = French;
 			English = null;		
@@ -74,7 +74,7 @@ public class SetLocalizedTitleImage : MonoBehaviour {
 			Japanese = null;		
 			Russian = null;		
 		}
-		else if(Sys == SystemLanguage.Russian)
+		else if(systemLanguage == SystemLanguage.Russian)
 		{
 			renderer.sharedMaterial.mainTexture = Russian;
 			English = null;		

@@ -106,13 +106,13 @@ public class TransformState
 
         foreach (Transform T in transforms)
         {
-			int tempIndex = GetIndexOfValue(T.name);
-			if(tempIndex != -1)
+			int savedIndex = GetIndexOfValue(T.name);
+			if(savedIndex != -1)
 			{
-				LocalPositionEulersScale Pos = _Value[tempIndex];
-				T.localPosition = Pos.LocalPosition;
-				T.localEulerAngles = Pos.LocalEulers;
-				T.localScale = Pos.LocalScale;
+				LocalPositionEulersScale saved = _Value[savedIndex];
+				T.localPosition = saved.LocalPosition;
+				T.localEulerAngles = saved.LocalEulers;
+				T.localScale = saved.LocalScale;
 			}
 			else
 			{
@@ -137,10 +137,10 @@ public class TransformState
             if (Keys.Contains(T))
             {
                 int indexOfT = Keys.IndexOf(T);
-				LocalPositionEulersScale Pos = _Value[indexOfT];
-				T.localPosition = Pos.LocalPosition;
-				T.localEulerAngles = Pos.LocalEulers;
-				T.localScale = Pos.LocalScale;
+				LocalPositionEulersScale saved = _Value[indexOfT];
+				T.localPosition = saved.LocalPosition;
+				T.localEulerAngles = saved.LocalEulers;
+				T.localScale = saved.LocalScale;
             }
             else
             {

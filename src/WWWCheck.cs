@@ -30,9 +30,9 @@ public class WWWCheck : MonoBehaviour {
 				string endString = "\"";
 				try
 				{
-					var aStr = GetSubStrings(item, startString, endString);
+					var docIds = GetSubStrings(item, startString, endString);
 					
-					foreach (var docID in aStr)
+					foreach (var docID in docIds)
                   {
                       print(" ID: " + docID);
                   }

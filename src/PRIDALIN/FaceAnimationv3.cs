@@ -197,7 +197,7 @@ namespace PRIDALIN
 		/// <summary>
 		/// Clamps f to the range −1 to 1.
 		/// </summary>
-		private float Normalize(float f)
+		private float ClampToUnitRange(float f)
 		{
 			if(f < -1)  f = -1f;
 			else if(f > 1) f = 1f;

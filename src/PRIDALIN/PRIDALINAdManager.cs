@@ -151,7 +151,7 @@ namespace PRIDALIN
 			PRIDALINAndroidNativeBridge.Instance.LoadInterstitial();
         }
 
-		private static void ShowGoogleLoadGoogleInterstisial()
+		private static void ShowGoogleInterstisial()
 		{
 			if (isAdRemoved)
 				return;

@@ -50,7 +50,7 @@ namespace PRIDALIN
                 www = new WWW(URL, DataToSend, headers);
 			}
 			
-			PRIDALINHttpClientMonoBehaviour.Instance.Send(www,(success,error)=>{
+			PRIDALINHttpClientMonoBehaviour.Instance.Send(www,(text,error)=>{
 					//found something!
 					onResponseResponse(www,error == null);
 				});

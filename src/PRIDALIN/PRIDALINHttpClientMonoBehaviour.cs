@@ -24,7 +24,7 @@ namespace PRIDALIN
 			}
 		}
 		
-		public delegate void OnWWWDone(string success,string error);
+		public delegate void OnWWWDone(string text,string error);
 		
 		public void Send(WWW www,OnWWWDone onWWWDone)
 		{

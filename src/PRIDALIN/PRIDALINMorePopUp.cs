@@ -62,8 +62,8 @@ public class PRIDALINMorePopUp : MonoBehaviour
 
 	void LateUpdate(){
 		for (int k = 0; k < HorizontalElementsCreated.Count; k++) {
-			Transform fromTransform = HorizontalElementsCreated[k].transform;
-			if(CommonParent.InverseTransformPoint(fromTransform.position).y > 3.240229f){
+			Transform rowTransform = HorizontalElementsCreated[k].transform;
+			if(CommonParent.InverseTransformPoint(rowTransform.position).y > 3.240229f){
 				if(HorizontalElementsCreated[k].activeInHierarchy){
 					HorizontalElementsCreated[k].SetActive(false);
 				}
@@ -425,8 +425,8 @@ public class PRIDALINPromotionElement{
 	}
 
 	private void AssignTexture(string URL, int toTex){
-		PRIDALINHttpClient a=new PRIDALINHttpClient(URL);
-		a.GetResponse(delegate(WWW www, bool success) {
+		PRIDALINHttpClient client=new PRIDALINHttpClient(URL);
+		client.GetResponse(delegate(WWW www, bool success) {
 			if(success){
 				PRIDALINPromotionV2.Instance.AddDownloadedSize(www.bytes.Length);
 				if(www.bytes.Length>10){
