@@ -280,7 +280,7 @@ namespace Player
         // demo's camera; several (render-texture cameras) get a camera each.
         static void Fill(object o, int depth)
         {
-            bool cams = o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Count(f => f.FieldType == typeof(Camera)) > 1;
+            bool severalCameras = o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Count(f => f.FieldType == typeof(Camera)) > 1;
             for (Type t = o.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
@@ -303,7 +303,7 @@ namespace Player
                     }
                     else if (v == null)
                     {
-                        object m = cams && ft == typeof(Camera) ? Cam(f.Name, null, 0, 0, -10, -1) : Make(ft, f.Name, depth);
+                        object m = severalCameras && ft == typeof(Camera) ? Cam(f.Name, null, 0, 0, -10, -1) : Make(ft, f.Name, depth);
                         if (m != null) f.SetValue(o, m);
                     }
                 }

@@ -117,7 +117,7 @@ namespace UnityEngine
             if (destroyed) return;
             if (!go.activeInHierarchy)
             {
-                Engine.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; });
+                Engine.coroutines.ForEach(c => { if (ReferenceEquals(c.owner, this)) c.done = true; });
                 if (on) { on = false; Call("OnDisable"); }
                 return;
             }
@@ -130,8 +130,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Inv { b = this, m = methodName, at = Time.t + time, rep = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Inv { b = this, m = methodName, at = Time.t + time, rep = repeatRate });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.b == (object)this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName);
+        public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this));
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.b, this) && i.m == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
         public Coroutine StartCoroutine(string methodName, object value = null) => Begin(Call(methodName, value, value != null) as IEnumerator, methodName);
@@ -144,9 +144,8 @@ namespace UnityEngine
             c.Next();
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => { if (c.e == routine) c.done = true; });
-        public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => { if (c.owner == (object)this && c.name == methodName) c.done = true; });
-        public void StopAllCoroutines() => Engine.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; });
+        public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => { if (ReferenceEquals(c.owner, this) && c.name == methodName) c.done = true; });
+        public void StopAllCoroutines() => Engine.coroutines.ForEach(c => { if (ReferenceEquals(c.owner, this)) c.done = true; });
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -14,12 +14,10 @@ namespace UnityEngine
         byte[] data = new byte[0];
         string err;
         Task task;
-        public readonly string url;
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Hashtable headers)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 var path = url.Substring(7);
